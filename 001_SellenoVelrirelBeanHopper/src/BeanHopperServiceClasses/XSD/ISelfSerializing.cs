@@ -1,0 +1,7 @@
+namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
+{
+	public interface ISelfSerializing
+    {
+        string Serialize();
+    }
+}

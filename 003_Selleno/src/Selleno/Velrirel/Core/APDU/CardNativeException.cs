@@ -1,0 +1,16 @@
+using System;
+using Android.Runtime;
+
+namespace Selleno.Velrirel.Core.APDU
+{
+	/// <summary>
+	/// Represents a failure reported by the native card layer, carrying only a message.
+	/// </summary>
+	public class CardNativeException : Exception
+	{
+		public CardNativeException (string msg)
+			: base (msg)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using Selleno.Android.Xamarin.PopcardChecker.Data.POCO;
+using System.Collections.Generic;
+using Selleno.Velrirel.Barista.Communications;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
+
+namespace Selleno.Android.Xamarin.PopcardChecker.Interfaces
+{
+    /// <summary>
+    /// Matches card products against the database at dbPath, given each product with its transient
+    /// tickets.
+    /// </summary>
+    internal interface IRepository
+    {
+        IList<PopcardProduct> GetProductMatches(IDictionary<Product, IList<TransientTicket>> products, string dbPath);
+    }
+}
