@@ -1,5 +1,4 @@
 using System;
-using Android.Runtime;
 
 namespace Selleno.Velrirel.Core.APDU
 {

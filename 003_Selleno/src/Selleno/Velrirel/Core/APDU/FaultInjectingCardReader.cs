@@ -58,12 +58,12 @@ namespace Selleno.Velrirel.Core.APDU
         }
 
 
-        public override void Connect(string Reader, APDU.CardBase.SHARE ShareMode, APDU.CardBase.PROTOCOL PreferredProtocols)
+        public override void Connect(string Reader, APDU.SHARE ShareMode, APDU.PROTOCOL PreferredProtocols)
         {
             _baseReader.Connect(Reader, ShareMode, PreferredProtocols);
         }
 
-        public override void Disconnect(APDU.CardBase.DISCONNECT Disposition)
+        public override void Disconnect(APDU.DISCONNECT Disposition)
         {
             _baseReader.Disconnect(Disposition);
         }
@@ -89,7 +89,7 @@ namespace Selleno.Velrirel.Core.APDU
             _baseReader.BeginTransaction();
         }
 
-        public override void EndTransaction(APDU.CardBase.DISCONNECT Disposition)
+        public override void EndTransaction(APDU.DISCONNECT Disposition)
         {
             _baseReader.EndTransaction(Disposition);
         }

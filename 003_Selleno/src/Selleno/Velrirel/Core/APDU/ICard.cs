@@ -44,7 +44,8 @@ namespace Selleno.Velrirel.Core.APDU
 		/// <summary>
 		/// Bit union of T0 and T1, value 3.
 		/// </summary>
-		T0orT1 = T0 | T1         // Either of the T=0 or T=1 protocols can be used.
+		T0orT1 = T0 | T1,        // Either of the T=0 or T=1 protocols can be used.
+		Any = T0orT1             // Whatever protocol the card offers.
 	}
 
 	public enum SCOPE
@@ -102,6 +103,12 @@ namespace Selleno.Velrirel.Core.APDU
 		MIFAREClassic4K,
 		MIFAREUltralight,
 		MIFAREDesfire,
+		DESFire = MIFAREDesfire,
+		Desfire = MIFAREDesfire,
+		MifareUltralight = MIFAREUltralight,
+		UL = MIFAREUltralight,
+		MifareClassic1k = MIFAREClassic1K,
+		MF4K = MIFAREClassic4K,
 	}
 	#endregion
 

@@ -16,7 +16,7 @@ namespace Selleno.Velrirel.Core.Helpers
         private byte[] _key;
         public byte[] SessionKey;
 
-        CardNative _cardReader;
+        CardBase _cardReader;
 
         /// <summary>
         /// Calculate the standard ISO14443 A CRC
@@ -38,7 +38,7 @@ namespace Selleno.Velrirel.Core.Helpers
         }
 
 
-        public DesfireHelper(CardNative cardReader)
+        public DesfireHelper(CardBase cardReader)
         {
             _cardReader = cardReader;
         }
