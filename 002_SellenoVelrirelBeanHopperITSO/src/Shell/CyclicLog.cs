@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Selleno.Velrirel.Core.Helpers;
-using Selleno.Velrirel.Core.PropertyDescriptors;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 
 namespace Selleno.Velrirel.BeanHopper.ITSO.Shell

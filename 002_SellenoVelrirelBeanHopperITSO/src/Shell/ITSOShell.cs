@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
 using Selleno.Velrirel.Core.Helpers;
-using Selleno.Velrirel.Core.Security;
 using Selleno.Velrirel.Core.Attributes;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.CardMediaSpecific;
@@ -65,7 +64,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 				for (byte e = 0; e < shell.E; e++)
 				{
 					byte[] entry = new byte[5];
-					bs.Read(entry, 0, 40);
+					bs.Read(entry, 0, 5);
 					DirectoryEntries[e] = new IPEDirectoryEntry(shell, entry, e);
 				}
 
@@ -307,7 +306,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 					if (ShellBitMap.MCRNPresent)
 					{
 						MCRN = new byte[10];
-						bs.Read(MCRN, 0, 80);
+						bs.Read(MCRN, 0, 10);
 					}
 
 					var sizeInBits = ((ShellLength) * BlockSize) * 8;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selleno.Velrirel.Core.Helpers;
-using Selleno.Velrirel.Core.PublicInterfaces;
 using System.Xml.Serialization;
 
 

@@ -1,6 +1,5 @@
 using System;
 using Selleno.Velrirel.Core.Helpers;
-using Selleno.Velrirel.Core.PublicInterfaces;
 using System.Xml.Serialization;
 using Selleno.Velrirel.Core.Attributes;
 using Temp = Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Selleno.Velrirel.Core.Attributes;
-using Selleno.Velrirel.Core.Common.Extensions;
 using Selleno.Velrirel.Core.Helpers;
 
 namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {

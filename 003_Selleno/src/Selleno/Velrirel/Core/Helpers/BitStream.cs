@@ -97,6 +97,30 @@ namespace Selleno.Velrirel.Core.Helpers
             Write((ulong)bits, bitIndex, count);
         }
 
+        /// <summary>
+        /// One bit.
+        /// </summary>
+        public void Write(bool bit)
+        {
+            WriteBit(bit);
+        }
+
+        /// <summary>
+        /// All 8 bits.
+        /// </summary>
+        public void Write(byte bits)
+        {
+            Write(bits, 0, 8);
+        }
+
+        /// <summary>
+        /// All 16 bits.
+        /// </summary>
+        public void Write(ushort bits)
+        {
+            Write(bits, 0, 16);
+        }
+
         public void Write(byte[] bytes)
         {
             Write(bytes, 0, bytes.Length);
@@ -158,6 +182,14 @@ namespace Selleno.Velrirel.Core.Helpers
             ulong value;
             Read(out value, bitIndex, count);
             bits = (byte)value;
+        }
+
+        /// <summary>
+        /// One bit.
+        /// </summary>
+        public void Read(out bool bit)
+        {
+            bit = ReadBit();
         }
 
         public void Read(byte[] bytes)

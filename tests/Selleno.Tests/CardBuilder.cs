@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
+using Selleno.Velrirel.Core.Helpers;
+
+namespace Selleno.Tests
+{
+    /// <summary>
+    /// Builds DESFire ITSO cards with the project's own writers: the shell, the directory, one
+    /// file per product and the cyclic log, and writes them as stand-in card files.
+    /// </summary>
+    public class CardBuilder
+    {
+        public const string StationNLC = "00001234";
+        public const string OtherStationNLC = "00005678";
+
+        public readonly ITSOShell Shell;
+        public readonly ITSODirectory Directory;
+        public readonly Dictionary<byte, byte[]> Files = new Dictionary<byte, byte[]>();
+        readonly List<byte[]> _tickets = new List<byte[]>();
+        int _products;
+
+        public CardBuilder(ushort shellOid = 154, bool blocked = false)
+        {
+            Shell = new ITSOShell
+            {
+                ShellBitMap = new ShellBitMap(1),
+                ShellFormatRevision = 1,
+                IIN = 0x633597,
+                OID = shellOid,
+                ISSN = 1234567,
+                CHD = 4,
+                FVC = 7,
+                S = 16,
+                E = 8,
+                SCTL = 7,
+                ExpiryDate = new DateTime(2035, 1, 1)
+            };
+            Shell.CalculateSECRC();
+            Directory = new ITSODirectory(Shell)
+            {
+                DIRBitMap = (byte)(0x02 | (blocked ? 0x01 : 0x00)),
+                DIRFormatRevision = 1,
+                DIRS = 1,
+                SectorChainTables = new byte[Shell.S - 3]
+            };
+            // the last entry is the cyclic log's
+            Directory.DirectoryEntries[Shell.E - 1].State = IPEDirectoryEntry.IPEState.Active;
+        }
+
+        public static LocationDefinition Station(string nlc)
+        {
+            return new LocationDefinition { LocType = 1, LocDefType = 203, OriginNLC = ByteArrayHelper.HexStringToByteArray(nlc) };
+        }
+
+        public static string LocDef(string nlc)
+        {
+            return Station(nlc).ToString();
+        }
+
+        public CardBuilder AddProduct(byte typ, byte ptyp, ushort oid, DateTime expiry, IPETYP ipe)
+        {
+            var entry = Directory.DirectoryEntries[_products];
+            entry.TYP = typ;
+            entry.PTYP = ptyp;
+            entry.OID = oid;
+            entry.State = IPEDirectoryEntry.IPEState.Active;
+            entry.ExpiryDate = expiry;
+            Directory.SectorChainTables[_products] = 15;
+            Files[(byte)(14 - _products)] = ipe.ToByteArray();
+            _products++;
+            return this;
+        }
+
+        public CardBuilder AddSeason(ushort oid, DateTime start, DateTime expiry, byte promotionCode = 0, string nlc = StationNLC)
+        {
+            var ipe = new IPETYP22
+            {
+                IPEFormatRevision = 1,
+                IPEBitMap = 0x02,
+                ProductRetailer = new OID16 { Value = 154 },
+                TYPFlags = new IPETYP22.TYP22Flags(),
+                IssueDate = ITSODataConverter.DateTimeToITSODate(start),
+                ValidityStartDTS = ITSODataConverter.DateTimeToDTS(start),
+                PromotionCode = promotionCode,
+                AmountPaid = 5600,
+                ValidAtOrFrom = Station(nlc)
+            };
+            ipe.CreateNextValueGroupData();
+            ((IPETYP22.TYP22ValueGroupData)ipe.ValueGroupDataFile.ValueGroupDatas[0]).ExpiryDateSP = ITSODataConverter.DateTimeToITSODate(expiry);
+            return AddProduct(22, 1, oid, expiry, ipe);
+        }
+
+        public CardBuilder AddEntitlement(byte typ, byte ptyp, ushort oid, DateTime entitlementExpiry)
+        {
+            var ipe = new IPETYP16
+            {
+                IPEFormatRevision = 1,
+                IDFlags = new IPETYP16.TYP16IDFlags(),
+                HolderID = 42,
+                EntitlementExpiryDate = ITSODataConverter.DateTimeToITSODate(entitlementExpiry)
+            };
+            return AddProduct(typ, ptyp, oid, entitlementExpiry, ipe);
+        }
+
+        public CardBuilder AddStoredValue(ushort oid, short balance, DateTime expiry)
+        {
+            var ipe = new IPETYP2 { IPEFormatRevision = 1, TypFlags = new IPETYP2.TYP2Flags(0x60), MaxValue2 = 10000 };
+            ipe.ValueGroupDataFile = new IPETYP2.TYP2ValueGroupFile
+            {
+                IPE = ipe,
+                VGBitMap = 0x20,
+                ValueGroupDatas = new IPEValueGroupData[]
+                {
+                    new IPETYP2.TYP2ValueGroupData { Value = balance, TransactionSequenceNumber = 3, DateTimeStamp = ITSODataConverter.DateTimeToDTS(DateTime.Today), TYP2ValueFlags = new IPETYP2.TYP2ValueFlags() }
+                }
+            };
+            return AddProduct(2, 0, oid, expiry, ipe);
+        }
+
+        /// <summary>
+        /// A cyclic log record (48 bytes) for a journey from one station, optionally to another.
+        /// </summary>
+        public CardBuilder AddTicket(DateTime when, string originNlc, string destinationNlc = null)
+        {
+            using (var bs = new BitStream())
+            {
+                bs.Write(48, 0, 8);
+                bs.Write(destinationNlc != null ? 1 : 0, 0, 8);
+                bs.Write(ITSODataConverter.DateTimeToDTS(when), 0, 24);
+                Station(originNlc).WriteToBitStream(bs);
+                if (destinationNlc != null)
+                    Station(destinationNlc).WriteToBitStream(bs);
+                _tickets.Add(ByteArrayHelper.PadArray(bs.ToByteArray(), 48, '\0', false));
+            }
+            return this;
+        }
+
+        public byte[] CyclicLog
+        {
+            get
+            {
+                var log = new byte[4 * 48];
+                for (var i = 0; i < _tickets.Count; i++)
+                    Array.Copy(_tickets[i], 0, log, i * 48, 48);
+                return log;
+            }
+        }
+
+        public byte[] ShellBytes
+        {
+            get { return Shell.ToByteArray(); }
+        }
+
+        public byte[] DirectoryBytes
+        {
+            get { return Directory.ToByteArray(); }
+        }
+
+        /// <summary>
+        /// A shell parsed from the written shell, directory, product and cyclic log files.
+        /// </summary>
+        public ITSOShell Parse()
+        {
+            var shell = new ITSOShell(ShellBytes);
+            shell.SetDirectoryFile(DirectoryBytes);
+            foreach (var file in Files)
+                shell.Files[file.Key] = new ShellFile(file.Key, file.Value);
+            shell.Files[1] = new ShellFile(1, CyclicLog);
+            return shell;
+        }
+
+        /// <summary>
+        /// The card as a stand-in DESFire card file, with or without the ITSO application.
+        /// </summary>
+        public string ToCardFile(string uid = "04A1B2C3D4E5F6", bool withItsoApplication = true)
+        {
+            var sb = new StringBuilder("uid " + uid + "\n");
+            if (!withItsoApplication)
+                return sb.ToString();
+
+            sb.Append("app 1602A0\n");
+            sb.Append("file 0F " + ShellBytes.ByteArrayToHexString() + "\n");
+            sb.Append("file 00 " + DirectoryBytes.ByteArrayToHexString() + "\n");
+            sb.Append("file 01 " + CyclicLog.ByteArrayToHexString() + "\n");
+            foreach (var file in Files.OrderByDescending(x => x.Key))
+                sb.Append("file " + file.Key.ToString("X2") + " " + file.Value.ByteArrayToHexString() + "\n");
+            return sb.ToString();
+        }
+    }
+}
