@@ -160,7 +160,7 @@ namespace Selleno.Velrirel.Barista
                             {
                                 ProductName = x.Name,
                                 ProductVariant = x.ProductVariant,
-                                OID = (ulong)x.OID,
+                                OID = (int)x.OID,
                                 TYP = (byte)x.TYP,
                                 PTYP = (byte)x.PTYP,
                                 SellenoSTR = x.SellenoSTR,

@@ -14,6 +14,12 @@ using Selleno.Velrirel.Core.APDU;
 using Selleno.Velrirel.Core.Helpers;
 using APDU = Selleno.Velrirel.Core.APDU;
 using XSD = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD;
+using Session = Selleno.Velrirel.Barista.Communications.Session;
+using StatusResponse = Selleno.Velrirel.Barista.Communications.StatusResponse;
+using SessionStatus = Selleno.Velrirel.Barista.Communications.SessionStatus;
+using EndSessionRequest = Selleno.Velrirel.Barista.Communications.EndSessionRequest;
+using ModifyTYP2Product = Selleno.Velrirel.Barista.Communications.ModifyTYP2Product;
+using IPEState = Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPEDirectoryEntry.IPEState;
 
 
 namespace Selleno.Velrirel.Barista

@@ -4,7 +4,8 @@ using Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Barista.Communications;
-using Processor;
+using static Selleno.Velrirel.Barista.Processor;
+using Session = Selleno.Velrirel.Barista.Communications.Session;
 
 namespace Selleno.Velrirel.Barista.CardMediaProcessors
 {

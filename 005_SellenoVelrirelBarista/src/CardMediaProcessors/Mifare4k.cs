@@ -6,7 +6,8 @@ using Selleno.Velrirel.BeanHopper.ITSO.Shell;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.CardMediaSpecific;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Barista.Communications;
-using Processor;
+using static Selleno.Velrirel.Barista.Processor;
+using Session = Selleno.Velrirel.Barista.Communications.Session;
 using Selleno.Velrirel.Core.Helpers;
 using Common.Logging;
 

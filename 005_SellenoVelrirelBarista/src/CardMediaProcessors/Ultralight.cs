@@ -7,7 +7,10 @@ using Selleno.Velrirel.BeanHopper.ITSO.Shell;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.CardMediaSpecific;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Barista.Communications;
-using Processor;
+using static Selleno.Velrirel.Barista.Processor;
+using Session = Selleno.Velrirel.Barista.Communications.Session;
+using StatusResponse = Selleno.Velrirel.Barista.Communications.StatusResponse;
+using SessionStatus = Selleno.Velrirel.Barista.Communications.SessionStatus;
 using Selleno.Velrirel.Core.Helpers;
 
 namespace Selleno.Velrirel.Barista.CardMediaProcessors

@@ -471,7 +471,7 @@ namespace Selleno.Velrirel.Barista.Communications {
 
                     if (_beanHopperCaller == null)
                     {
-                        throw new Communications.BaristaNoBeanHoppersException();
+                        throw new BaristaNoBeanHoppersException();
                     }
 
                     this.BeanHopperAddress = _beanHopperCaller.Address;

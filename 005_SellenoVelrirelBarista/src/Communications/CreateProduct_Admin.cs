@@ -1,6 +1,7 @@
 namespace Selleno.Velrirel.Barista.Communications
 {
     using System.Xml.Serialization;
+    using TransactionType = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.TransactionType;
 
     [ System.CodeDom.Compiler.GeneratedCodeAttribute( "System.Xml", "4.0.30319.33440" )]
 

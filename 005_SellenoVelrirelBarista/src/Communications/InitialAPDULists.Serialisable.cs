@@ -5,6 +5,7 @@ namespace Selleno.Velrirel.Barista.Communications {
 	using System.Collections.Generic;
 	using System.Xml.Serialization;
 	using Selleno.Velrirel.BeanHopper.ITSO.Shell;
+	using CardMediaSpecific = Selleno.Velrirel.BeanHopper.ITSO.Shell.CardMediaSpecific;
 
 	/// <remarks/>
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.33440")]

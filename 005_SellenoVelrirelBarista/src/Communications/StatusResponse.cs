@@ -180,7 +180,7 @@ namespace Selleno.Velrirel.Barista.Communications
 					Enabled = x.Active,
 					Address = x.Address,
 					BeanHopperID = x.ActualBeanHopperID,
-					ISAMCount = x.LastStatus.ISAMs.Count(y => y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.ISAMValidated || y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.ISAMInMaintenance),
+					ISAMCount = x.LastStatus.ISAMs.Count(y => y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.Valid || y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.InUse),
 					LastError = x.LastError,
 					LastResponse = x.LastMessage,
 					PingTime = (int)x.PingTime.TotalMilliseconds,

@@ -4,6 +4,8 @@ namespace Selleno.Velrirel.Barista.Communications
     using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Xml.Serialization;
+    using ProductDetail = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ProductDetail;
+    using BankDetails = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.BankDetails;
 
     [GeneratedCodeAttribute("System.Xml", "4.0.30319.33440")]
     [SerializableAttribute()]

@@ -6,6 +6,8 @@ namespace Selleno.Velrirel.Barista.Communications
     using System.Xml.Serialization;
     using System.Xml.Schema;
     using System.ComponentModel;
+    using ProductDetail = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ProductDetail;
+    using BankDetails = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.BankDetails;
     
     
     /// <remarks/>
@@ -1015,7 +1017,7 @@ namespace Selleno.Velrirel.Barista.Communications
             }
         }
         
-        public static TYP2ProductDetail FromIPE(BeanHopper.ITSO.Shell.IPEs.IPETYP2 typ2) {
+        public static TYP2ProductDetail FromIPE(global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2 typ2) {
             TYP2ProductDetail newProductDetail = new TYP2ProductDetail();
             
             newProductDetail.ExpiryDate         = typ2.SourceDirectoryEntry.ExpiryDate;
@@ -1038,7 +1040,7 @@ namespace Selleno.Velrirel.Barista.Communications
             newProductDetail.DepositCurrencyCode    = typ2.DepositCurrencyCode;
             newProductDetail.DepositVATSalesTax     = typ2.DepositVATSalesTax;
 
-            var vgData = typ2.GetCurrentValueGroupData() as BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2ValueGroupData;
+            var vgData = typ2.GetCurrentValueGroupData() as global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2ValueGroupData;
 
             if (vgData != null) {
                 newProductDetail.STRValue                = vgData.Value;
@@ -1052,7 +1054,7 @@ namespace Selleno.Velrirel.Barista.Communications
             }
 
             if (typ2.ValueGroupDataFile != null) {
-                var valueGroupExtension = typ2.ValueGroupDataFile.ValueGroupExtension as BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2IPEValueGroupExtension;
+                var valueGroupExtension = typ2.ValueGroupDataFile.ValueGroupExtension as global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2IPEValueGroupExtension;
 
                 if (valueGroupExtension != null) {
                     newProductDetail.CapStrategyCode            = valueGroupExtension.CapStrategyCode;

@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using Common.Logging;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-using Selleno.Velrirel.BeanHopper.ITSO.ITSOServiceClasses.XSD;
 
 namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 {

@@ -1,4 +1,7 @@
 using System.Runtime.Serialization;
+using TYP2ProductDetail = Selleno.Velrirel.Barista.Communications.TYP2ProductDetail;
+using TYP16ProductDetail = Selleno.Velrirel.Barista.Communications.TYP16ProductDetail;
+using TYP22ProductDetail = Selleno.Velrirel.Barista.Communications.TYP22ProductDetail;
 
 namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD {
     

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Selleno.Velrirel.Barista;
+using Selleno.Velrirel.Barista.Communications;
+using Selleno.Velrirel.Core.APDU;
+using Xunit;
+
+namespace Selleno.Tests
+{
+    public class BaristaTests
+    {
+        /// <summary>
+        /// A reader answering each command with the next scripted reply.
+        /// </summary>
+        class ScriptedReader : CardBase
+        {
+            readonly Queue<byte[]> _replies;
+            public readonly List<byte> Sent = new List<byte>();
+
+            public ScriptedReader(params byte[][] replies)
+            {
+                _replies = new Queue<byte[]>(replies);
+            }
+
+            public override InternalAPDUResponse Transmit(InternalAPDUCommand ApduCmd)
+            {
+                Sent.Add(ApduCmd.Ins);
+                return new InternalAPDUResponse(_replies.Dequeue());
+            }
+
+            public override string[] ListReaders() { return new string[0]; }
+            public override void Connect(string Reader, SHARE ShareMode, PROTOCOL PreferredProtocols) { }
+            public override void Disconnect(DISCONNECT Disposition) { }
+            public override void BeginTransaction() { }
+            public override void EndTransaction(DISCONNECT Disposition) { }
+            public override byte[] GetAttribute(uint AttribId) { return null; }
+            protected override void RunCardDetection(object Reader) { }
+            public override void Dispose(bool disposing) { }
+            public override void Dispose() { }
+        }
+
+        static APDUCommand Command(byte ins)
+        {
+            return new APDUCommand { CLAValue = 0x90, INSValue = ins, ExpectedResponseCode = new byte[] { 0x91, 0x00 } };
+        }
+
+        [Fact]
+        public void ApplyAPDUsMarksAWrongStatusAndStopsAtTheFirstTransportError()
+        {
+            var reader = new ScriptedReader(new byte[] { 0x01, 0x02, 0x91, 0x00 }, new byte[] { 0x91, 0xA0 }, new byte[] { 0x91 }, new byte[] { 0x91, 0x00 });
+            var responses = Processor.ApplyAPDUs(reader, new[] { Command(0x60), Command(0x5A), Command(0xBD), Command(0xBD) });
+
+            Assert.Equal(3, responses.Count);
+            Assert.False(responses[0].Errored);
+            Assert.Equal(new byte[] { 0x01, 0x02 }, responses[0].Value);
+            Assert.True(responses[1].Errored);
+            Assert.Equal(new byte[] { 0x91, 0xA0 }, responses[1].StatusCode);
+            Assert.True(responses[2].Errored);
+            Assert.Equal(new byte[] { 0x60, 0x5A, 0xBD }, reader.Sent.ToArray());
+        }
+
+        [Fact]
+        public void ContinueWithAnUnknownSessionKeyThrows()
+        {
+            var e = Assert.Throws<Exception>(() => Processor.Continue(new ContinueRequest { SessionKey = Guid.NewGuid().ToString() }));
+            Assert.StartsWith("Failed to look up session with key", e.Message);
+        }
+
+        [Fact]
+        public void ShellDetailsHoldTheParsedProductsWithTheirDetails()
+        {
+            var start = new DateTime(2026, 3, 2);
+            var expiry = new DateTime(2026, 4, 2);
+            var details = new ShellDetails();
+            details.PopulateFrom(new CardBuilder()
+                .AddSeason(8220, start, expiry, 3)
+                .AddEntitlement(16, 30, 100, expiry.AddYears(1))
+                .AddStoredValue(154, 1250, expiry)
+                .Parse());
+
+            Assert.Equal("633597015412345674", details.ISRN);
+            Assert.False(details.Blocked);
+            Assert.Equal(new[] { 8220, 100, 154 }, details.Products.Select(x => x.OID).ToArray());
+            Assert.Equal(expiry, details.Products[0].ExpiryDate);
+
+            var season = (TYP22ProductDetail)details.Products[0].ProductDetails;
+            Assert.Equal(start, season.ValidityStart);
+            Assert.Equal(3, season.PromotionCode);
+            Assert.Equal(expiry, season.PassExpiry);
+            Assert.Equal(CardBuilder.LocDef(CardBuilder.StationNLC), Selleno.Velrirel.Core.Helpers.ByteArrayHelper.ByteArrayToHexString(season.ValidFrom));
+            Assert.Equal(expiry.AddYears(1), ((TYP16ProductDetail)details.Products[1].ProductDetails).EntitlementExpiryDate);
+            Assert.Equal(1250, ((TYP2ProductDetail)details.Products[2].ProductDetails).STRValue);
+
+            var blocked = new ShellDetails();
+            blocked.PopulateFrom(new CardBuilder(blocked: true).AddSeason(8220, start, expiry).Parse());
+            Assert.True(blocked.Blocked);
+        }
+    }
+}
