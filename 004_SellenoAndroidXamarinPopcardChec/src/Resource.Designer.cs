@@ -204,6 +204,45 @@ namespace Selleno.Android.Xamarin.PopcardChecker
 			// aapt resource value: 0x7f050012
 			public const int zones = 2130968594;
 			
+			// aapt resource value: 0x7f050013
+			public const int helpLabel = 2130968595;
+			
+			// aapt resource value: 0x7f050014
+			public const int nextProductButton = 2130968596;
+			
+			// aapt resource value: 0x7f050015
+			public const int previousProductButton = 2130968597;
+			
+			// aapt resource value: 0x7f050016
+			public const int productViewTransientTicket = 2130968598;
+			
+			// aapt resource value: 0x7f050017
+			public const int productViewCardNumber = 2130968599;
+			
+			// aapt resource value: 0x7f050018
+			public const int productViewZonesImage = 2130968600;
+			
+			// aapt resource value: 0x7f050019
+			public const int productStartDate = 2130968601;
+			
+			// aapt resource value: 0x7f05001a
+			public const int productExpiryDate = 2130968602;
+			
+			// aapt resource value: 0x7f05001b
+			public const int productViewZones = 2130968603;
+			
+			// aapt resource value: 0x7f05001c
+			public const int productEntitlementProduct = 2130968604;
+			
+			// aapt resource value: 0x7f05001d
+			public const int productEntitlementExpiryDate = 2130968605;
+			
+			// aapt resource value: 0x7f05001e
+			public const int productEntitlementStartDate = 2130968606;
+			
+			// aapt resource value: 0x7f05001f
+			public const int productEntitlementCardNumber = 2130968607;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -225,6 +264,9 @@ namespace Selleno.Android.Xamarin.PopcardChecker
 			
 			// aapt resource value: 0x7f060002
 			public const int scan_card_view = 2131034114;
+			
+			// aapt resource value: 0x7f060003
+			public const int ScanCard = 2131034115;
 			
 			static Layout()
 			{
@@ -317,6 +359,39 @@ namespace Selleno.Android.Xamarin.PopcardChecker
 			
 			// aapt resource value: 0x7f080014
 			public const int zones = 2131165204;
+			
+			// aapt resource value: 0x7f080015
+			public const int NfcDisabled = 2131165205;
+			
+			// aapt resource value: 0x7f080016
+			public const int nfcdisabled = 2131165206;
+			
+			// aapt resource value: 0x7f080017
+			public const int card_number_string = 2131165207;
+			
+			// aapt resource value: 0x7f080018
+			public const int station_string = 2131165208;
+			
+			// aapt resource value: 0x7f080019
+			public const int date_string = 2131165209;
+			
+			// aapt resource value: 0x7f08001a
+			public const int time_string = 2131165210;
+			
+			// aapt resource value: 0x7f08001b
+			public const int product_string = 2131165211;
+			
+			// aapt resource value: 0x7f08001c
+			public const int expires_dada_message = 2131165212;
+			
+			// aapt resource value: 0x7f08001d
+			public const int starts_data_message = 2131165213;
+			
+			// aapt resource value: 0x7f08001e
+			public const int value_string = 2131165214;
+			
+			// aapt resource value: 0x7f08001f
+			public const int zones_string = 2131165215;
 			
 			static String()
 			{

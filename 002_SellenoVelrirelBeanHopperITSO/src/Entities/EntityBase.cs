@@ -13,6 +13,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities
     /// XML load/save base for message entities; T must be the deriving type so the shared
     /// serializer matches the object being written.
     /// </summary>
+    [XmlType(Namespace = "Selleno.Velrirel.BeanHopper.ITSO.Entities")]
     public class EntityBase<T> : IITSOSerializable
     {
         [NonSerialized]

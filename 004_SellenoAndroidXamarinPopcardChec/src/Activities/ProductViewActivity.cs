@@ -7,7 +7,7 @@ using Android.Runtime;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Velrirel.BeanHopper.ITSO;
+using Selleno.Velrirel.BeanHopper.ITSO;
 using Android.Nfc;
 using Android.OS;
 using Selleno.Android.Xamarin.PopcardChecker.Data.POCO;

@@ -24,6 +24,7 @@ using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Core.Helpers;
 using BaristaResponse = Selleno.Android.Xamarin.PopcardChecker.Data.BaristaResponse;
 using CardAndroid = Velrirel.Core.Android.APDU.CardAndroid;
+using Status = Selleno.Velrirel.Barista.Communications.StatusResponse;
 
 namespace Selleno.Android.Xamarin.PopcardChecker.Activities
 {

@@ -2,6 +2,7 @@ using Selleno.Android.Xamarin.PopcardChecker.Data.POCO;
 using System.Collections.Generic;
 using Selleno.Velrirel.Barista.Communications;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
+using Product = Selleno.Velrirel.Barista.Communications.Product;
 
 namespace Selleno.Android.Xamarin.PopcardChecker.Interfaces
 {

@@ -8,6 +8,7 @@ namespace Selleno.Velrirel.Barista.Communications
     /// <summary>
     /// A product on a card, or one that can be put on it, with its type specific details.
     /// </summary>
+    [XmlType(AnonymousType = true)]
     public class Product : EntityBase<Product>
     {
         public Product()

@@ -6,6 +6,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
     /// The BeanHopper message classes' base: the XML handling of the ITSO entity base, as a self
     /// serializing object that reports its property changes.
     /// </summary>
+    [System.Xml.Serialization.XmlType(Namespace = "Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD")]
     public class EntityBase<T> : Selleno.Velrirel.BeanHopper.ITSO.Entities.EntityBase<T>, ISelfSerializing, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;

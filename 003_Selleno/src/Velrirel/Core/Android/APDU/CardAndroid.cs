@@ -126,7 +126,7 @@ namespace Velrirel.Core.Android.APDU
         {
         }
 
-        public byte[] GetATR()
+        public override byte[] GetATR()
         {
             // Fixed bytes, the same for every attached tag.
             return new byte[]{0x3b,0x81,0x80,0x01,0x80,0x80};

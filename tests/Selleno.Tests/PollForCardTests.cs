@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.Nfc;
+using Selleno.Velrirel.Barista;
+using Selleno.Velrirel.Barista.Communications;
+using Velrirel.Core.Android.APDU;
+using Xunit;
+
+namespace Selleno.Tests
+{
+    /// <summary>
+    /// Reading a stand-in DESFire card through CardAndroid, as the app does.
+    /// </summary>
+    public class PollForCardTests
+    {
+        public static readonly DateTime Today = DateTime.Today;
+
+        public static CardBuilder NexusCard(bool blocked = false)
+        {
+            return new CardBuilder(154, blocked)
+                .AddSeason(8220, Today, Today.AddMonths(1))
+                .AddEntitlement(16, 30, 100, Today.AddYears(1))
+                .AddStoredValue(8313, 1250, Today.AddYears(2))
+                .AddTicket(Today.AddDays(-1).AddHours(8), CardBuilder.StationNLC)
+                .AddTicket(Today.AddDays(-1).AddHours(17), CardBuilder.StationNLC, CardBuilder.OtherStationNLC);
+        }
+
+        public static string CardFile(string text)
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        static PollForCardResponse Poll(Tag tag, out Session session)
+        {
+            if (!StatusResponse.Current.LocalCardReaders.Contains(CardAndroid.StaticInstance))
+                StatusResponse.Current.LocalCardReaders.Add(CardAndroid.StaticInstance);
+            CardAndroid.StaticInstance.AttachToTag(tag);
+            var response = Processor.PollForCard("", true, null, true);
+            var key = response.SessionKey;
+            session = StatusResponse.Current.Sessions.FirstOrDefault(x => x.SessionKey == key);
+            return response;
+        }
+
+        [Fact]
+        public void TheNexusCardGivesItsISRNProductsAndTransientTickets()
+        {
+            Session session;
+            var response = Poll(Tag.FromCardFile(CardFile(NexusCard().ToCardFile())), out session);
+
+            Assert.Empty(response.Errors);
+            Assert.False(response.ShellDetails.Blocked);
+            Assert.Equal("633597015412345674", response.ShellDetails.ISRN);
+            Assert.Equal(new[] { 8220, 100, 8313 }, response.ShellDetails.Products.Select(x => x.OID).ToArray());
+            Assert.Equal(Today, ((TYP22ProductDetail)response.ShellDetails.Products[0].ProductDetails).ValidityStart);
+            Assert.Equal(Today.AddYears(1), ((TYP16ProductDetail)response.ShellDetails.Products[1].ProductDetails).EntitlementExpiryDate);
+            Assert.Equal(1250, ((TYP2ProductDetail)response.ShellDetails.Products[2].ProductDetails).STRValue);
+
+            Assert.Equal(0x04A1B2C3D4E5F6UL, session.ParsedShell.UID);
+            var tickets = session.ParsedShell.CyclicLog.TransientTickets;
+            Assert.Equal(new[] { true, true, false, false }, tickets.Select(x => x.TTLength != 0).ToArray());
+            Assert.Equal(CardBuilder.LocDef(CardBuilder.OtherStationNLC), tickets[1].DestinationTT.ToString());
+        }
+
+        [Fact]
+        public void TheBlockedCardIsBlocked()
+        {
+            Session session;
+            Assert.True(Poll(Tag.FromCardFile(CardFile(NexusCard(true).ToCardFile())), out session).ShellDetails.Blocked);
+        }
+
+        [Fact]
+        public void ACardWithoutTheITSOApplicationNeedsABeanHopper()
+        {
+            Session session;
+            var tag = Tag.FromCardFile(CardFile(new CardBuilder().ToCardFile(withItsoApplication: false)));
+            var e = Assert.Throws<Exception>(() => Poll(tag, out session));
+            Assert.Equal("There are no Bean Hopper Callers configured", e.Message);
+        }
+
+        [Fact]
+        public void ACardTakenAwayMidReadGivesNoShell()
+        {
+            var tag = Tag.FromCardFile(CardFile(NexusCard().ToCardFile()));
+            tag.RemoveAfter = 4;
+            Session session = null;
+            var e = Record.Exception(() => Poll(tag, out session));
+
+            Assert.True(e != null || session.ParsedShell == null);
+        }
+    }
+}
