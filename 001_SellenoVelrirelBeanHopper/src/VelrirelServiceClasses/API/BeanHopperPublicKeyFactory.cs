@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Selleno.Velrirel.BeanHopper.Data;
-using Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.Encryption;
 using Common.Logging;
-using Selleno.Velrirel.Encryption;
 
 namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API
 {

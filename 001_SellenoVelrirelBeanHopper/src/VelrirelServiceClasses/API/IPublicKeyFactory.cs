@@ -1,5 +1,3 @@
-using Selleno.Velrirel.BeanHopper.ITSO.ITSOServiceClasses.XSD;
-
 namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API
 {
 	public interface IPublicKeyFactory

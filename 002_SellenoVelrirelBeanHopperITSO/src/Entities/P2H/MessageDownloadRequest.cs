@@ -29,7 +29,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H {
 
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        public MessageControlledDownloadRequestConfirmation confirmation {
+        public MessageDownloadRequestConfirmation confirmation {
             get;
             set;
         }

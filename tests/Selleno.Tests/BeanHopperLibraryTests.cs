@@ -1,0 +1,101 @@
+using System;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD;
+using Selleno.Velrirel.BeanHopper.ITSO.ISAMParts;
+using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
+using Selleno.Velrirel.BeanHopper.VelrirelServiceClasses;
+using Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API;
+using Selleno.Velrirel.Core.Helpers;
+using Xunit;
+
+namespace Selleno.Tests
+{
+    public class BeanHopperLibraryTests
+    {
+        [Fact]
+        public void AResponseSealVerifiesOnlyForTheSignedBody()
+        {
+            using (var rsa = RSA.Create(2048))
+            {
+                var body = Encoding.UTF8.GetBytes("<VerifyShellImageResponse SessionKey=\"42\" />");
+                var seal = rsa.SignData(body, HashAlgorithmName.SHA512, RSASignaturePadding.Pkcs1);
+                var parameters = rsa.ExportParameters(false);
+                var key = new PublicKey { Modulus = parameters.Modulus, Exponent = parameters.Exponent };
+
+                Assert.True(RsaSignedActionAttribute.VerifyResponseSeal(body, seal, key));
+                var tampered = (byte[])body.Clone();
+                tampered[10] ^= 0x01;
+                Assert.False(RsaSignedActionAttribute.VerifyResponseSeal(tampered, seal, key));
+                Assert.Null(RsaSignedActionAttribute.VerifyResponseSeal(body, null, key));
+                Assert.False(RsaSignedActionAttribute.VerifyResponseSeal(body, seal, new PublicKey()));
+            }
+        }
+
+        [Fact]
+        public void TheSealIsReadFromTheResponseHeaders()
+        {
+            var response = new HttpResponseMessage();
+            Assert.Null(RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(response.Headers));
+
+            response.Headers.Add(RsaSignedActionAttribute.RsaSignitureHeader, Convert.ToBase64String(new byte[] { 1, 2, 3 }));
+            Assert.Equal(new byte[] { 1, 2, 3 }, RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(response.Headers));
+
+            var broken = new HttpResponseMessage();
+            broken.Headers.Add(RsaSignedActionAttribute.RsaSignitureHeader, "not base 64!");
+            Assert.Null(RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(broken.Headers));
+        }
+
+        [Fact]
+        public void AMessageSurvivesCompressedXML()
+        {
+            var request = new RaiseExceptionRequest { SessionKey = "session 7", ExceptionTypeId = 28, ShellOID = 154 };
+            var bytes = new CompressedXML(request).ToByteArray();
+
+            var read = CompressedXML.FromByteArray(bytes).Deserialize<RaiseExceptionRequest>();
+            Assert.Equal("session 7", read.SessionKey);
+            Assert.Equal(28, read.ExceptionTypeId);
+            Assert.Equal(154, read.ShellOID);
+            Assert.True(bytes.Length < Encoding.UTF8.GetByteCount(request.Serialize()));
+        }
+
+        [Fact]
+        public void APublicKeysPermissionFlagsFollowItsPermissions()
+        {
+            var key = new PublicKey { Permissions = (int)(PublicKey.PermissionFlags.AllocateISAM | PublicKey.PermissionFlags.VerifyShellImage) };
+            Assert.True(key.CanAllocateISAM);
+            Assert.True(key.CanVerifyShellImage);
+            Assert.False(key.CanModifyCard);
+
+            key.CanModifyCard = true;
+            key.CanAllocateISAM = false;
+            key.CanAllocateISAM = false;
+            Assert.Equal((int)(PublicKey.PermissionFlags.VerifyShellImage | PublicKey.PermissionFlags.ModifyCard), key.Permissions);
+        }
+
+        [Fact]
+        public void ISAMCommandsGiveTheirAPDUBytes()
+        {
+            var update = new UpdateBinaryCommand { FileOffset = 0x0102, DataAsHexString = "AA BB" };
+            Assert.Equal(new byte[] { 0x04, 0xD6, 0x01, 0x02, 0x02, 0xAA, 0xBB }, update.ToByteArray());
+            Assert.Equal(new byte[] { 0x00, 0xA4, 0x00, 0x00, 0x02, 0x3F, 0x00, 0x00 }, new SelectFileCommand { FileId = 0x3F00 }.ToByteArray());
+        }
+
+        [Fact]
+        public void ALocationDefinitionIsParsedFromItsBytes()
+        {
+            var station = LocationDefinition.ReadLocationDefinition(1, ByteArrayHelper.HexStringToByteArray("CB0400001234"));
+            Assert.Equal(203, station.LocDefType);
+            Assert.Equal(new byte[] { 0x00, 0x00, 0x12, 0x34 }, station.OriginNLC);
+            Assert.Equal("CB0400001234", station.ToString());
+
+            var zone = LocationDefinition.ReadLocationDefinition(1, ByteArrayHelper.HexStringToByteArray("CC05010203FFFF"));
+            Assert.Equal(new byte[] { 1, 2, 3 }, zone.ZoneBytes);
+
+            var wrongLength = LocationDefinition.ReadLocationDefinition(1, ByteArrayHelper.HexStringToByteArray("CB03000012"));
+            Assert.Null(wrongLength.OriginNLC);
+            Assert.Equal("CB03000012", wrongLength.ToString());
+        }
+    }
+}
