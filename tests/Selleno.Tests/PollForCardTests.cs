@@ -85,10 +85,45 @@ namespace Selleno.Tests
         {
             var tag = Tag.FromCardFile(CardFile(NexusCard().ToCardFile()));
             tag.RemoveAfter = 4;
-            Session session = null;
-            var e = Record.Exception(() => Poll(tag, out session));
+            Session session;
+            Assert.Throws<TagLostException>(() => Poll(tag, out session));
+        }
 
-            Assert.True(e != null || session.ParsedShell == null);
+        static APDUResponse Answer(byte[] data, byte sw2 = 0x00)
+        {
+            return new APDUResponse { Value = data, StatusCode = new byte[] { 0x91, sw2 }, Errored = sw2 != 0x00 };
+        }
+
+        [Fact]
+        public void TheDirectoryCopyWithTheHighestSequenceIsTakenAndAFailedSelectIsBlank()
+        {
+            var version = new byte[28];
+            version[14] = 0x04;
+            version[20] = 0xF6;
+            var older = new CardBuilder().AddSeason(8220, Today, Today.AddMonths(1));
+            var newer = new CardBuilder().AddSeason(8220, Today, Today.AddMonths(1)).AddStoredValue(8313, 100, Today);
+            newer.Directory.DIRS = 2;
+            var unset = new CardBuilder();
+            unset.Directory.DIRS = 255;
+
+            Func<CardBuilder, CardBuilder, Velrirel.BeanHopper.ITSO.Shell.ITSOShell> read = (first, second) =>
+                new Velrirel.Barista.CardMediaProcessors.Desfire().ITSOShellFromInitialResponse(new IdentifyCardRequest
+                {
+                    APDUSet = APDUSet.Initial_DF_Min,
+                    APDUResponses = { Answer(version), Answer(new byte[0]), Answer(older.ShellBytes), Answer(first.DirectoryBytes), Answer(second.DirectoryBytes) }
+                });
+
+            Assert.Equal(2, read(older, newer).ITSODirectory.DIRS);
+            Assert.Equal(2, read(newer, older).ITSODirectory.DIRS);
+            Assert.Equal(1, read(older, unset).ITSODirectory.DIRS);
+
+            var blank = new Velrirel.Barista.CardMediaProcessors.Desfire().ITSOShellFromInitialResponse(new IdentifyCardRequest
+            {
+                APDUSet = APDUSet.Initial_DF_Min,
+                APDUResponses = { Answer(version), Answer(new byte[0], 0xA0), Answer(new byte[0], 0xF0) }
+            });
+            Assert.True(blank.BlankMedia);
+            Assert.Equal(0x040000000000F6UL, blank.UID);
         }
     }
 }
