@@ -80,6 +80,8 @@ namespace Selleno.Tests
             var update = new UpdateBinaryCommand { FileOffset = 0x0102, DataAsHexString = "AA BB" };
             Assert.Equal(new byte[] { 0x04, 0xD6, 0x01, 0x02, 0x02, 0xAA, 0xBB }, update.ToByteArray());
             Assert.Equal(new byte[] { 0x00, 0xA4, 0x00, 0x00, 0x02, 0x3F, 0x00, 0x00 }, new SelectFileCommand { FileId = 0x3F00 }.ToByteArray());
+            var record = new UpdateRecordCommand { SFI = 3, RecordToUpdate = 5, SpecificRecord = true, RecordData = new byte[] { 0xAA } };
+            Assert.Equal(new byte[] { 0x04, 0xDC, 0x05, 0x1C, 0x01, 0xAA }, record.ToByteArray());
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace Selleno.Tests
         {
             var host = Start(nfc: false);
             Assert.Contains("NFC is turned off. Please turn it on to check your card.", host.Toasts);
-            Assert.Contains(host.StartedIntents, x => x.Action == "android.settings.WIRELESS_SETTINGS");
+            Assert.StartsWith("[system screen: android.settings.WIRELESS_SETTINGS]", host.Screen());
         }
 
         [Fact]

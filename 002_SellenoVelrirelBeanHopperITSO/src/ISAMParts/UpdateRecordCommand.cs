@@ -47,7 +47,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         {
             // The low bits are 4 for a specific record, 3 for the previous record and 2 for the
             // next one. For example, SFI 2 with the next record gives (2<<3)+2 = 0x12.
-            P2 = (byte)((SFI << 3) + (_specificRecord ? 4 : 2) + (_nextRecord ? 0 : 1));
+            P2 = (byte)((SFI << 3) + (_specificRecord ? 4 : 2 + (_nextRecord ? 0 : 1)));
         }
 
         public bool NextRecord

@@ -21,12 +21,12 @@ namespace Android.App
         private readonly object _lock = new object();
         private readonly Queue<Action> _uiQueue = new Queue<Action>();
         private readonly List<string> _toasts = new List<string>();
-        private readonly List<Intent> _started = new List<Intent>();
         private int _firstRecentToast;
         private int _posts;
         private int _uiThread = -1;
         private Activity _dispatchActivity;
         private PendingIntent _dispatchIntent;
+        private string _systemScreen;
 
         /// <summary>The phone's NFC switch (NfcAdapter.IsEnabled); on unless turned off.</summary>
         public bool NfcEnabled { get; set; } = true;
@@ -46,9 +46,6 @@ namespace Android.App
 
         /// <summary>Every toast shown since Start, oldest first.</summary>
         public IReadOnlyList<string> Toasts { get { lock (_lock) return _toasts.ToList(); } }
-
-        /// <summary>Every intent given to StartActivity, including action-only ones such as wireless settings.</summary>
-        public IReadOnlyList<Intent> StartedIntents { get { lock (_lock) return _started.ToList(); } }
 
         /// <summary>
         /// Gives the app its private folder, creates its Application (null: a plain one) and calls
@@ -133,14 +130,16 @@ namespace Android.App
 
         /// <summary>
         /// The foreground activity as text, one entry per shown view in layout order: a text view's
-        /// plain text (may span lines), a button as [text], an image view as [image: drawable name];
-        /// then "Toast: text" for each toast shown during the last host call. Views without text or
+        /// plain text (may span lines), a button as [text], an image view as [image: drawable name]
+        /// (or [system screen: action] while a screen the app started by action is in front); then "Toast: text" for each toast shown during the last host call. Views without text or
         /// image are left out; lines are joined with \n.
         /// </summary>
         public string Screen()
         {
             var lines = new List<string>();
-            var activity = ForegroundActivity;
+            var activity = _systemScreen == null ? ForegroundActivity : null;
+            if (_systemScreen != null)
+                lines.Add("[system screen: " + _systemScreen + "]");
             foreach (var view in activity?.Views.Where(v => v.Visibility == ViewStates.Visible) ?? Enumerable.Empty<View>())
             {
                 if (view is TextView textView && !string.IsNullOrWhiteSpace(textView.Text))
@@ -171,13 +170,14 @@ namespace Android.App
             action();
         }
 
-        /// <summary>An intent naming an activity pauses the foreground one and launches it; others are only recorded.</summary>
+        /// <summary>An intent naming an activity pauses the foreground one and launches it; others bring that system screen to the front.</summary>
         internal void StartActivity(Intent intent)
         {
-            lock (_lock)
-                _started.Add(intent);
             if (intent.ActivityType == null)
+            {
+                _systemScreen = intent.Action;
                 return;
+            }
             var current = ForegroundActivity;
             if (current != null && current.Resumed)
                 current.PerformPause();
@@ -214,6 +214,7 @@ namespace Android.App
             activity.Host = this;
             activity.Intent = intent;
             ForegroundActivity = activity;
+            _systemScreen = null;
             activity.PerformCreate();
             if (ForegroundActivity == activity)
                 activity.PerformResume();
