@@ -41,13 +41,6 @@ namespace Selleno.Tests
                 bs.Read(bytes);
                 Assert.Equal(new byte[] { 0xAB, 0xCD }, bytes);
                 Assert.Equal(new byte[] { 0x0A, 0xBC, 0xD0 }, bs.ToByteArray());
-
-                bs.Position = 0;
-                bs.Write((short)-2, 0, 16);
-                bs.Position = 0;
-                short value;
-                bs.Read(out value, 0, 16);
-                Assert.Equal(-2, value);
             }
         }
 

@@ -23,7 +23,6 @@ namespace Selleno.Velrirel.Core.APDU
                     case 0x0001: CardType = CardType.MIFAREClassic1K; break;
                     case 0x0002: CardType = CardType.MIFAREClassic4K; break;
                     case 0x0003: CardType = CardType.MIFAREUltralight; break;
-                    case 0x0026: CardType = CardType.MIFAREMini; break;
                 }
             }
         }

@@ -142,13 +142,6 @@ namespace Selleno.Velrirel.Core.Helpers
             bits = value << bitIndex;
         }
 
-        public void Read(out long bits, int bitIndex, int count)
-        {
-            ulong value;
-            Read(out value, bitIndex, count);
-            bits = unchecked((long)value);
-        }
-
         public void Read(out uint bits, int bitIndex, int count)
         {
             ulong value;
@@ -168,13 +161,6 @@ namespace Selleno.Velrirel.Core.Helpers
             ulong value;
             Read(out value, bitIndex, count);
             bits = (ushort)value;
-        }
-
-        public void Read(out short bits, int bitIndex, int count)
-        {
-            ulong value;
-            Read(out value, bitIndex, count);
-            bits = unchecked((short)value);
         }
 
         public void Read(out byte bits, int bitIndex, int count)

@@ -8,7 +8,6 @@ namespace Selleno.Velrirel.Core.Helpers
         public enum Usage
         {
             Any,
-            Read,
             POST2POD
         }
 
@@ -19,21 +18,13 @@ namespace Selleno.Velrirel.Core.Helpers
         public OID16(ushort value, Usage use)
         {
             Value = value;
-            Use = use;
         }
 
         public ushort Value { get; set; }
 
-        public Usage Use { get; set; }
-
         public ushort OID13
         {
             get { return (ushort)(Value & 0x1FFF); }
-        }
-
-        public byte[] ToByteArray()
-        {
-            return new[] { (byte)(Value >> 8), (byte)Value };
         }
     }
 }
