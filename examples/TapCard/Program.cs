@@ -3,8 +3,6 @@
 // the command line: a card file is tapped, "next"/"back" press those buttons, and the screen is
 // printed again. "nfc-off", as the first word, starts with NFC turned off.
 using System;
-using System.IO;
-using System.Linq;
 using Android.App;
 using Selleno.Android.Xamarin.PopcardChecker;
 using Selleno.Android.Xamarin.PopcardChecker.Activities;
@@ -15,12 +13,6 @@ if (words.Length > 0 && words[0] == "nfc-off")
 {
     host.NfcEnabled = false;
     words = words[1..];
-}
-var wrong = words.FirstOrDefault(w => w != "next" && w != "back" && !File.Exists(w));
-if (wrong != null)
-{
-    Console.Error.WriteLine($"'{wrong}' is not a card file. Usage: TapCard [nfc-off] (card-file | next | back)...");
-    return 2;
 }
 
 host.Start(typeof(PopcardCheckerApplication), typeof(ScanCardActivity));
@@ -41,16 +33,7 @@ foreach (var word in words)
         }
         continue;
     }
-    bool answered;
-    try
-    {
-        answered = host.Tap(word);
-    }
-    catch (FormatException e)
-    {
-        Console.Error.WriteLine(e.Message);
-        return 2;
-    }
+    var answered = host.Tap(word);
     Print("tap " + word, answered ? null : host.NfcEnabled ? "the app did not answer the tap" : "NFC is off: the tap is not read");
 }
 return 0;

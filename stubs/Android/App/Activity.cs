@@ -18,7 +18,7 @@ namespace Android.App
 
         public Intent Intent { get; set; }
 
-        public Application Application => Host?.Application;
+        public Application Application => Host.Application;
 
         /// <summary>Xamarin gives the Java class here; the stand-in's Intent takes the type.</summary>
         public Type Class => GetType();

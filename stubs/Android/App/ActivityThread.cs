@@ -32,7 +32,7 @@ namespace Android.App
         public bool NfcEnabled { get; set; } = true;
 
         /// <summary>How long Tap waits for the app to post its answer to the UI thread.</summary>
-        public TimeSpan TapTimeout { get; set; } = TimeSpan.FromSeconds(30);
+        private static readonly TimeSpan TapTimeout = TimeSpan.FromSeconds(30);
 
         /// <summary>
         /// The app's private folder, which it reaches as Environment.SpecialFolder.Personal (its

@@ -13,7 +13,7 @@ namespace Android.Content
     {
         public const string VibratorService = "vibrator";
 
-        /// <summary>The host that created this context (null for one made by hand).</summary>
+        /// <summary>The host that created this context.</summary>
         internal ActivityThread Host { get; set; }
 
         internal ResourceTable Table => ResourceTable.For(GetType().Assembly);

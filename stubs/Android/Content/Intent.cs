@@ -22,7 +22,6 @@ namespace Android.Content
         {
             Action = other.Action;
             ActivityType = other.ActivityType;
-            Flags = other.Flags;
             foreach (var extra in other._extras)
                 _extras[extra.Key] = extra.Value;
         }
@@ -32,11 +31,8 @@ namespace Android.Content
         /// <summary>The activity class the intent names, or null for an action-only intent.</summary>
         internal Type ActivityType { get; private set; }
 
-        internal ActivityFlags Flags { get; private set; }
-
         public Intent AddFlags(ActivityFlags flags)
         {
-            Flags |= flags;
             return this;
         }
 

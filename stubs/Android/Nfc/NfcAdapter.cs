@@ -17,8 +17,7 @@ namespace Android.Nfc
             _host = host;
         }
 
-        /// <summary>Null when the context was not made by a host (no NFC hardware).</summary>
-        public static NfcAdapter GetDefaultAdapter(Context context) => context.Host == null ? null : new NfcAdapter(context.Host);
+        public static NfcAdapter GetDefaultAdapter(Context context) => new NfcAdapter(context.Host);
 
         public bool IsEnabled => _host.NfcEnabled;
 

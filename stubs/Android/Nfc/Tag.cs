@@ -15,7 +15,7 @@ namespace Android.Nfc
             _card = card;
         }
 
-        /// <summary>A tag holding the card described by the card file (format: PLAN.md "Card files").</summary>
+        /// <summary>A tag holding the card described by the card file (format: README "Stand-ins").</summary>
         public static Tag FromCardFile(string path) => new Tag(DesfireCard.Load(path));
 
         public bool Removed { get; private set; }

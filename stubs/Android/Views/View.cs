@@ -24,6 +24,5 @@ namespace Android.Views
     {
         Visible = 0,
         Invisible = 4,
-        Gone = 8,
     }
 }

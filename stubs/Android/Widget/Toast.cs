@@ -19,7 +19,7 @@ namespace Android.Widget
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context, text);
 
-        public void Show() => _context.Host?.ShowToast(_text);
+        public void Show() => _context.Host.ShowToast(_text);
     }
 
     public enum ToastLength

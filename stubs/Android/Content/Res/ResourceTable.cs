@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Android.Views;
 using Android.Widget;
@@ -82,22 +81,18 @@ namespace Android.Content.Res
                 return strings;
             foreach (var file in Directory.GetFiles(folder, "*.xml"))
                 foreach (var element in XDocument.Load(file).Root.Elements("string"))
-                    strings[(string)element.Attribute("name")] = Regex.Replace(element.Value, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value);
+                    strings[(string)element.Attribute("name")] = element.Value;
             return strings;
         }
 
         public Stream OpenRaw(int id)
         {
-            var name = NameOrThrow("Raw", id);
-            var folder = FilePath("Resources", "raw");
-            var file = File.Exists(Path.Combine(folder, name)) ? Path.Combine(folder, name)
-                : Directory.Exists(folder) ? Directory.GetFiles(folder, name + ".*").FirstOrDefault() : null;
-            return File.OpenRead(file ?? Path.Combine(folder, name));
+            return File.OpenRead(FilePath("Resources", "raw", NameOrThrow("Raw", id)));
         }
 
         /// <summary>
         /// Loads Resources/layout/&lt;name&gt;.xml and makes one view per element with an android:id,
-        /// in document order. Elements other than TextView, Button and ImageView become plain views.
+        /// in document order: a Button, an ImageView, or else a TextView.
         /// </summary>
         public List<View> Inflate(int layoutId)
         {
@@ -109,19 +104,13 @@ namespace Android.Content.Res
                 if (idRef == null)
                     continue;
                 View view;
-                switch (element.Name.LocalName.Split('.').Last())
+                switch (element.Name.LocalName)
                 {
-                    case "TextView": view = new TextView(); break;
                     case "Button": view = new Button(); break;
                     case "ImageView": view = new ImageView(); break;
-                    default: view = new View(); break;
+                    default: view = new TextView(); break;
                 }
                 view.Id = Reference("Id", idRef);
-                switch ((string)element.Attribute(AndroidNs + "visibility"))
-                {
-                    case "invisible": view.Visibility = ViewStates.Invisible; break;
-                    case "gone": view.Visibility = ViewStates.Gone; break;
-                }
                 var text = (string)element.Attribute(AndroidNs + "text");
                 if (view is TextView textView && text != null)
                     textView.Text = text.StartsWith("@string/") ? String(text.Substring(8)) : text;
