@@ -17,7 +17,6 @@ using XSD = Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD;
 using Session = Selleno.Velrirel.Barista.Communications.Session;
 using StatusResponse = Selleno.Velrirel.Barista.Communications.StatusResponse;
 using SessionStatus = Selleno.Velrirel.Barista.Communications.SessionStatus;
-using EndSessionRequest = Selleno.Velrirel.Barista.Communications.EndSessionRequest;
 using ModifyTYP2Product = Selleno.Velrirel.Barista.Communications.ModifyTYP2Product;
 using IPEState = Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPEDirectoryEntry.IPEState;
 

@@ -338,7 +338,7 @@ namespace Selleno.Velrirel.Barista.Communications
 					session.SetStatus(SessionStatus.Errored);
 					session.LastError = "Session ended without calling EndSession";
 				}
-				Processor.EndSession(new EndSessionRequest { SessionKey = session.SessionKey });
+				Processor.EndSession(new Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.EndSessionRequest { SessionKey = session.SessionKey });
 			}
 		}
 

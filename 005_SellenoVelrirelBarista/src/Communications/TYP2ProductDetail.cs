@@ -1017,7 +1017,7 @@ namespace Selleno.Velrirel.Barista.Communications
             }
         }
         
-        public static TYP2ProductDetail FromIPE(global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2 typ2) {
+        public static TYP2ProductDetail FromIPE(Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2 typ2) {
             TYP2ProductDetail newProductDetail = new TYP2ProductDetail();
             
             newProductDetail.ExpiryDate         = typ2.SourceDirectoryEntry.ExpiryDate;
@@ -1040,7 +1040,7 @@ namespace Selleno.Velrirel.Barista.Communications
             newProductDetail.DepositCurrencyCode    = typ2.DepositCurrencyCode;
             newProductDetail.DepositVATSalesTax     = typ2.DepositVATSalesTax;
 
-            var vgData = typ2.GetCurrentValueGroupData() as global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2ValueGroupData;
+            var vgData = typ2.GetCurrentValueGroupData() as Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2ValueGroupData;
 
             if (vgData != null) {
                 newProductDetail.STRValue                = vgData.Value;
@@ -1054,7 +1054,7 @@ namespace Selleno.Velrirel.Barista.Communications
             }
 
             if (typ2.ValueGroupDataFile != null) {
-                var valueGroupExtension = typ2.ValueGroupDataFile.ValueGroupExtension as global::Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2IPEValueGroupExtension;
+                var valueGroupExtension = typ2.ValueGroupDataFile.ValueGroupExtension as Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs.IPETYP2.TYP2IPEValueGroupExtension;
 
                 if (valueGroupExtension != null) {
                     newProductDetail.CapStrategyCode            = valueGroupExtension.CapStrategyCode;
