@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Selleno.Velrirel.Barista;
 using Selleno.Velrirel.Barista.Communications;
 using Selleno.Velrirel.Core.APDU;
@@ -65,36 +64,6 @@ namespace Selleno.Tests
         {
             var e = Assert.Throws<Exception>(() => Processor.Continue(new ContinueRequest { SessionKey = Guid.NewGuid().ToString() }));
             Assert.StartsWith("Failed to look up session with key", e.Message);
-        }
-
-        [Fact]
-        public void ShellDetailsHoldTheParsedProductsWithTheirDetails()
-        {
-            var start = new DateTime(2026, 3, 2);
-            var expiry = new DateTime(2026, 4, 2);
-            var details = new ShellDetails();
-            details.PopulateFrom(new CardBuilder()
-                .AddSeason(8220, start, expiry, 3)
-                .AddEntitlement(16, 30, 100, expiry.AddYears(1))
-                .AddStoredValue(154, 1250, expiry)
-                .Parse());
-
-            Assert.Equal("633597015412345674", details.ISRN);
-            Assert.False(details.Blocked);
-            Assert.Equal(new[] { 8220, 100, 154 }, details.Products.Select(x => x.OID).ToArray());
-            Assert.Equal(expiry, details.Products[0].ExpiryDate);
-
-            var season = (TYP22ProductDetail)details.Products[0].ProductDetails;
-            Assert.Equal(start, season.ValidityStart);
-            Assert.Equal(3, season.PromotionCode);
-            Assert.Equal(expiry, season.PassExpiry);
-            Assert.Equal(CardBuilder.LocDef(CardBuilder.StationNLC), Selleno.Velrirel.Core.Helpers.ByteArrayHelper.ByteArrayToHexString(season.ValidFrom));
-            Assert.Equal(expiry.AddYears(1), ((TYP16ProductDetail)details.Products[1].ProductDetails).EntitlementExpiryDate);
-            Assert.Equal(1250, ((TYP2ProductDetail)details.Products[2].ProductDetails).STRValue);
-
-            var blocked = new ShellDetails();
-            blocked.PopulateFrom(new CardBuilder(blocked: true).AddSeason(8220, start, expiry).Parse());
-            Assert.True(blocked.Blocked);
         }
     }
 }

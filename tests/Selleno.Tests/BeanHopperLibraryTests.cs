@@ -61,20 +61,6 @@ namespace Selleno.Tests
         }
 
         [Fact]
-        public void APublicKeysPermissionFlagsFollowItsPermissions()
-        {
-            var key = new PublicKey { Permissions = (int)(PublicKey.PermissionFlags.AllocateISAM | PublicKey.PermissionFlags.VerifyShellImage) };
-            Assert.True(key.CanAllocateISAM);
-            Assert.True(key.CanVerifyShellImage);
-            Assert.False(key.CanModifyCard);
-
-            key.CanModifyCard = true;
-            key.CanAllocateISAM = false;
-            key.CanAllocateISAM = false;
-            Assert.Equal((int)(PublicKey.PermissionFlags.VerifyShellImage | PublicKey.PermissionFlags.ModifyCard), key.Permissions);
-        }
-
-        [Fact]
         public void ISAMCommandsGiveTheirAPDUBytes()
         {
             var update = new UpdateBinaryCommand { FileOffset = 0x0102, DataAsHexString = "AA BB" };

@@ -175,14 +175,11 @@ namespace Selleno.Tests
         }
 
         /// <summary>
-        /// The card as a stand-in DESFire card file, with or without the ITSO application.
+        /// The card as a stand-in DESFire card file.
         /// </summary>
-        public string ToCardFile(string uid = "04A1B2C3D4E5F6", bool withItsoApplication = true)
+        public string ToCardFile(string uid = "04A1B2C3D4E5F6")
         {
             var sb = new StringBuilder("uid " + uid + "\n");
-            if (!withItsoApplication)
-                return sb.ToString();
-
             sb.Append("app 1602A0\n");
             sb.Append("file 0F " + ShellBytes.ByteArrayToHexString() + "\n");
             sb.Append("file 00 " + DirectoryBytes.ByteArrayToHexString() + "\n");

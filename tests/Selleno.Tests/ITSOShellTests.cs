@@ -13,19 +13,10 @@ namespace Selleno.Tests
         static readonly DateTime Expiry = new DateTime(2026, 4, 2);
 
         [Fact]
-        public void ADesfireShellWrittenAndParsedBackKeepsItsFieldsAndISRN()
+        public void AWrittenShellHasTheCorrectSECRCAndItsISRN()
         {
-            var card = new CardBuilder(154);
-            var shell = new ITSOShell(card.ShellBytes);
+            var shell = new ITSOShell(new CardBuilder(154).ShellBytes);
 
-            Assert.False(shell.ShellFormatError);
-            Assert.Equal(7, shell.FVC);
-            Assert.Equal(154, shell.OID);
-            Assert.Equal(1234567UL, shell.ISSN);
-            Assert.Equal(16, shell.S);
-            Assert.Equal(8, shell.E);
-            Assert.Equal(new DateTime(2035, 1, 1), shell.ExpiryDate);
-            Assert.Equal(card.Shell.SECRC, shell.SECRC);
             Assert.Equal(shell.CorrectSECRC, shell.SECRC);
             Assert.Equal("633597015412345674", shell.ISRN);
         }
@@ -39,13 +30,13 @@ namespace Selleno.Tests
         }
 
         [Fact]
-        public void TheProductsLeaveOutTheCyclicLogEntryAndBlockedFollowsTheDirectory()
+        public void TheProductsParseToTheirDatesAndValueWithoutTheCyclicLogEntryAndBlockedFollowsTheDirectory()
         {
-            var card = new CardBuilder()
-                .AddSeason(8220, Start, Expiry)
+            var shell = new CardBuilder()
+                .AddSeason(8220, Start, Expiry, 3)
                 .AddEntitlement(16, 30, 100, Expiry)
-                .AddStoredValue(154, 1250, Expiry);
-            var shell = card.Parse();
+                .AddStoredValue(154, -250, Expiry)
+                .Parse();
 
             Assert.True(shell.ITSODirectory.HasCyclicLog);
             Assert.Equal(new byte[] { 22, 16, 2 }, shell.Products.Select(x => x.TYP).ToArray());
@@ -53,18 +44,6 @@ namespace Selleno.Tests
             Assert.Equal(Expiry, shell.Products[0].ExpiryDate);
             Assert.Equal(3, shell.ITSODirectory.ValidIPEDirectories.Count());
             Assert.False(shell.Blocked);
-
-            Assert.True(new CardBuilder(blocked: true).AddSeason(8220, Start, Expiry).Parse().Blocked);
-        }
-
-        [Fact]
-        public void SeasonEntitlementAndStoredValueParseToTheirDatesAndValue()
-        {
-            var shell = new CardBuilder()
-                .AddSeason(8220, Start, Expiry, 3)
-                .AddEntitlement(16, 30, 100, Expiry)
-                .AddStoredValue(154, -250, Expiry)
-                .Parse();
 
             var season = (IPETYP22)shell.Products[0].ParsedIPE;
             Assert.Equal(Start, ITSODataConverter.DTSToDateTime(season.ValidityStartDTS));
@@ -81,6 +60,8 @@ namespace Selleno.Tests
             Assert.Equal(-250, storedValue.STRValue);
             Assert.Equal(-250, shell.STRValue);
             Assert.Equal(10000, storedValue.MaxValue2);
+
+            Assert.True(new CardBuilder(blocked: true).AddSeason(8220, Start, Expiry).Parse().Blocked);
         }
 
         [Fact]

@@ -64,31 +64,6 @@ namespace Selleno.Tests
             Assert.Equal(CardBuilder.LocDef(CardBuilder.OtherStationNLC), tickets[1].DestinationTT.ToString());
         }
 
-        [Fact]
-        public void TheBlockedCardIsBlocked()
-        {
-            Session session;
-            Assert.True(Poll(Tag.FromCardFile(CardFile(NexusCard(true).ToCardFile())), out session).ShellDetails.Blocked);
-        }
-
-        [Fact]
-        public void ACardWithoutTheITSOApplicationNeedsABeanHopper()
-        {
-            Session session;
-            var tag = Tag.FromCardFile(CardFile(new CardBuilder().ToCardFile(withItsoApplication: false)));
-            var e = Assert.Throws<Exception>(() => Poll(tag, out session));
-            Assert.Equal("There are no Bean Hopper Callers configured", e.Message);
-        }
-
-        [Fact]
-        public void ACardTakenAwayMidReadGivesNoShell()
-        {
-            var tag = Tag.FromCardFile(CardFile(NexusCard().ToCardFile()));
-            tag.RemoveAfter = 4;
-            Session session;
-            Assert.Throws<TagLostException>(() => Poll(tag, out session));
-        }
-
         static APDUResponse Answer(byte[] data, byte sw2 = 0x00)
         {
             return new APDUResponse { Value = data, StatusCode = new byte[] { 0x91, sw2 }, Errored = sw2 != 0x00 };

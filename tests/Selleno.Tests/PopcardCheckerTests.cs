@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Android.App;
+using Android.Nfc;
 using Selleno.Android.Xamarin.PopcardChecker;
 using Selleno.Android.Xamarin.PopcardChecker.Activities;
 using Xunit;
@@ -14,6 +15,7 @@ namespace Selleno.Tests
     public class PopcardCheckerTests
     {
         static readonly DateTime Today = PollForCardTests.Today;
+        const string NotRecognised = "The Pop card checker does not recognise your card.\nPlease try again.";
 
         public static string NewDataDirectory()
         {
@@ -107,11 +109,20 @@ namespace Selleno.Tests
         public void CardsOfOtherOperatorsAndWithoutITSOAreNotRecognised()
         {
             var host = Start();
-            const string notRecognised = "The Pop card checker does not recognise your card.\nPlease try again.";
-            Assert.Equal(notRecognised, Tap(host, new CardBuilder(200).AddSeason(4321, Today, Today.AddMonths(1))));
+            Assert.Equal(NotRecognised, Tap(host, new CardBuilder(200).AddSeason(4321, Today, Today.AddMonths(1))));
 
             Assert.True(host.Tap(PollForCardTests.CardFile("uid 04A1B2C3D4E5FA\napp 0000F1\nfile 00 0102\n")));
-            Assert.Equal(notRecognised, host.Screen());
+            Assert.Equal(NotRecognised, host.Screen());
+        }
+
+        [Fact]
+        public void ACardTakenAwayMidReadIsNotRecognised()
+        {
+            var host = Start();
+            var tag = Tag.FromCardFile(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
+            tag.RemoveAfter = 4;
+            Assert.True(host.Tap(tag));
+            Assert.Equal(NotRecognised, host.Screen());
         }
 
         [Fact]
