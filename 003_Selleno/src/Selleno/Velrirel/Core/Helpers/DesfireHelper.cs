@@ -162,14 +162,14 @@ namespace Selleno.Velrirel.Core.Helpers
                 byte[] roll_IV = new byte[8];
 
                 //A hack to execute a protected function
-                DESCryptoServiceProvider prov = tdes as DESCryptoServiceProvider;
+                DES prov = tdes;
 
-                // NewEncryptor(cspKey, _mode, _iv, _feedBackSizeValue, CryptoAPITransformMode.Encrypt)
-                MethodInfo info = prov.GetType().GetMethod("_NewEncryptor", BindingFlags.Instance | BindingFlags.NonPublic);
+                // CreateTransformCore(mode, padding, key, iv, blockSize, feedbackSize, paddingSize, encrypting) skips the weak key check
+                MethodInfo info = prov.GetType().GetMethod("CreateTransformCore", BindingFlags.Static | BindingFlags.NonPublic);
 
-                object[] parameters = { IV, prov.Mode, roll_IV, prov.FeedbackSize, 1 };
+                object[] parameters = { prov.Mode, prov.Padding, IV, roll_IV, 8, prov.FeedbackSize / 8, 8, false };
 
-                ICryptoTransform trans = info.Invoke(prov, parameters) as ICryptoTransform;
+                ICryptoTransform trans = info.Invoke(null, parameters) as ICryptoTransform;
 
                 byte[] temp_data = new byte[8];
                 int offset = 0;
@@ -343,16 +343,16 @@ namespace Selleno.Velrirel.Core.Helpers
                 byte[] roll_IV = new byte[8];
 
                 //A hack to execute a protected function
-                DESCryptoServiceProvider prov = tdes as DESCryptoServiceProvider;
+                DES prov = tdes;
 
                 prov.Mode = CipherMode.CBC;
 
-                // NewEncryptor(cspKey, _mode, _iv, _feedBackSizeValue, CryptoAPITransformMode.Encrypt)
-                MethodInfo info = prov.GetType().GetMethod("_NewEncryptor", BindingFlags.Instance | BindingFlags.NonPublic);
+                // CreateTransformCore(mode, padding, key, iv, blockSize, feedbackSize, paddingSize, encrypting) skips the weak key check
+                MethodInfo info = prov.GetType().GetMethod("CreateTransformCore", BindingFlags.Static | BindingFlags.NonPublic);
 
-                object[] parameters = { IV, prov.Mode, roll_IV, prov.FeedbackSize, 0 };
+                object[] parameters = { prov.Mode, prov.Padding, IV, roll_IV, 8, prov.FeedbackSize / 8, 8, true };
 
-                ICryptoTransform trans = info.Invoke(prov, parameters) as ICryptoTransform;
+                ICryptoTransform trans = info.Invoke(null, parameters) as ICryptoTransform;
 
                 byte[] temp_data = new byte[8];
                 int offset = 0;
