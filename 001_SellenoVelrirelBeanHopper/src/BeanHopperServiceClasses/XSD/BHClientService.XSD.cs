@@ -172,7 +172,6 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD {
         
         public ModifyShellImageRequest() {
             this.shellImageField = new ShellImage();
-            this.setShellStatusField = new SetShellStatus();
             this.fulfilProductOrderField = new System.Collections.Generic.List<int>();
             this.modifyProductsField = new System.Collections.Generic.List<ModifyProduct>();
             this.createProductsField = new System.Collections.Generic.List<CreateProduct>();

@@ -11,7 +11,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
     public class CreateTYP29Product : CreateProduct { }
 
     public class ModifyProductStatus : ModifyProduct { }
-    public class ModifyTYP2Product : ModifyProduct { }
+    public class ModifyTYP2Product : ModifyProduct { public Selleno.Velrirel.Barista.Communications.TYP2ProductDetail TYP2ProductDetail { get; set; } }
     public class ModifyTYP14Product : ModifyProduct { }
     public class ModifyTYP16Product : ModifyProduct { }
     public class ModifyTYP22Product : ModifyProduct { }
