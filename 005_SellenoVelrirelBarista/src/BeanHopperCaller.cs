@@ -95,6 +95,11 @@ namespace Selleno.Velrirel.Barista
             return Call<ModifyShellImageResponse>("ModifyShellImage", request);
         }
 
+        public CreateShellResponse CreateShell(CreateShellRequest request)
+        {
+            return Call<CreateShellResponse>("CreateShell", request);
+        }
+
         public AllocateISAMResponse AllocateISAM(AllocateISAMRequest request)
         {
             return Call<AllocateISAMResponse>("AllocateISAM", request);
