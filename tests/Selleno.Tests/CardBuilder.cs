@@ -71,6 +71,9 @@ namespace Selleno.Tests
             entry.State = IPEDirectoryEntry.IPEState.Active;
             entry.ExpiryDate = expiry;
             Directory.SectorChainTables[_products] = 15;
+            // each product named by its own ISAM sequence number, as Barista names it to BeanHopper
+            ipe.ISAMID = 0x00A1B2C3;
+            ipe.ISAMS = (uint)_products + 1;
             Files[(byte)(14 - _products)] = ipe.ToByteArray();
             _products++;
             return this;
