@@ -63,7 +63,7 @@ ISelfSerializing Answer(ISelfSerializing result)
 ModifyCardRequest Change(PollForCardResponse poll)
 {
     var request = new ModifyCardRequest { SessionKey = poll.SessionKey };
-    var storedValue = (byte)poll.ShellDetails.Products.FindIndex(x => x.TYP == 2);
+    byte StoredValue() => Indexes(poll)[poll.ShellDetails.Products.FindIndex(x => x.TYP == 2)];
     DateTime Date(string text) => DateTime.ParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture);
     switch (words[0])
     {
@@ -72,10 +72,10 @@ ModifyCardRequest Change(PollForCardResponse poll)
             request.SetShellStatus = new SetShellStatus { Blocked = words[0] == "block" };
             break;
         case "topup":
-            request.ModifyProducts.Add(new ModifySTRValue { ProductIndex = storedValue, IncrementSTRValue = uint.Parse(words[1]) });
+            request.ModifyProducts.Add(new ModifySTRValue { ProductIndex = StoredValue(), IncrementSTRValue = uint.Parse(words[1]) });
             break;
         case "deduct":
-            request.ModifyProducts.Add(new ModifySTRValue { ProductIndex = storedValue, DecrementSTRValue = uint.Parse(words[1]) });
+            request.ModifyProducts.Add(new ModifySTRValue { ProductIndex = StoredValue(), DecrementSTRValue = uint.Parse(words[1]) });
             break;
         case "delete":
             request.DeleteProducts.Add(new ProductId { ProductIndex = byte.Parse(words[1]) });
@@ -93,6 +93,13 @@ ModifyCardRequest Change(PollForCardResponse poll)
     return request;
 }
 
+// The directory index of each product shown, which ModifyCardRequest names products by
+byte[] Indexes(PollForCardResponse poll)
+{
+    var session = StatusResponse.Current.Sessions.First(x => x.SessionKey == poll.SessionKey);
+    return session.ParsedShell.Products.Where(x => x.ParsedIPE != null).Select(x => x.DirectoryIndex).ToArray();
+}
+
 void Print(ISelfSerializing result)
 {
     if (result is ResponseRequiringContinue torn)
@@ -107,7 +114,7 @@ void Print(ISelfSerializing result)
     {
         var product = shell.Products[i];
         var value = product.ProductDetails is TYP2ProductDetail typ2 ? $", value {typ2.STRValue / 100m:0.00}" : "";
-        Console.WriteLine($"Product {i}: OID {product.OID}, TYP {product.TYP}, PTYP {product.PTYP}, expires {product.ExpiryDate:yyyy-MM-dd}{value}");
+        Console.WriteLine($"Product {Indexes(poll)[i]}: OID {product.OID}, TYP {product.TYP}, PTYP {product.PTYP}, expires {product.ExpiryDate:yyyy-MM-dd}{value}");
     }
     foreach (var error in poll.Errors)
         Console.WriteLine("Error: " + error);

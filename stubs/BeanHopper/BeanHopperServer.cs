@@ -430,7 +430,7 @@ namespace BeanHopperStandIn
                 Files = cmd.CreateDefaultFiles()
             };
             if (!string.IsNullOrEmpty(request.MCRN))
-                shell.MCRNString = request.MCRN;
+                shell.MCRNString = request.MCRN.Replace(" ", "");
             shell.CalculateSECRC();
             var directory = new ITSODirectory(shell) { DIRBitMap = 0x02, DIRFormatRevision = 1, DIRS = 1, SectorChainTables = new byte[shell.S - 3] };
             // the last entry is the cyclic log's

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -14,101 +16,245 @@ namespace Selleno.Tests
 {
     /// <summary>
     /// Barista's jobs that need a BeanHopper, against the stand-in BeanHopper started here on a
-    /// free localhost port. No BeanHopper stays registered after a test.
+    /// free localhost port, on the stand-in card through CardAndroid. No BeanHopper stays
+    /// registered after a test.
     /// </summary>
     public class BeanHopperTests
     {
+        const string Nexus = "633597015412345674";
         const string Media = "media 7 633597 154 2000000 10\n";
-        const string AllProducts = "product 8220 22 1\nproduct 8313 2 0\nproduct * 16 30\n";
+        const string AllProducts = Media + "product 8220 22 1\nproduct 8313 2 0\nproduct * 16 30\n";
 
-        static BeanHopperServer StartBeanHopper(string settings)
+        static void WithBeanHopper(string settings, Action test)
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             var address = "http://localhost:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
             free.Stop();
-            var server = new BeanHopperServer();
-            server.Start(address, PollForCardTests.CardFile(settings));
-            StatusResponse.Current.AddBeanHopperEntry(address);
-            BeanHopperCaller.Current.GetStatus();
-            return server;
+            try
+            {
+                using (var server = new BeanHopperServer())
+                {
+                    server.Start(address, PollForCardTests.CardFile(settings));
+                    StatusResponse.Current.AddBeanHopperEntry(address);
+                    BeanHopperCaller.Current.GetStatus();
+                    if (!StatusResponse.Current.LocalCardReaders.Contains(CardAndroid.StaticInstance))
+                        StatusResponse.Current.LocalCardReaders.Add(CardAndroid.StaticInstance);
+                    test();
+                }
+            }
+            finally
+            {
+                StatusResponse.Current.GetBeanHopperCallers(true);
+            }
         }
 
-        static CardAndroid TapNexusCard()
+        /// <summary>Puts the card of the card file on the reader, as a new tap.</summary>
+        static string Tap(string cardFile)
         {
-            var reader = CardAndroid.StaticInstance;
-            reader.AttachToTag(Tag.FromCardFile(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile())));
-            return reader;
+            CardAndroid.StaticInstance.AttachToTag(Tag.FromCardFile(cardFile));
+            return cardFile;
+        }
+
+        /// <summary>
+        /// Reads the Nexus card with verification, makes the change, and reads the card file again.
+        /// </summary>
+        static XSD.ISelfSerializing Change(Action<ModifyCardRequest> change, out PollForCardResponse readBack, Action<string> beforeChange = null)
+        {
+            var card = Tap(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
+            var request = new ModifyCardRequest { SessionKey = Processor.PollForCard("", false).SessionKey };
+            change(request);
+            if (beforeChange != null)
+                beforeChange(card);
+            var response = Processor.ModifyCard(request);
+            Tap(card);
+            readBack = Processor.PollForCard("", true);
+            return response;
+        }
+
+        static int[] OIDs(PollForCardResponse response)
+        {
+            return response.ShellDetails.Products.Select(x => x.OID).ToArray();
         }
 
         [Fact]
         public void AVerifiedReadReportsAProductTheBeanHopperDoesNotServe()
         {
-            try
+            WithBeanHopper(Media + "product 8220 22 1\nproduct * 16 30\n", () =>
             {
-                using (StartBeanHopper(Media + "product 8220 22 1\nproduct * 16 30\n"))
-                {
-                    if (!StatusResponse.Current.LocalCardReaders.Contains(CardAndroid.StaticInstance))
-                        StatusResponse.Current.LocalCardReaders.Add(CardAndroid.StaticInstance);
-                    TapNexusCard();
+                Tap(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
+                var response = Processor.PollForCard("", false);
 
-                    var response = Processor.PollForCard("", false);
-                    Processor.EndSession(new XSD.EndSessionRequest { SessionKey = response.SessionKey });
-
-                    Assert.Empty(response.Errors);
-                    Assert.Equal(new[] { 8220, 100, 8313 }, response.ShellDetails.Products.Select(x => x.OID).ToArray());
-                    Assert.Equal(new[] { "Product 2 (OID 8313, TYP 2, PTYP 0) is not served by this BeanHopper" }, response.ChangesList.Select(x => x.Error).ToArray());
-                }
-            }
-            finally
-            {
-                StatusResponse.Current.GetBeanHopperCallers(true);
-            }
+                Assert.Empty(response.Errors);
+                Assert.Equal(new[] { 8220, 100, 8313 }, OIDs(response));
+                Assert.Equal(new[] { "Product 2 (OID 8313, TYP 2, PTYP 0) is not served by this BeanHopper" }, response.ChangesList.Select(x => x.Error).ToArray());
+            });
         }
 
         [Fact]
-        public void ARemoteClientReadsACardThroughContinue()
+        public void AHotlistedCardIsBlockedOnTheCardWhenItIsRead()
         {
-            try
+            WithBeanHopper(AllProducts + "hotlist " + Nexus + "\n", () =>
             {
-                using (StartBeanHopper(Media + AllProducts))
+                var card = Tap(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
+                var response = Processor.PollForCard("", false);
+                Tap(card);
+
+                Assert.True(response.ShellDetails.Blocked);
+                Assert.True(Processor.PollForCard("", true).ShellDetails.Blocked);
+            });
+        }
+
+        [Fact]
+        public void ABlockIsWrittenToTheCard()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                PollForCardResponse readBack;
+                var response = (PollForCardResponse)Change(x => x.SetShellStatus = new XSD.SetShellStatus { Blocked = true }, out readBack);
+
+                Assert.Empty(response.Errors);
+                Assert.True(response.ShellDetails.Blocked);
+                Assert.True(readBack.ShellDetails.Blocked);
+                Assert.Equal(new[] { 8220, 100, 8313 }, OIDs(readBack));
+            });
+        }
+
+        [Fact]
+        public void AStoredValueTopUpIsWrittenToTheCard()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                PollForCardResponse readBack;
+                Change(x => x.ModifyProducts.Add(new ModifySTRValue { ProductIndex = 2, IncrementSTRValue = 200 }), out readBack);
+
+                Assert.False(readBack.ShellDetails.Blocked);
+                Assert.Equal(1450, ((TYP2ProductDetail)readBack.ShellDetails.Products[2].ProductDetails).STRValue);
+            });
+        }
+
+        [Fact]
+        public void ADeletedProductIsGoneFromTheCard()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                PollForCardResponse readBack;
+                Change(x => x.DeleteProducts.Add(new ProductId { ProductIndex = 1 }), out readBack);
+
+                Assert.Equal(new[] { 8220, 8313 }, OIDs(readBack));
+            });
+        }
+
+        [Fact]
+        public void AnAddedProductIsOnTheCard()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                PollForCardResponse readBack;
+                var expiry = PollForCardTests.Today.AddMonths(6);
+                Change(x => x.CreateProducts.Add(new CreateProduct { OID = 8220, TYP = 22, PTYP = 1, ExpiryDate = expiry }), out readBack);
+
+                Assert.Equal(new[] { 8220, 100, 8313, 8220 }, OIDs(readBack));
+                Assert.Equal(expiry, readBack.ShellDetails.Products[3].ExpiryDate);
+            });
+        }
+
+        [Fact]
+        public void AWriteTheCardRefusesAsksForTheCardAgain()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                PollForCardResponse readBack;
+                // the card presented for the change has lost its stored value file
+                var response = Change(x => x.ModifyProducts.Add(new ModifySTRValue { ProductIndex = 2, IncrementSTRValue = 200 }), out readBack,
+                    card => Tap(PollForCardTests.CardFile(string.Join("\n", File.ReadAllLines(card).Where(l => !l.StartsWith("file 0C"))))));
+
+                Assert.Equal(Nexus, Assert.IsType<ResponseRequiringContinue>(response).RequiredMediaISRN);
+            });
+        }
+
+        [Fact]
+        public void ARemoteClientReadsAndChangesACardThroughContinue()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                // the test is the remote client: it applies Barista's APDUs to its card
+                var card = Tap(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
+                var reader = CardAndroid.StaticInstance;
+                reader.Connect("", SHARE.Shared, PROTOCOL.Any);
+                Func<XSD.ISelfSerializing, XSD.ISelfSerializing> answer = result =>
                 {
-                    // the test is the remote client: it applies Barista's APDUs to its card
-                    var reader = TapNexusCard();
-                    reader.Connect("", SHARE.Shared, PROTOCOL.Any);
-                    var result = Processor.IdentifyITSOShell(new IdentifyCardRequest
-                    {
-                        APDUSet = APDUSet.Initial_DF_Min,
-                        APDUResponses = Processor.ApplyAPDUs(reader, InitialAPDULists.DesfireMinimal.APDUCommands)
-                    });
-                    while (result is ResponseRequiringContinue)
-                    {
-                        var next = (ResponseRequiringContinue)result;
+                    for (var next = result as ResponseRequiringContinue; next != null; next = result as ResponseRequiringContinue)
                         result = Processor.Continue(new ContinueRequest { SessionKey = next.SessionKey, APDUResponses = Processor.ApplyAPDUs(reader, next.APDUCommands) });
-                    }
-                    var response = Assert.IsType<PollForCardResponse>(result);
-                    Processor.EndSession(new XSD.EndSessionRequest { SessionKey = response.SessionKey });
+                    return result;
+                };
+                var read = Assert.IsType<PollForCardResponse>(answer(Processor.IdentifyITSOShell(new IdentifyCardRequest
+                {
+                    APDUSet = APDUSet.Initial_DF_Min,
+                    APDUResponses = Processor.ApplyAPDUs(reader, InitialAPDULists.DesfireMinimal.APDUCommands)
+                })));
+                var changed = answer(Processor.ModifyCard(new ModifyCardRequest { SessionKey = read.SessionKey, SetShellStatus = new XSD.SetShellStatus { Blocked = true } }));
+                Processor.EndSession(new XSD.EndSessionRequest { SessionKey = read.SessionKey });
+                Tap(card);
 
-                    Assert.Empty(response.Errors);
-                    Assert.Empty(response.ChangesList);
-                    Assert.NotNull(response.BeanHopperSessionKey);
-                    Assert.Equal("633597015412345674", response.ShellDetails.ISRN);
-                    Assert.Equal(new[] { 8220, 100, 8313 }, response.ShellDetails.Products.Select(x => x.OID).ToArray());
-                    Assert.Equal(1250, ((TYP2ProductDetail)response.ShellDetails.Products[2].ProductDetails).STRValue);
-                }
-            }
-            finally
-            {
-                StatusResponse.Current.GetBeanHopperCallers(true);
-            }
+                Assert.Empty(read.Errors);
+                Assert.NotNull(read.BeanHopperSessionKey);
+                Assert.Equal(Nexus, read.ShellDetails.ISRN);
+                Assert.Equal(new[] { 8220, 100, 8313 }, OIDs(read));
+                Assert.True(Assert.IsType<PollForCardResponse>(changed).ShellDetails.Blocked);
+                Assert.True(Processor.PollForCard("", true).ShellDetails.Blocked);
+            });
         }
 
         [Fact]
-        public void AStoredValueChangeKeepsItsValueOnTheWayToTheBeanHopper()
+        public void AShellCreatedOnABlankCardReadsBackAsThatShell()
         {
-            var change = new ModifyTYP2Product { ProductIndex = 2, TYP2ProductDetail = new TYP2ProductDetail { STRValue = 1450 } };
-            var sent = (XSD.ModifyTYP2Product)XSD.EntityBase<XSD.ModifyProduct>.Deserialize(change.Serialize());
-            Assert.Equal(1450, sent.TYP2ProductDetail.STRValue);
+            WithBeanHopper(AllProducts, () =>
+            {
+                var card = Tap(PollForCardTests.CardFile("uid 04A1B2C3D4E5F8\n"));
+                var blank = Processor.PollForCard("", false);
+                var shell = blank.ShellDetails.CardCapabilities.CreatableShells.Single();
+                var response = (PollForCardResponse)Processor.ModifyCard(new ModifyCardRequest
+                {
+                    SessionKey = blank.SessionKey,
+                    CreateShellOID = shell.OID,
+                    CreateShellMCRN = "1234 5674",
+                    CreateShellExpiryDate = PollForCardTests.Today.AddYears(5)
+                });
+                var session = StatusResponse.Current.Sessions.First(x => x.SessionKey == blank.SessionKey);
+                Tap(card);
+                var readBack = Processor.PollForCard("", true);
+
+                Assert.True(blank.ShellDetails.Blank);
+                Assert.Equal(154, shell.OID);
+                Assert.Empty(response.Errors);
+                Assert.Equal("633597015420000006", response.ShellDetails.ISRN);
+                Assert.False(readBack.ShellDetails.Blank);
+                Assert.Equal(response.ShellDetails.ISRN, readBack.ShellDetails.ISRN);
+                Assert.Equal("12345674", StatusResponse.Current.Sessions.First(x => x.SessionKey == readBack.SessionKey).ParsedShell.MCRNString);
+                // the application key is now the BeanHopper's write key
+                Assert.Contains("key 00 " + Convert.ToHexString(session.CreateShellResponse.WriteKey), File.ReadAllLines(card));
+            });
+        }
+
+        [Fact]
+        public void AShellIsRefusedForAPastExpiryOrAWrongMCRNBeforeTheCardIsTouched()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                var card = Tap(PollForCardTests.CardFile("uid 04A1B2C3D4E5F8\n"));
+                var key = Processor.PollForCard("", false).SessionKey;
+                Func<string, DateTime, string> refusal = (mcrn, expiry) => ((PollForCardResponse)Processor.ModifyCard(new ModifyCardRequest
+                {
+                    SessionKey = key, CreateShellOID = 154, CreateShellMCRN = mcrn, CreateShellExpiryDate = expiry
+                })).Errors.Single();
+                var future = PollForCardTests.Today.AddYears(5);
+
+                Assert.Equal("The shell expiry must be in the future", refusal("12345674", PollForCardTests.Today.AddDays(-1)));
+                Assert.Equal("The specified MCRN has an incorrect character: A", refusal("1234A674", future));
+                Assert.EndsWith("The MCRN with the correct check digit is 12345674", refusal("12345675", future));
+                Assert.Equal(new[] { "uid 04A1B2C3D4E5F8" }, File.ReadAllLines(card));
+            });
         }
     }
 }

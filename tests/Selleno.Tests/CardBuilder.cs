@@ -178,7 +178,8 @@ namespace Selleno.Tests
         }
 
         /// <summary>
-        /// The card as a stand-in DESFire card file.
+        /// The card as a stand-in DESFire card file, with the files the DESFire processor makes for
+        /// a shell: a 128 byte file for each IPE sector, used or not.
         /// </summary>
         public string ToCardFile(string uid = "04A1B2C3D4E5F6")
         {
@@ -187,8 +188,8 @@ namespace Selleno.Tests
             sb.Append("file 0F " + ShellBytes.ByteArrayToHexString() + "\n");
             sb.Append("file 00 " + DirectoryBytes.ByteArrayToHexString() + "\n");
             sb.Append("file 01 " + CyclicLog.ByteArrayToHexString() + "\n");
-            foreach (var file in Files.OrderByDescending(x => x.Key))
-                sb.Append("file " + file.Key.ToString("X2") + " " + file.Value.ByteArrayToHexString() + "\n");
+            for (byte file = 14; file > 1; file--)
+                sb.Append("file " + file.ToString("X2") + " " + ByteArrayHelper.PadArray(Files.GetValueOrDefault(file), 128, '\0', false).ByteArrayToHexString() + "\n");
             return sb.ToString();
         }
     }
