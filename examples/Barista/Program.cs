@@ -109,12 +109,13 @@ void Print(ISelfSerializing result)
     }
     var poll = (PollForCardResponse)result;
     var shell = poll.ShellDetails;
+    var indexes = shell.Products.Count > 0 ? Indexes(poll) : null;
     Console.WriteLine(shell.Blank ? "Blank card" : $"ISRN {shell.ISRN}{(shell.Blocked ? ", blocked" : "")}");
     for (var i = 0; i < shell.Products.Count; i++)
     {
         var product = shell.Products[i];
         var value = product.ProductDetails is TYP2ProductDetail typ2 ? $", value {typ2.STRValue / 100m:0.00}" : "";
-        Console.WriteLine($"Product {Indexes(poll)[i]}: OID {product.OID}, TYP {product.TYP}, PTYP {product.PTYP}, expires {product.ExpiryDate:yyyy-MM-dd}{value}");
+        Console.WriteLine($"Product {indexes[i]}: OID {product.OID}, TYP {product.TYP}, PTYP {product.PTYP}, expires {product.ExpiryDate:yyyy-MM-dd}{value}");
     }
     foreach (var error in poll.Errors)
         Console.WriteLine("Error: " + error);

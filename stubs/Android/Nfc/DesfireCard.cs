@@ -122,8 +122,8 @@ namespace Android.Nfc
                         return Status(0x7E);
                     if (_selected == null || !_selected.Files.TryGetValue(data[0], out var file))
                         return Status(0xF0);
-                    var offset = data[1] | data[2] << 8 | data[3] << 16;
-                    var length = data[4] | data[5] << 8 | data[6] << 16;
+                    var offset = Int24(data, 1);
+                    var length = Int24(data, 4);
                     if (offset > file.Length || offset + length > file.Length)
                         return Status(0xBE);
                     var answer = file.Skip(offset).Take(length == 0 ? file.Length - offset : length).ToArray();
@@ -150,7 +150,7 @@ namespace Android.Nfc
                         return Status(0x9D);
                     if (_selected.Files.ContainsKey(data[0]))
                         return Status(0xDE);
-                    _selected.Files.Add(data[0], new byte[data[4] | data[5] << 8 | data[6] << 16]);
+                    _selected.Files.Add(data[0], new byte[Int24(data, 4)]);
                     return Save();
                 case 0x0A:
                     return data.Length != 1 ? Status(0x7E) : Authenticate(data[0]);
@@ -176,8 +176,8 @@ namespace Android.Nfc
                 return Status(0x7E);
             if (_selected == null || !_selected.Files.TryGetValue(header[0], out var file))
                 return Status(0xF0);
-            var offset = header[1] | header[2] << 8 | header[3] << 16;
-            var length = header[4] | header[5] << 8 | header[6] << 16;
+            var offset = Int24(header, 1);
+            var length = Int24(header, 4);
             if (offset + length > file.Length)
                 return Status(0xBE);
             var received = new List<byte>();
@@ -255,6 +255,9 @@ namespace Android.Nfc
             File.WriteAllLines(_path, lines);
             return Status(0x00);
         }
+
+        /// <summary>The 3 byte little-endian number at that place in the command data.</summary>
+        private static int Int24(byte[] data, int at) => data[at] | data[at + 1] << 8 | data[at + 2] << 16;
 
         private static byte[] Status(byte sw2) => new byte[] { 0x91, sw2 };
 
