@@ -1,7 +1,8 @@
 // Stand-in for the BeanHopper server (not the real server): answers the calls Barista's
 // BeanHopperCaller posts (CompressedXML to <address>/<call>) from one settings file, computing
-// each answer from the request with the ITSO shell classes. DESFire (CMD 7) images only; it
-// checks no seals and holds no keys.
+// each answer from the request with the ITSO shell classes. It changes DESFire (CMD 7) images
+// and verifies Mifare 4K (CMD 3) and Ultralight (CMD 4) ones too; it checks no seals and holds no
+// keys.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,6 +46,7 @@ namespace BeanHopperStandIn
         readonly HashSet<string> _hotlist = new HashSet<string>();
         readonly HashSet<string> _newShellSessions = new HashSet<string>();
         readonly Dictionary<string, ModifyShellImageResponse> _lastModify = new Dictionary<string, ModifyShellImageResponse>();
+        readonly Dictionary<string, byte[]> _allocatedShells = new Dictionary<string, byte[]>();
         uint _isamSequence;
         HttpListener _listener;
 
@@ -129,6 +131,8 @@ namespace BeanHopperStandIn
             {
                 case "GetStatus":
                     return GetStatus();
+                case "AllocateISAM":
+                    return AllocateISAM(request.Deserialize<AllocateISAMRequest>());
                 case "VerifyShellImage":
                     return VerifyShellImage(request.Deserialize<VerifyShellImageRequest>());
                 case "ModifyShellImage":
@@ -141,6 +145,7 @@ namespace BeanHopperStandIn
                     Console.WriteLine("EndSession " + end.SessionKey + (end.DueToTornCommunications ? " (torn communications)" : ""));
                     _newShellSessions.Remove(end.SessionKey ?? "");
                     _lastModify.Remove(end.SessionKey ?? "");
+                    _allocatedShells.Remove(end.SessionKey ?? "");
                     return new ServerError();
                 case "RaiseException":
                     var raised = request.Deserialize<RaiseExceptionRequest>();
@@ -174,11 +179,14 @@ namespace BeanHopperStandIn
         }
 
         /// <summary>
-        /// The shell held in the image's files; FileID is the DESFire file number.
+        /// The shell held in the image's files; FileID is the DESFire file number, the Mifare 4K
+        /// sector or the Ultralight page. An Ultralight's shell is CMD4's defaults with the
+        /// directory entry of pages 4 and 5; a Mifare 4K image has no shell file, it is given.
         /// </summary>
-        static ITSOShell Parse(ShellImage image)
+        static ITSOShell Parse(ShellImage image, byte[] shellFile = null)
         {
-            var shell = new ITSOShell(image.CardMediaFile.First(x => x.FileID == CMD7.ShellFile).Data) { UID = image.UID };
+            var shell = image.CMD == 4 ? CMD4.Shell : new ITSOShell(shellFile ?? image.CardMediaFile.First(x => x.FileID == CMD7.ShellFile).Data);
+            shell.UID = image.UID;
             foreach (var file in image.CardMediaFile.Where(x => x.Data != null))
                 shell.Files[file.FileID] = new ShellFile((byte)file.FileID, file.Data);
             return shell;
@@ -195,13 +203,29 @@ namespace BeanHopperStandIn
             return image;
         }
 
+        /// <summary>
+        /// Keeps the shell file for the session's VerifyShellImage: a Mifare 4K image carries none.
+        /// </summary>
+        AllocateISAMResponse AllocateISAM(AllocateISAMRequest request)
+        {
+            var response = new AllocateISAMResponse { SessionKey = request.SessionKey ?? Guid.NewGuid().ToString(), ChallengeData = RandomNumberGenerator.GetBytes(8) };
+            _allocatedShells[response.SessionKey] = request.ShellFile;
+            return response;
+        }
+
         VerifyShellImageResponse VerifyShellImage(VerifyShellImageRequest request)
         {
             var response = new VerifyShellImageResponse { SessionKey = request.SessionKey ?? Guid.NewGuid().ToString() };
-            var shell = Parse(request.ShellImage);
+            byte[] shellFile = null;
+            if (request.ShellImage.CMD == 3 && !_allocatedShells.TryGetValue(response.SessionKey, out shellFile))
+            {
+                response.ServerError = new ServerError { Error = "No ISAM was allocated for session " + response.SessionKey + " to give the Mifare 4K image its shell" };
+                return response;
+            }
+            var shell = Parse(request.ShellImage, shellFile);
             foreach (var entry in shell.Products.Where(x => x.State != IPEDirectoryEntry.IPEState.IPE_DELETED && !Serves(x.OID, x.TYP, x.PTYP)))
                 response.ProductVerificationFailure.Add(new VerifyShellImageResponseProductVerificationFailure { ProductIndex = entry.DirectoryIndex, Error = Describe(entry) + " is not served by this BeanHopper" });
-            if (_hotlist.Contains(shell.ISRN) && !shell.Blocked)
+            if (request.ShellImage.CMD == 7 && _hotlist.Contains(shell.ISRN) && !shell.Blocked)
             {
                 shell.Blocked = true;
                 shell.Files[CMD7.DirectoryFile] = new ShellFile(CMD7.DirectoryFile, shell.ITSODirectory.ToByteArray());

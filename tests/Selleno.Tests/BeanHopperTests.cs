@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -70,6 +71,25 @@ namespace Selleno.Tests
             Tap(card);
             readBack = Processor.PollForCard("", true);
             return response;
+        }
+
+        /// <summary>
+        /// As a remote client: answers each round of Barista's APDUs through Continue until it stops asking.
+        /// </summary>
+        static XSD.ISelfSerializing Answer(XSD.ISelfSerializing result, Func<List<APDUCommand>, List<APDUResponse>> apply)
+        {
+            for (var next = result as ResponseRequiringContinue; next != null; next = result as ResponseRequiringContinue)
+                result = Processor.Continue(new ContinueRequest { SessionKey = next.SessionKey, APDUResponses = apply(next.APDUCommands) });
+            return result;
+        }
+
+        /// <summary>
+        /// A verified read as a remote client whose PC/SC reader answers each command with data.
+        /// </summary>
+        static PollForCardResponse ReadRemotely(InitialAPDUList initial, Func<APDUCommand, byte[]> data)
+        {
+            Func<List<APDUCommand>, List<APDUResponse>> apply = commands => commands.Select(x => new APDUResponse { Value = data(x), StatusCode = new byte[] { 0x90, 0x00 } }).ToList();
+            return Assert.IsType<PollForCardResponse>(Answer(Processor.IdentifyITSOShell(new IdentifyCardRequest { APDUSet = initial.APDUSet, APDUResponses = apply(initial.APDUCommands) }), apply));
         }
 
         static int[] OIDs(PollForCardResponse response)
@@ -182,12 +202,7 @@ namespace Selleno.Tests
                 var card = Tap(PollForCardTests.CardFile(PollForCardTests.NexusCard().ToCardFile()));
                 var reader = CardAndroid.StaticInstance;
                 reader.Connect("", SHARE.Shared, PROTOCOL.Any);
-                Func<XSD.ISelfSerializing, XSD.ISelfSerializing> answer = result =>
-                {
-                    for (var next = result as ResponseRequiringContinue; next != null; next = result as ResponseRequiringContinue)
-                        result = Processor.Continue(new ContinueRequest { SessionKey = next.SessionKey, APDUResponses = Processor.ApplyAPDUs(reader, next.APDUCommands) });
-                    return result;
-                };
+                Func<XSD.ISelfSerializing, XSD.ISelfSerializing> answer = result => Answer(result, x => Processor.ApplyAPDUs(reader, x));
                 var read = Assert.IsType<PollForCardResponse>(answer(Processor.IdentifyITSOShell(new IdentifyCardRequest
                 {
                     APDUSet = APDUSet.Initial_DF_Min,
@@ -254,6 +269,37 @@ namespace Selleno.Tests
                 Assert.Equal("The specified MCRN has an incorrect character: A", refusal("1234A674", future));
                 Assert.EndsWith("The MCRN with the correct check digit is 12345674", refusal("12345675", future));
                 Assert.Equal(new[] { "uid 04A1B2C3D4E5F8" }, File.ReadAllLines(card));
+            });
+        }
+
+        [Fact]
+        public void AVerifiedMifare4KReadGivesItsSeasonAndReportsAProductTheBeanHopperDoesNotServe()
+        {
+            WithBeanHopper("media 3 633597 154 0 0\nproduct 8220 22 1\n", () =>
+            {
+                var card = new CardBuilder(fvc: 3).AddSeason(8220, PollForCardTests.Today, PollForCardTests.Today.AddMonths(1)).AddStoredValue(8313, 1250, PollForCardTests.Today.AddYears(2));
+                var read = ReadRemotely(InitialAPDULists.Mifare4KMinimal, x => x.INSValue == 0xCA ? new byte[] { 0xC3, 0xB2, 0xA1, 0x04 } : x.INSValue == 0xB0 ? card.MifareBlock(x.P2Value) : new byte[0]);
+
+                Assert.Empty(read.Errors);
+                Assert.Equal(Nexus, read.ShellDetails.ISRN);
+                Assert.Equal(new[] { 8220, 8313 }, OIDs(read));
+                Assert.Equal(5600u, ((TYP22ProductDetail)read.ShellDetails.Products[0].ProductDetails).AmountPaid);
+                Assert.Equal(new[] { "Product 1 (OID 8313, TYP 2, PTYP 0) is not served by this BeanHopper" }, read.ChangesList.Select(x => x.Error).ToArray());
+            });
+        }
+
+        [Fact]
+        public void AVerifiedUltralightReadMarksAProductTheBeanHopperDoesNotServeUnverified()
+        {
+            WithBeanHopper(AllProducts, () =>
+            {
+                var pages = new CardBuilder().AddEntitlement(16, 29, 100, PollForCardTests.Today.AddYears(1)).UltralightPages();
+                var read = ReadRemotely(InitialAPDULists.UltralightFull, x => pages.Skip(x.P2Value * 4).Take(16).ToArray());
+                var session = StatusResponse.Current.Sessions.First(x => x.SessionKey == read.SessionKey);
+
+                Assert.Empty(read.Errors);
+                Assert.NotNull(read.BeanHopperSessionKey);
+                Assert.False(session.ParsedShell.ITSODirectory.DirectoryEntries[0].Verified);
             });
         }
     }

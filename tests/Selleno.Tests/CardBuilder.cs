@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell.CardMediaSpecific;
 using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Core.Helpers;
 
@@ -11,7 +12,8 @@ namespace Selleno.Tests
 {
     /// <summary>
     /// Builds DESFire ITSO cards with the project's own writers: the shell, the directory, one
-    /// file per product and the cyclic log, and writes them as stand-in card files.
+    /// file per product and the cyclic log, and writes them as stand-in card files; or the blocks
+    /// of a Mifare 4K card (FVC 3), or the pages of an Ultralight.
     /// </summary>
     public class CardBuilder
     {
@@ -23,8 +25,9 @@ namespace Selleno.Tests
         public readonly Dictionary<byte, byte[]> Files = new Dictionary<byte, byte[]>();
         readonly List<byte[]> _tickets = new List<byte[]>();
         int _products;
+        int _nextSlot = 9;
 
-        public CardBuilder(ushort shellOid = 154, bool blocked = false)
+        public CardBuilder(ushort shellOid = 154, bool blocked = false, byte fvc = 7)
         {
             Shell = new ITSOShell
             {
@@ -34,10 +37,10 @@ namespace Selleno.Tests
                 OID = shellOid,
                 ISSN = 1234567,
                 CHD = 4,
-                FVC = 7,
-                S = 16,
+                FVC = fvc,
+                S = (byte)(fvc == 3 ? 40 : 16),
                 E = 8,
-                SCTL = 7,
+                SCTL = (byte)(fvc == 3 ? 28 : 7),
                 ExpiryDate = new DateTime(2035, 1, 1)
             };
             Shell.CalculateSECRC();
@@ -70,11 +73,23 @@ namespace Selleno.Tests
             entry.OID = oid;
             entry.State = IPEDirectoryEntry.IPEState.Active;
             entry.ExpiryDate = expiry;
-            Directory.SectorChainTables[_products] = 15;
             // each product named by its own ISAM sequence number, as Barista names it to BeanHopper
             ipe.ISAMID = 0x00A1B2C3;
             ipe.ISAMS = (uint)_products + 1;
-            Files[(byte)(14 - _products)] = ipe.ToByteArray();
+            var bytes = ipe.ToByteArray();
+            if (Shell.FVC != 3)
+            {
+                Directory.SectorChainTables[_products] = 15;
+                Files[(byte)(14 - _products)] = bytes;
+            }
+            // 48 bytes a Mifare sector, from the entry's own slot on through the slots after the entries'
+            else for (int offset = 0, slot = _products + 1; offset < bytes.Length; offset += 48)
+            {
+                var next = offset + 48 < bytes.Length ? _nextSlot++ : (1 << Shell.Psi) - 1;
+                Directory.SectorChainTables[slot - 1] = (byte)next;
+                Files[(byte)new CMD3().GetSectorNumberForSCT((ushort)slot, Shell)] = bytes.Skip(offset).Take(48).ToArray();
+                slot = next;
+            }
             _products++;
             return this;
         }
@@ -191,6 +206,31 @@ namespace Selleno.Tests
             for (byte file = 14; file > 1; file--)
                 sb.Append("file " + file.ToString("X2") + " " + ByteArrayHelper.PadArray(Files.GetValueOrDefault(file), 128, '\0', false).ByteArrayToHexString() + "\n");
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// A block of the card as a Mifare 4K: the shell in sector 16 blocks 1 and 2, the directory
+        /// in sector 39 and each IPE sector's 48 bytes in its blocks 0 to 2.
+        /// </summary>
+        public byte[] MifareBlock(byte block)
+        {
+            var sector = block < 128 ? block / 4 : 32 + (block - 128) / 16;
+            var data = sector == 16 ? new byte[16].Concat(ShellBytes).ToArray() : sector == CMD3.DirectorySector ? DirectoryBytes : Files.GetValueOrDefault((byte)sector);
+            var offset = (block < 128 ? block % 4 : (block - 128) % 16) * 16;
+            return ByteArrayHelper.PadArray(data, offset + 16, '\0', false).Skip(offset).Take(16).ToArray();
+        }
+
+        /// <summary>
+        /// The card as an Ultralight's sixteen pages: the UID in pages 0 and 1, the first product's
+        /// directory entry in pages 4 and 5, and page 6 starting 18 01 04.
+        /// </summary>
+        public byte[] UltralightPages()
+        {
+            var pages = new byte[64];
+            new byte[] { 0x04, 0xA1, 0xB2, 0x00, 0xC3, 0xD4, 0xE5, 0xF6 }.CopyTo(pages, 0);
+            Directory.DirectoryEntries[0].ToByteArray().CopyTo(pages, 16);
+            new byte[] { 0x18, 0x01, 0x04 }.CopyTo(pages, 24);
+            return pages;
         }
     }
 }
