@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Security.Cryptography;
 using Selleno.Velrirel.Core.APDU;
 using Selleno.Velrirel.Core.Helpers;
 using Xunit;
@@ -82,6 +85,45 @@ namespace Selleno.Tests
             Assert.Equal(0, ByteArrayHelper.Compare(new byte[] { 9, 1, 2 }, 1, new byte[] { 1, 2, 7 }, 0, 2));
             Assert.True(ByteArrayHelper.IsZeros(new byte[3]));
             Assert.False(ByteArrayHelper.IsZeros(new byte[] { 0, 0, 1 }));
+        }
+
+        public class ConvertedRecord
+        {
+            [ByteArrayClassConverterProperty(Endianness.LittleEndian, ActualSize = 3)]
+            public UInt32 Counter { get; set; }
+
+            [ByteArrayClassConverterProperty(LSL = 4)]
+            public UInt16 Shifted { get; set; }
+        }
+
+        [Fact]
+        public void ByteArrayClassConverterPadsLittleEndianValuesAtTheHighEndAndShiftsLeft()
+        {
+            var record = ByteArrayClassConverter.BytesToClass<ConvertedRecord>(new byte[] { 0x01, 0x02, 0x03, 0x01, 0x23 });
+            Assert.Equal(0x030201U, record.Counter);
+            Assert.Equal((ushort)0x1230, record.Shifted);
+        }
+
+        [Fact]
+        public void DesfireChangeKeyAfterATripleDesAuthenticationIsSentInTheTripleDesSessionKey()
+        {
+            var helper = new DesfireHelper();
+            var key = Enumerable.Range(1, 16).Select(b => (byte)b).ToArray();
+            helper.GenerateExtAuth(new byte[] { 9, 8, 7, 6, 5, 4, 3, 2 }, key);
+            Assert.Equal(16, helper.SessionKey.Length);
+
+            var newKey = Enumerable.Range(0x40, 16).Select(b => (byte)b).ToArray();
+            var sent = helper.GenerateChangeKeyData(newKey);
+
+            // Send mode: each block was deciphered after taking off the block sent before it.
+            using (var tdes = TripleDES.Create())
+            {
+                tdes.Key = helper.SessionKey.Concat(helper.SessionKey.Take(8)).ToArray();
+                var plain = tdes.EncryptEcb(sent, PaddingMode.None);
+                for (var i = plain.Length - 1; i >= 8; i--)
+                    plain[i] ^= sent[i - 8];
+                Assert.Equal(newKey, plain.Take(16).ToArray());
+            }
         }
     }
 }

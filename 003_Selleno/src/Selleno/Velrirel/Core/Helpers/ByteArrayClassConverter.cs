@@ -91,10 +91,10 @@ namespace Selleno.Velrirel.Core.Helpers
                             sourceByteArray = bReader.ReadBytes(actualDataSize);
 
                             if (propertyDataTypeLength > actualDataSize)
-                            {/**********Pad the beginning to the correct length before using BitConverter*/
+                            {/**********Pad the high-order end (the beginning if big-endian) to the correct length before using BitConverter*/
                                 //http://stackoverflow.com/questions/415291/best-way-to-combine-two-or-more-byte-arrays-in-c-sharp
                                 padded = new byte[propertyDataTypeLength];
-                                Array.Copy(sourceByteArray, 0, padded, (propertyDataTypeLength - actualDataSize), actualDataSize);
+                                Array.Copy(sourceByteArray, 0, padded, byteArrayClassProperty.Endianness == Endianness.LittleEndian ? 0 : (propertyDataTypeLength - actualDataSize), actualDataSize);
                                 sourceByteArray = padded;
                             }
 
@@ -103,7 +103,7 @@ namespace Selleno.Velrirel.Core.Helpers
                                 sourceByteArray = ByteArrayHelper.ShiftRight(sourceByteArray, byteArrayClassProperty.LSR);
 
                             if (byteArrayClassProperty.LSL != 0)
-                                sourceByteArray = ByteArrayHelper.ShiftRight(sourceByteArray, byteArrayClassProperty.LSL);
+                                sourceByteArray = ByteArrayHelper.ShiftLeft(sourceByteArray, byteArrayClassProperty.LSL);
                             /********* End Array Shifting */
 
                             if (byteArrayClassProperty.Endianness == Endianness.BigEndian && isLittleEndianSystem

@@ -120,6 +120,21 @@ namespace Selleno.Velrirel.Core.Helpers
         }
 
         /// <summary>
+        /// Shifts the whole array left by the given number of bits, filling with zeros.
+        /// </summary>
+        public static byte[] ShiftLeft(byte[] data, int bits)
+        {
+            var result = new byte[data.Length];
+            for (var i = 0; i < data.Length * 8 - bits; i++)
+            {
+                var from = i + bits;
+                if ((data[from >> 3] & (0x80 >> (from & 7))) != 0)
+                    result[i >> 3] |= (byte)(0x80 >> (i & 7));
+            }
+            return result;
+        }
+
+        /// <summary>
         /// The first length bytes of data.
         /// </summary>
         public static byte[] TrimEnd(byte[] data, int length)

@@ -238,21 +238,21 @@ namespace Selleno.Velrirel.Core.Helpers
             {
                 tdes.Mode = CipherMode.CBC;
 
-                //We need a new IV. This is a no-IV
-                byte[] IV = key;
+                //We need a new IV. This is a no-IV (the 16 byte key given as the three keys K1 K2 K1)
+                byte[] IV = key.Concat(key.Take(8)).ToArray();
 
                 //Function which will roll over the IV
                 byte[] roll_IV = new byte[8];
 
                 //A hack to execute a protected function
-                TripleDESCryptoServiceProvider prov = tdes as TripleDESCryptoServiceProvider;
+                TripleDES prov = tdes;
 
-                // NewEncryptor(cspKey, _mode, _iv, _feedBackSizeValue, CryptoAPITransformMode.Encrypt)
-                MethodInfo info = prov.GetType().GetMethod("_NewEncryptor", BindingFlags.Instance | BindingFlags.NonPublic);
+                // CreateTransformCore(mode, padding, key, iv, blockSize, feedbackSize, paddingSize, encrypting) skips the weak key check
+                MethodInfo info = prov.GetType().GetMethod("CreateTransformCore", BindingFlags.Static | BindingFlags.NonPublic);
 
-                object[] parameters = { IV, prov.Mode, roll_IV, prov.FeedbackSize, 1 };
+                object[] parameters = { prov.Mode, prov.Padding, IV, roll_IV, 8, prov.FeedbackSize / 8, 8, false };
 
-                ICryptoTransform trans = info.Invoke(prov, parameters) as ICryptoTransform;
+                ICryptoTransform trans = info.Invoke(null, parameters) as ICryptoTransform;
 
                 byte[] temp_data = new byte[8];
                 int offset = 0;
@@ -420,21 +420,21 @@ namespace Selleno.Velrirel.Core.Helpers
             {
                 tdes.Mode = CipherMode.CBC;
 
-                //We need a new IV. This is a no-IV
-                byte[] IV = key;
+                //We need a new IV. This is a no-IV (the 16 byte key given as the three keys K1 K2 K1)
+                byte[] IV = key.Concat(key.Take(8)).ToArray();
 
                 //Function which will roll over the IV
                 byte[] roll_IV = new byte[8];
 
                 //A hack to execute a protected function
-                TripleDESCryptoServiceProvider prov = tdes as TripleDESCryptoServiceProvider;
+                TripleDES prov = tdes;
 
-                // NewEncryptor(cspKey, _mode, _iv, _feedBackSizeValue, CryptoAPITransformMode.Encrypt)
-                MethodInfo info = prov.GetType().GetMethod("_NewEncryptor", BindingFlags.Instance | BindingFlags.NonPublic);
+                // CreateTransformCore(mode, padding, key, iv, blockSize, feedbackSize, paddingSize, encrypting) skips the weak key check
+                MethodInfo info = prov.GetType().GetMethod("CreateTransformCore", BindingFlags.Static | BindingFlags.NonPublic);
 
-                object[] parameters = { IV, prov.Mode, roll_IV, prov.FeedbackSize, 0 };
+                object[] parameters = { prov.Mode, prov.Padding, IV, roll_IV, 8, prov.FeedbackSize / 8, 8, true };
 
-                ICryptoTransform trans = info.Invoke(prov, parameters) as ICryptoTransform;
+                ICryptoTransform trans = info.Invoke(null, parameters) as ICryptoTransform;
 
                 byte[] temp_data = new byte[8];
                 int offset = 0;
@@ -546,7 +546,7 @@ namespace Selleno.Velrirel.Core.Helpers
             toEncrypt[18] = (byte)(crc >> 8);
             toEncrypt[19] = (byte)(crc & 0xFF);
 
-            return DesDecryptCBCSend(toEncrypt, SessionKey);
+            return SessionKey.Length == 16 ? TripleDesDecryptCBCSend(toEncrypt, SessionKey) : DesDecryptCBCSend(toEncrypt, SessionKey);
         }
 
         public InternalAPDUCommand GenerateChangeKeyCommand(byte keyNumber, byte[] newKey)

@@ -99,6 +99,9 @@ namespace Selleno.Velrirel.Core.Helpers
                         for (int i = 0; i < 10; i++)
                             codeDescriptions.Add((ushort)(0x63C0 + i), new ITSOResponseCodeDetails() { ResponseCode = (ushort)(0x63C0 + i), Description = "Verification failed, " + i + " tries remaining", Fatal = false });
 
+                        foreach (var codeDescription in codeDescriptions)
+                            codeDescription.Value.ResponseCode = codeDescription.Key;
+
                         _itsoResponseCodeDetailsList = codeDescriptions;
 
                         return _itsoResponseCodeDetailsList;
