@@ -85,6 +85,28 @@ namespace Selleno.Tests
         }
 
         [Fact]
+        public void AProductWithoutAZoneShowsNoZoneOfTheProductBeforeIt()
+        {
+            var data = NewDataDirectory();
+            var database = Path.Combine(data, "Documents", "PopCardChecker3");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "raw", "PopCardProductRepository"), database);
+            using (var db = new SQLite.SQLiteConnection(database))
+            {
+                db.Execute("UPDATE Product SET ZoneImage=? WHERE LocDef=?", "Zone A only", "CB0400001234");
+                db.Execute("UPDATE Product SET ZoneImage=? WHERE LocDef=?", "", "CB0400005678");
+            }
+            var card = new CardBuilder()
+                .AddSeason(8220, Today, Today.AddMonths(1))
+                .AddSeason(8220, Today.AddDays(-1), Today.AddMonths(1), nlc: CardBuilder.OtherStationNLC);
+            var host = Start(dataDirectory: data);
+            Assert.Contains("Zones:Zone A only\n", Tap(host, card));
+
+            host.Press("nextProductButton");
+            Assert.Contains("Metro season ticket from Monument, all zones", host.Screen());
+            Assert.DoesNotContain("Zone A only", host.Screen());
+        }
+
+        [Fact]
         public void TheBlockedCardOpensTheBlockedScreenAndATapThereReadsAgain()
         {
             var host = Start();

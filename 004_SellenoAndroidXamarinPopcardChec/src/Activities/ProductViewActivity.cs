@@ -124,8 +124,9 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
             base.OnPause();
 
             // Android requires foreground dispatch to be disabled before the activity leaves the
-            // resumed state.
-            _nfcAdapter.DisableForegroundDispatch(this);
+            // resumed state. The adapter is null on devices without NFC.
+            if (_nfcAdapter != null)
+                _nfcAdapter.DisableForegroundDispatch(this);
         }
 
         #region UI
@@ -211,7 +212,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
             var productDescription = product.PopCardProduct != null ? product.PopCardProduct.Description : string.Empty;
             var zone = (product.PopCardProduct != null) ? product.PopCardProduct.ZoneImage : string.Empty;
             if (!string.IsNullOrEmpty(zone)) { SetZoneField(zone); }
-            else { _zonesImageView.SetImageResource(Resource.Drawable.blank_zonal); }
+            else { _zonesImageView.SetImageResource(Resource.Drawable.blank_zonal); _zonesTextView.SetText(Html.FromHtml(GetString(Resource.String.zones_string)), TextView.BufferType.Normal); }
 
             // Fresh layout params are built on every load. This way the Below rules added for one
             // product's layout never carry over to the next.
