@@ -103,9 +103,9 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                 byte length = bytes[pos + 2];
                 pos += 3;
 
-                // A body that reaches the last byte or beyond is skipped, but the position still
+                // A body that runs past the last byte is skipped, but the position still
                 // advances past it.
-                if (pos + length < bytes.Length)
+                if (pos + length <= bytes.Length)
                 {
                     byte[] idfBytes = new byte[length];
                     System.Array.Copy(bytes, pos, idfBytes, 0, length);
@@ -119,19 +119,18 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         }
 
         /// <summary>
-        /// Produces a single 0xFF 0xFF marker, then length-prefixed bodies, then two zero bytes.
-        /// LoadSDFData expects a marker before every body, so more than one IDF does not read back.
+        /// Produces a 0xFF 0xFF marker and a length byte before each body, then two zero bytes,
+        /// as LoadSDFData reads them.
         /// </summary>
         public byte[] ToLog1ByteArray()
         {
             using (MemoryStream ms = new MemoryStream())
             {
-                ms.WriteByte(0xFF);
-                ms.WriteByte(0xFF);
-
                 if (this.IDFs != null)
                     foreach (var secAck in this.IDFs)
                     {
+                        ms.WriteByte(0xFF);
+                        ms.WriteByte(0xFF);
                         byte[] idf = secAck.ToByteArray();
                         // The length is stored in one byte, so a body over 255 bytes gets a
                         // wrapped length.

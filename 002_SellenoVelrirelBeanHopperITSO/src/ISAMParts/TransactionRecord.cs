@@ -103,7 +103,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
             }
 
             //Convert message data and TBA. If message is not hashed, parse EISRN.
-            if (ba.Length > 16 && this.IncludeISRN)
+            if (ba.Length > 16 && this.IncludeISRN && MessageHash == null)
             {
                 MessageData = new byte[ba.Length - 16];
                 Array.Copy(ba, 0, MessageData, 0, MessageData.Length);
@@ -351,13 +351,13 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                 }
             }
 
-            // Unhashed records emit the parsed message's own text form, so ParsedMessage must be
-            // set on this path.
+            // Unhashed records emit the parsed message's own text form, or the message data as hex
+            // when no message was parsed.
             if (this.MessageHash == null)
             {
                 //Output as messages need to be parsed for TransactionRecord P2H messages.
                 //Parsed message may not be exact. In particular message 106 can greatly vary due to it's construction.
-                stream.AppendFormat("{0},", this.ParsedMessage.ToTransmissionFormat());
+                stream.AppendFormat("{0},", this.ParsedMessage != null ? this.ParsedMessage.ToTransmissionFormat() : ByteArrayHelper.ByteArrayToHexString(MessageData));
 
                 if (eISRN != null && IncludeISRN)
                 {
@@ -638,13 +638,13 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                 }
                 else//204,205,500,and all other message codes (the fall through)
                 {
-                    // The layout is a 4-byte big-endian length followed by one hash-length byte.
-                    // MessageHash must be non-null here.
+                    // The layout is a 4-byte big-endian length followed by one hash-length byte,
+                    // zero when there is no hash.
                     byte[] storageArray = new byte[5];
                     byte[] result = BitConverter.GetBytes(BlockLength);
                     Array.Reverse(result);
                     Array.Copy(result, storageArray, 4);
-                    storageArray[4] = (byte)MessageHash.Length;
+                    storageArray[4] = (byte)(MessageHash == null ? 0 : MessageHash.Length);
                     return storageArray;
                 }
             }
@@ -656,11 +656,12 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                 }
                 else//204,205,500
                 {
-                    // Reads the first four bytes with BitConverter in the machine's byte order.
-                    // Byte 4 only sizes an empty hash buffer when no hash is already set.
-                    BlockLength = BitConverter.ToUInt32(value, 0);
+                    // Reads the first four bytes big-endian, as the getter writes them.
+                    // Byte 4 only sizes an empty hash buffer when no hash is already set and the
+                    // length is not zero, which the getter writes for a record without a hash.
+                    BlockLength = ((uint)value[0] << 24) + ((uint)value[1] << 16) + ((uint)value[2] << 8) + value[3];
 
-                    if (MessageHash == null)
+                    if (MessageHash == null && value[4] > 0)
                         MessageHash = new byte[value[4]];
                 }
             }
@@ -769,18 +770,19 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
 
         public byte[] CalculateHash()
         {
-            SHA1CryptoServiceProvider shaProv = new SHA1CryptoServiceProvider();
-
-            // The hash covers the serialized record without its trailer, with the stored hash
-            // bytes dropped from the data.
-            return shaProv.ComputeHash(
-                this.ToByteArray(
-                    new ToByteArrayArgs()
-                    {
-                        IncludeDataToHash = true,
-                        RemoveTrailer = true
-                    }
-                ));
+            using (SHA1CryptoServiceProvider shaProv = new SHA1CryptoServiceProvider())
+            {
+                // The hash covers the serialized record without its trailer, with the stored hash
+                // bytes dropped from the data.
+                return shaProv.ComputeHash(
+                    this.ToByteArray(
+                        new ToByteArrayArgs()
+                        {
+                            IncludeDataToHash = true,
+                            RemoveTrailer = true
+                        }
+                    ));
+            }
         }
 
         public bool ValidateHash()

@@ -15,17 +15,16 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         }
 
         /// <summary>
-        /// Stored big-endian in bytes 0 to 2. As a ushort the top byte is always written as zero
-        /// and read back truncated away.
+        /// Stored big-endian in bytes 0 to 2.
         /// </summary>
-        public ushort GroupSequenceNumber
+        public uint GroupSequenceNumber
         {
             get
             {
                 if (this.Data == null || this.Data.Length != 6)
                     return 0;
 
-                return (ushort)((this.Data[0] << 16) + (this.Data[1] << 8) + this.Data[2]);
+                return (uint)((this.Data[0] << 16) + (this.Data[1] << 8) + this.Data[2]);
             }
             set
             {
@@ -43,14 +42,14 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         /// <summary>
         /// Stored big-endian in bytes 3 to 5, alongside the group number in bytes 0 to 2.
         /// </summary>
-        public ushort ISAMSequenceNumber
+        public uint ISAMSequenceNumber
         {
             get
             {
                 if (this.Data == null || this.Data.Length != 6)
                     return 0;
 
-                return (ushort)((this.Data[3] << 16) + (this.Data[4] << 8) + this.Data[5]);
+                return (uint)((this.Data[3] << 16) + (this.Data[4] << 8) + this.Data[5]);
             }
             set
             {

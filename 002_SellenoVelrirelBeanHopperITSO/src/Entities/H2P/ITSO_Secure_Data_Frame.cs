@@ -68,13 +68,13 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.H2P
             }
         }
 
-        public uint S
+        public ulong S
         {
             get
             {
-                uint result;
+                ulong result;
                 if (!string.IsNullOrEmpty(Origin) &&
-                    uint.TryParse(Origin,
+                    ulong.TryParse(Origin,
                                   System.Globalization.NumberStyles.HexNumber,
                                   System.Globalization.CultureInfo.InvariantCulture,
                                   out result))

@@ -18,7 +18,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H
         {
             get
             {
-                if (!string.IsNullOrEmpty(ITSO_IBatch_Header) && ITSO_IBatch_Header.Length > 14)
+                if (!string.IsNullOrEmpty(ITSO_IBatch_Header) && ITSO_IBatch_Header.Length >= 14)
                 {
                     return ITSO_IBatch_Header.Substring(8, 6);
                 }

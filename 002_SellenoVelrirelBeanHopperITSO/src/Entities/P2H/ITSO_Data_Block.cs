@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H
@@ -19,11 +20,11 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H
         public string ToTransmissionFormat()
         {
             var sb = new StringBuilder();
-            sb.AppendFormat("{0},{1},{2},{3},{4}",
+            sb.AppendFormat("{0},{1},{2},{3}{4}",
                             ITSO_DB_Len,
                             ITSO_Num_Data_Elements,
                             ITSO_Dest_Count,
-                            ITSO_Destination,
+                            ITSO_Destination.Aggregate("", (current, e) => current + e + ","),
                             ITSO_Data);
 
             return sb.ToString();

@@ -100,6 +100,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H
                 catch (Exception ex)
                 {
                     Log.Error("Problem recreating batch message from data within ISAM", ex);
+                    throw;
                 }
             }
 

@@ -16,14 +16,14 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H
         {
             get
             {
-                if (String.IsNullOrWhiteSpace(Item) || !Item.StartsWith("FF")) return new UInt16[0];
+                if (String.IsNullOrWhiteSpace(Item) || !Item.StartsWith("FF") || Item.Length < 56) return new UInt16[0];
 
                 int numResp = 0;
                 if (!int.TryParse(Item.Substring(54,2), System.Globalization.NumberStyles.HexNumber, null, out numResp))
                     return new UInt16[0];
 
                 var retVal = new List<UInt16>();
-                for (int i = 0; i < numResp; i++)
+                for (int i = 0; i < numResp && 60 + i * 4 <= Item.Length; i++)
                 {
                     UInt16 num = 0;
                     if (UInt16.TryParse(Item.Substring(56 + i * 4, 4), System.Globalization.NumberStyles.HexNumber,

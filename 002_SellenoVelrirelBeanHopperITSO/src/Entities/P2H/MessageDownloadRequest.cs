@@ -102,14 +102,14 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H {
 
         /// <remarks/>
         [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool confirmationSpecified {
+        public bool confirmationValueSpecified {
             get;
             set;
         }
 
         /// <remarks/>
         [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool classSpecified {
+        public bool classValueSpecified {
             get;
             set;
         }
