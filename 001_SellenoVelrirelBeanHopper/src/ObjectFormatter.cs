@@ -53,14 +53,13 @@ namespace Selleno.Velrirel.BeanHopper
                     {
                         var valueGroupData = p.ParsedIPE.ValueGroupDataFile.ValueGroupDatas[i];
                         sb.AppendFormat("\nValue Group Data {0}:\n", i);
-                        // This is used as a format string, so a '{' or '}' in the formatted text
-                        // would throw a FormatException.
-                        sb.AppendFormat(ObjectToHumanReadableString(valueGroupData));
+                        // Appended as it is, not as a format string, so a '{' or '}' in the text is kept.
+                        sb.Append(ObjectToHumanReadableString(valueGroupData));
                     }
                     if (p.ParsedIPE.ValueGroupDataFile.ValueGroupExtension != null)
                     {
                         sb.AppendFormat("\nValue Group Extension:\n");
-                        sb.AppendFormat(ObjectToHumanReadableString(p.ParsedIPE.ValueGroupDataFile.ValueGroupExtension));
+                        sb.Append(ObjectToHumanReadableString(p.ParsedIPE.ValueGroupDataFile.ValueGroupExtension));
                     }
                 }
             }

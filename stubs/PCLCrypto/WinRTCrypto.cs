@@ -13,6 +13,12 @@ namespace PCLCrypto
     {
         public byte[] Modulus { get; set; }
         public byte[] Exponent { get; set; }
+        public byte[] P { get; set; }
+        public byte[] Q { get; set; }
+        public byte[] DP { get; set; }
+        public byte[] DQ { get; set; }
+        public byte[] InverseQ { get; set; }
+        public byte[] D { get; set; }
     }
 
     public interface ICryptographicKey
@@ -53,7 +59,7 @@ namespace PCLCrypto
             public ICryptographicKey ImportParameters(RSAParameters parameters)
             {
                 var rsa = RSA.Create();
-                rsa.ImportParameters(new System.Security.Cryptography.RSAParameters { Modulus = parameters.Modulus, Exponent = parameters.Exponent });
+                rsa.ImportParameters(new System.Security.Cryptography.RSAParameters { Modulus = parameters.Modulus, Exponent = parameters.Exponent, P = parameters.P, Q = parameters.Q, DP = parameters.DP, DQ = parameters.DQ, InverseQ = parameters.InverseQ, D = parameters.D });
                 return new Key(rsa);
             }
 

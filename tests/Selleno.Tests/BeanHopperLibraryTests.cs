@@ -5,6 +5,7 @@ using System.Text;
 using Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD;
 using Selleno.Velrirel.BeanHopper.ITSO.ISAMParts;
 using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
+using Selleno.Velrirel.BeanHopper.Repositories;
 using Selleno.Velrirel.BeanHopper.VelrirelServiceClasses;
 using Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API;
 using Selleno.Velrirel.Core.Helpers;
@@ -58,6 +59,45 @@ namespace Selleno.Tests
             Assert.Equal(28, read.ExceptionTypeId);
             Assert.Equal(154, read.ShellOID);
             Assert.True(bytes.Length < Encoding.UTF8.GetByteCount(request.Serialize()));
+        }
+
+        [Fact]
+        public void ASignedMessageIsReadOnlyWithItsOriginatorsKey()
+        {
+            using (var originator = new RSACryptoServiceProvider(2048))
+            using (var publicKey = new RSACryptoServiceProvider())
+            using (var otherKey = new RSACryptoServiceProvider(2048))
+            {
+                publicKey.ImportParameters(originator.ExportParameters(false));
+                var request = new RaiseExceptionRequest { SessionKey = "session 7", ExceptionTypeId = 28, ShellOID = 154 };
+                var signed = new CompressedXML(request, originator);
+
+                Assert.Equal("session 7", signed.VerifyAndDeserialize<RaiseExceptionRequest>(publicKey).SessionKey);
+                Assert.Throws<CompressedXML.SealVerificationException>(() => signed.VerifyAndDeserialize<RaiseExceptionRequest>(otherKey));
+            }
+        }
+
+        [Fact]
+        public void EachCompressedXMLKeepsItsOwnDictionary()
+        {
+            var request = new RaiseExceptionRequest { SessionKey = "session 7", ExceptionTypeId = 28, ShellOID = 154 };
+            var withOwnDictionary = new CompressedXML(request, dictionary: "RaiseExceptionRequestSessionKeyExceptionTypeIdShellOID");
+            var withStandardDictionary = new CompressedXML(request);
+
+            Assert.Equal("session 7", withOwnDictionary.Deserialize<RaiseExceptionRequest>().SessionKey);
+            Assert.Equal("session 7", withStandardDictionary.Deserialize<RaiseExceptionRequest>().SessionKey);
+        }
+
+        [Fact]
+        public void AKeyFromTheServiceReplacesTheKnownKeyOfItsIdAndType()
+        {
+            RSAKeyRepository.LoadPublicKeyFromNero(1, 9021, "", 1);
+            RSAKeyRepository.LoadPublicKeyFromNero(2, 9021, "", 1);
+            RSAKeyRepository.LoadPublicKeyFromNero(2, 9021, "", 2);
+
+            Assert.Equal(2, RSAKeyRepository.GetKey(KeyType.Barista, 9021).Permissions);
+            Assert.Single(RSAKeyRepository.PublicKeys, x => x.Id == 9021 && x.ForBarista);
+            Assert.NotNull(RSAKeyRepository.GetKey(KeyType.BeanHopper, 9021));
         }
 
         [Fact]

@@ -279,9 +279,8 @@ namespace Selleno.Velrirel.BeanHopper.Repositories
             lock (_publicKeys)
             {
                 var key = new PublicKey((typeId == 1 ? KeyType.BeanHopper : KeyType.Barista), id, publicKeyXml, permissions);
-                // This match ignores KeyType and only removes an existing bean hopper key with the
-                // same Id, so an older Barista key with that Id stays alongside the new one.
-                var match = _publicKeys.FirstOrDefault(x => x.Id == id && x.ForBeanHopper);
+                // An existing key of the same Id and KeyType is replaced.
+                var match = _publicKeys.FirstOrDefault(x => x.Id == id && x.KeyType == key.KeyType);
                 if (match != null)
                 {
                     _publicKeys.Remove(match);

@@ -68,7 +68,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 				_currentDictionary = System.Text.Encoding.UTF8.GetString(value, 0, value.Length);
 			}
 		}
-		private static byte[] _preSharedDictionary;
+		private byte[] _preSharedDictionary;
 
 		public CompressedXML()
 		{
@@ -92,6 +92,10 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 				else
 				{
 					var length = CompressedBytes.Length;
+					if (length > ushort.MaxValue)
+					{
+						throw new NotSupportedException("The compressed data is too long for the 2 byte length header");
+					}
 					stream.WriteByte(0); // Reserved for future use
 					stream.WriteByte((byte) (length >> 8)); // Length of compressed bytes
 					stream.WriteByte((byte) length);
@@ -233,7 +237,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 			var xml = "";
 			try
 			{
-				xml = DecompressDataToString();
+				xml = VerifyAndDecompressToString(rsa);
 				return EntityBase<T>.Deserialize(xml);
 			}
 			catch (Exception exception)
@@ -334,6 +338,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 		private void CompressAndSign(byte[] toCompress, RSACryptoServiceProvider rsa)
 		{
 			Compress(toCompress);
+			SignatureBytes = rsa.SignData(CompressedBytes, new MD5CryptoServiceProvider());
 		}
 
 		/// <summary>

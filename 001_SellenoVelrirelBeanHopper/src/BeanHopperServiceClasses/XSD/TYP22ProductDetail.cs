@@ -587,7 +587,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD {
 				}
 			}
 
-			if (IIN.HasValue && !ipe22Bitmap.IINPresent) {
+			if (IIN.HasValue && (!ipe22Bitmap.IINPresent || ipe.IIN != IIN.Value)) {
 				ipe22Bitmap.IINPresent = true;
 				ipe.IPEBitMap = ipe22Bitmap.Value;
 				ipe.IIN = IIN.Value;

@@ -331,13 +331,13 @@ public byte TYP27ExpiryDate {
                 ipe.Modified = true;
             }
 
-            if (ipe.FareValue != this.FareValue)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(ipe.FareValue, this.FareValue))
             {
                 ipe.FareValue = this.FareValue;
                 ipe.Modified = true;
             }
 
-            if (ipe.ReferenceFareCode != this.ReferenceFareCode)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(ipe.ReferenceFareCode, this.ReferenceFareCode))
             {
                 ipe.ReferenceFareCode = this.ReferenceFareCode;
                 ipe.Modified = true;

@@ -1473,7 +1473,7 @@ namespace Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD
 			if (valueGroupData.CumulativeFare != this.CumulativeFare)
 			{
 				valueGroupData.CumulativeFare = this.CumulativeFare;
-				ipe.Modified = true;
+				valueGroupData.Modified = true;
 			}
 			
 			if (valueGroupData.TYP2ValueFlags == null ||

@@ -473,7 +473,13 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API {
                     var cryptoBlob = new PCLCrypto.RSAParameters
                     {
                         Modulus = Modulus,
-                        Exponent = Exponent
+                        Exponent = Exponent,
+                        P = P,
+                        Q = Q,
+                        DP = DP,
+                        DQ = DQ,
+                        InverseQ = InverseQ,
+                        D = D
                     };
                     cryptoProvider.ImportParameters(cryptoBlob);
                     _cryptoProvider = cryptoProvider;
