@@ -137,16 +137,10 @@ namespace Selleno.Velrirel.Barista
             try
             {
                 _fetchingProducts = true;
-            }
-            catch (Exception ex)
-            {
-                Log.Error("Error fetching product list from Bean Hopper Server", ex);
-            }
-            finally
-            {
-                // The list is replaced by a new, empty one before the database is read, so readers
-                // without the lock can see an empty or partly filled list.
-                _products = new Products();
+
+                // The new list is filled before it replaces the shared one, so readers without the
+                // lock see either the old list or the whole new one.
+                var products = new Products();
 
                 // With no database path, the result is an empty product list, and the load time is
                 // still stamped.
@@ -156,7 +150,7 @@ namespace Selleno.Velrirel.Barista
                     {
                         var androidProducts = database.Query<Android.Data.POCO.Product>("SELECT * FROM Products");
 
-                        _products.Product.AddRange(androidProducts.Select(x=> new BeanHopper.BeanHopperServiceClasses.XSD.Product()
+                        products.Product.AddRange(androidProducts.Select(x=> new BeanHopper.BeanHopperServiceClasses.XSD.Product()
                             {
                                 ProductName = x.Name,
                                 ProductVariant = x.ProductVariant,
@@ -168,6 +162,18 @@ namespace Selleno.Velrirel.Barista
                             }));
                     }
                 }
+
+                _products = products;
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Error fetching product list from Bean Hopper Server", ex);
+            }
+            finally
+            {
+                // A failed refresh keeps the old list; a failed first load leaves an empty one.
+                if (_products == null)
+                    _products = new Products();
 
                 // The load time is set even when nothing was read, so the next reload waits for
                 // the full timeout again.

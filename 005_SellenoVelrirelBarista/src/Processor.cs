@@ -499,9 +499,8 @@ namespace Selleno.Velrirel.Barista
 				Log.Error(string.Format("$TRL$ IdentifyITSOShell.cs:IdentifyITSOShell()ShellFormatException ex. SessionKey {0} Step {1} ", errorResponse.SessionKey, step), e);
 				errorResponse.ShellDetails = new ShellDetails();
 				errorResponse.Errors.Add(e.ToString());
-				// ParsedShell is dereferenced here without a null check.
 				session.BeanHopperCaller.RaiseException(new RaiseExceptionRequest { ExceptionTypeId = 5, SourceIpAddress = session.SourceIp,
-					SessionKey = session.BeanHopperSessionKey, ShellOID = session.ParsedShell.OID
+					SessionKey = session.BeanHopperSessionKey, ShellOID = session.ParsedShell == null ? (ushort)0 : session.ParsedShell.OID
 				});
 				session.SetStatus(SessionStatus.Errored);
 				result = errorResponse;
@@ -594,9 +593,12 @@ namespace Selleno.Velrirel.Barista
 				}
 				foreach (Communications.ProductId product in session.ModifyCardRequest.DeleteProducts)
 				{
-					// There is no null check on ipe, unlike the modify loop below, so a delete
-					// index not on the shell throws NullReferenceException.
 					IPEDirectoryEntry ipe = session.ParsedShell.Products.FirstOrDefault(x=> x.DirectoryIndex == product.ProductIndex);
+					if(ipe == null)
+					{
+						Log.ErrorFormat("The request was to delete product {0} which is not found on the parsed shell", product.ProductIndex);
+						throw new Exception("Invalid product specified, check your ProductID is correct");
+					}
 					var parsedIpe = ipe.ParsedIPE;
 					// IFR is matched here but not in the modify loop. A create entry (IFR 0) can
 					// therefore absorb a delete for the same OID, TYP and PTYP only when the IPE
@@ -1305,8 +1307,8 @@ namespace Selleno.Velrirel.Barista
 
 				if (foundCardResponse.CardFound)
 				{
-					// Mifare Classic 1k is handled with the 4K processor and APDU set. Any other
-					// type leaves APDUList null, and the ApplyAPDUs call below then throws.
+					// Mifare Classic 1K and 4K are handled with the 4K processor and APDU set. These
+					// and Ultralight and DESFire are all the card types ATRConverter finds.
 					switch (cardReader.CardType)
 					{
 						case CardType.MifareUltralight:
@@ -1320,6 +1322,7 @@ namespace Selleno.Velrirel.Barista
 							foundCardResponse.CardMediaProcessor.ProgressUpdate += ProgressUpdate;
 							break;
 						case CardType.MifareClassic1k:
+						case CardType.MF4K:
 							foundCardResponse.APDUList = InitialAPDULists.Mifare4KMinimal;
 							foundCardResponse.CardMediaProcessor = new Mifare4k();
 							foundCardResponse.CardMediaProcessor.ProgressUpdate += ProgressUpdate;

@@ -1,9 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Selleno.Velrirel.Barista;
 using Selleno.Velrirel.Barista.Communications;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs;
 using Selleno.Velrirel.Core.APDU;
 using Xunit;
+using AndroidProduct = Selleno.Velrirel.Barista.Android.Data.POCO.Product;
 
 namespace Selleno.Tests
 {
@@ -64,6 +69,61 @@ namespace Selleno.Tests
         {
             var e = Assert.Throws<Exception>(() => Processor.Continue(new ContinueRequest { SessionKey = Guid.NewGuid().ToString() }));
             Assert.StartsWith("Failed to look up session with key", e.Message);
+        }
+
+        [Fact]
+        public void ReadersDuringAProductReloadSeeAWholeListAndAFailedLoadGivesAnEmptyOne()
+        {
+            var path = Path.GetTempFileName();
+            using (var database = new SQLite.SQLiteConnection(path))
+            {
+                database.CreateTable<AndroidProduct>();
+                database.InsertAll(Enumerable.Range(1, 100).Select(x => new AndroidProduct { ProductID = x, Name = "Season " + x, OID = 8220, TYP = 22, PTYP = 1 }));
+            }
+            var repository = BeanHopperProductRepository.Current;
+            try
+            {
+                repository.AndroidSqlDatabasePath = path;
+                Assert.Equal(100, repository.GetProducts(true).Product.Count);
+                var reloads = new Thread(() => { for (var i = 0; i < 20; i++) repository.DoUpdateProducts(); });
+                var counts = new List<int>();
+                reloads.Start();
+                while (reloads.IsAlive)
+                    counts.Add(repository.GetProducts().Product.Count);
+                Assert.All(counts.Distinct(), x => Assert.Equal(100, x));
+
+                // a database without the Products table
+                repository.AndroidSqlDatabasePath = Path.GetTempFileName();
+                Assert.Empty(repository.GetProducts(true).Product);
+            }
+            finally
+            {
+                repository.AndroidSqlDatabasePath = null;
+                repository.GetProducts(true);
+            }
+        }
+
+        [Fact]
+        public void ABeanHopperWhoseStatusIsNotFetchedYetHasNoISAMsOrCardMedia()
+        {
+            try
+            {
+                StatusResponse.Current.AddBeanHopperEntry("http://localhost:5080/");
+
+                Assert.Equal(0, StatusResponse.PopulateStatusResponse().BeanHoppers.Single().ISAMCount);
+                Assert.Empty(StatusResponse.Current.GetCardMediasAccepted());
+            }
+            finally
+            {
+                StatusResponse.Current.GetBeanHopperCallers(true);
+            }
+        }
+
+        [Fact]
+        public void ASeasonWhoseDetailsCannotBeReadIsNotGivenDefaultDetails()
+        {
+            // a new season not yet on a card has no directory entry for its expiry
+            Assert.ThrowsAny<Exception>(() => TYP22ProductDetail.FromIPE(new IPETYP22 { IPEFormatRevision = 1, TYPFlags = new IPETYP22.TYP22Flags(), AmountPaid = 5600 }));
         }
     }
 }

@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using Android.Nfc;
 using Selleno.Velrirel.Barista;
+using Selleno.Velrirel.Barista.CardMediaProcessors;
 using Selleno.Velrirel.Barista.Communications;
+using Selleno.Velrirel.Core.APDU;
+using Selleno.Velrirel.Core.Helpers;
 using Velrirel.Core.Android.APDU;
 using Xunit;
 
@@ -99,6 +102,72 @@ namespace Selleno.Tests
             });
             Assert.True(blank.BlankMedia);
             Assert.Equal(0x040000000000F6UL, blank.UID);
+        }
+
+        /// <summary>
+        /// A PC/SC reader holding a Mifare Classic 4K card, answering reads from the card's blocks.
+        /// </summary>
+        class Mifare4KReader : CardBase
+        {
+            readonly CardBuilder _card;
+
+            public Mifare4KReader(CardBuilder card)
+            {
+                _card = card;
+                ReaderName = "Mifare 4K reader";
+            }
+
+            public override byte[] GetATR() { return ByteArrayHelper.HexStringToByteArray("3B8F8001804F0CA0000003060300020000000069"); }
+
+            public override InternalAPDUResponse Transmit(InternalAPDUCommand ApduCmd)
+            {
+                var data = ApduCmd.Ins == 0xCA ? new byte[] { 0xC3, 0xB2, 0xA1, 0x04 } : ApduCmd.Ins == 0xB0 ? _card.MifareBlock(ApduCmd.P2) : new byte[0];
+                return new InternalAPDUResponse(data.Concat(new byte[] { 0x90, 0x00 }).ToArray());
+            }
+
+            public override string[] ListReaders() { return new[] { ReaderName }; }
+            public override void Connect(string Reader, SHARE ShareMode, PROTOCOL PreferredProtocols) { }
+            public override void Disconnect(DISCONNECT Disposition) { }
+            public override void BeginTransaction() { }
+            public override void EndTransaction(DISCONNECT Disposition) { }
+            public override byte[] GetAttribute(uint AttribId) { return null; }
+            protected override void RunCardDetection(object Reader) { }
+            public override void Dispose(bool disposing) { }
+            public override void Dispose() { }
+        }
+
+        [Fact]
+        public void AMifare4KCardOnAReaderGivesItsProducts()
+        {
+            var reader = new Mifare4KReader(new CardBuilder(fvc: 3).AddSeason(8220, Today, Today.AddMonths(1)).AddStoredValue(8313, 1250, Today.AddYears(2)));
+            StatusResponse.Current.LocalCardReaders.Insert(0, reader);
+            try
+            {
+                var response = Processor.PollForCard("", true);
+
+                Assert.Empty(response.Errors);
+                Assert.Equal("633597015412345674", response.ShellDetails.ISRN);
+                Assert.Equal(new[] { 8220, 8313 }, response.ShellDetails.Products.Select(x => x.OID).ToArray());
+            }
+            finally
+            {
+                StatusResponse.Current.LocalCardReaders.Remove(reader);
+            }
+        }
+
+        [Fact]
+        public void AnUltralightIdentifiedWithoutVerificationAsksNoBeanHopper()
+        {
+            var pages = new CardBuilder().AddEntitlement(16, 29, 100, Today.AddYears(1)).UltralightPages();
+            var session = StatusResponse.CreateNewSession();
+            var request = new IdentifyCardRequest { APDUSet = APDUSet.Initial_UL_Full };
+            for (var i = 0; i < 4; i++)
+                request.APDUResponses.Add(Answer(pages.Skip(i * 16).Take(16).ToArray()));
+
+            var response = Assert.IsType<PollForCardResponse>(new Ultralight { Session = session }.IdentifyITSOShell(request, true));
+            Assert.Empty(response.Errors);
+            Assert.Null(session.BeanHopperSessionKey);
+            Assert.False(session.ParsedShell.ITSODirectory.DirectoryEntries[0].Verified);
         }
     }
 }

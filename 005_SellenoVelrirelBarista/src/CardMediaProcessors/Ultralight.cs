@@ -106,6 +106,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
                 Session = StatusResponse.CreateNewSession();
                 Session.CardMediaProcessor = this;
             }
+            Session.NoVerify = noVerify;
             if (Session.ParsedShell == null)
             {
                 Session.ParsedShell = ITSOShellFromInitialResponse(req);

@@ -180,7 +180,7 @@ namespace Selleno.Velrirel.Barista.Communications
 					Enabled = x.Active,
 					Address = x.Address,
 					BeanHopperID = x.ActualBeanHopperID,
-					ISAMCount = x.LastStatus.ISAMs.Count(y => y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.Valid || y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.InUse),
+					ISAMCount = x.LastStatus == null ? 0 : x.LastStatus.ISAMs.Count(y => y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.Valid || y.ISAMStatus == Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.ISAMStatus.InUse),
 					LastError = x.LastError,
 					LastResponse = x.LastMessage,
 					PingTime = (int)x.PingTime.TotalMilliseconds,
@@ -234,7 +234,8 @@ namespace Selleno.Velrirel.Barista.Communications
 
 		public static Session LookupSessionKey(string sessionKey, bool includeEnded = false)
 		{
-			return Current.Sessions.FirstOrDefault(x => x.SessionKey == sessionKey && (includeEnded || x.SessionStatus != SessionStatus.Ended));
+			lock (Current.Sessions)
+				return Current.Sessions.FirstOrDefault(x => x.SessionKey == sessionKey && (includeEnded || x.SessionStatus != SessionStatus.Ended));
 		}
 
 		public static Session CreateNewSession()
@@ -291,10 +292,13 @@ namespace Selleno.Velrirel.Barista.Communications
 			{
 				var lastActivity = DateTime.MinValue;
 				var lastSessionLastChange = DateTime.MinValue;
-				if (Sessions.Count > 0)
+				lock (Sessions)
 				{
-					lastActivity = Sessions.Max(x => x.LastResponse);
-					lastSessionLastChange = Sessions.Max(x => x.LastStatusChange);
+					if (Sessions.Count > 0)
+					{
+						lastActivity = Sessions.Max(x => x.LastResponse);
+						lastSessionLastChange = Sessions.Max(x => x.LastStatusChange);
+					}
 				}
 				var current = (lastActivity < _lastChange ? _lastChange : lastActivity);
 				return lastSessionLastChange < current ? current : lastSessionLastChange;
@@ -372,6 +376,7 @@ namespace Selleno.Velrirel.Barista.Communications
 			UseInternalBeanHopper = value;
 			lock (_lock)
 			{
+				if (_beanHopperCallers != null) foreach (var beanHopperCaller in _beanHopperCallers) beanHopperCaller.Dispose();
 				_beanHopperCallers = null;
 				GetBeanHopperCallers();
 			}
@@ -490,7 +495,7 @@ namespace Selleno.Velrirel.Barista.Communications
 				throw new Exception("There are no Bean Hopper Callers configured");
 			}
 
-			var list = _beanHopperCallers.Where(x => !x.Offline && x.Active).SelectMany(x => x.LastStatus.ISAMs.SelectMany(y => y.CardMediasAccepted));
+			var list = _beanHopperCallers.Where(x => !x.Offline && x.Active && x.LastStatus != null).SelectMany(x => x.LastStatus.ISAMs.SelectMany(y => y.CardMediasAccepted));
 
 			var result = new List<Selleno.Velrirel.BeanHopper.BeanHopperServiceClasses.XSD.CardMediaAccepted>();
 			foreach (var cardMediaAccepted in list)

@@ -951,7 +951,7 @@ namespace Selleno.Velrirel.Barista.Communications
             }
             catch (System.Exception)
             {
-                return new TYP22ProductDetail();
+                throw;
             }
         }
     }
