@@ -277,7 +277,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions
                                     lod.NLC = (uint)it;
                                     break;
                                 case 209:
-                                    if (lod.Length != 6)
+                                    if (lod.Length < 6)
                                         throw new NotSupportedException("LOC Length is invalid, should be 6 bytes for a 209");
                                     br.Read(out it, 0, 16);
                                     lod.OperatorIdentity = (ushort)it;
@@ -938,14 +938,14 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions
                 // NullReferenceException here.
                 value = value.ToUpper();
 
-                // The value is stored before it is validated, so a rejected value still replaces
-                // the old one when the exception is thrown.
-                _snCode = value;
+                // The value is stored only after it is validated, so a rejected value leaves the
+                // old one in place.
                 if (value.Length > 4) throw new NotSupportedException("Service number codes must only be 4 characters in length");
                 foreach (var c in value)
                 {
                     if (SNCODECharMap.IndexOf(c) == -1) throw new NotSupportedException("The character " + c + " is not supported in service number codes");
                 }
+                _snCode = value;
             }
         }
 

@@ -117,7 +117,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 					}
 				}
 
-				bs.Write(0, 0, (int)(8 - (bs.Position % 8)));
+				bs.Write(0, 0, (int)((8 - (bs.Position % 8)) % 8));
 				bs.Write(DIRS, 0, 8);
 				if (!excludeSeal)
 				{
@@ -638,7 +638,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 				var ipeDirectories = ITSODirectory.DirectoryEntries.Where(x => x.State != IPEDirectoryEntry.IPEState.Unused).ToList();
 
 				if ((ITSODirectory.DIRBitMap & 0x02) == 0x02) // drop the IPE entry for the CyclicLog
-					ipeDirectories.RemoveAt(ipeDirectories.Count - 1);
+					ipeDirectories.Remove(ITSODirectory.DirectoryEntries.Last());
 
 				return ipeDirectories;
 			}
@@ -671,6 +671,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 		public ITSOShell(SerializationInfo info, StreamingContext ctxt)
 		{
 			ShellData = (byte[])info.GetValue("ShellData", typeof(byte[]));
+			ProcessShellData();
 			
 			for (int i = 0; i < 15; i++)
 			{
@@ -788,6 +789,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 					file.WriteLine(e.ToString());
 					file.Close();
 				}
+				throw;
 			}
 		}
 

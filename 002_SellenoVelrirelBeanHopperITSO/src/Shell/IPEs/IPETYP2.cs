@@ -356,9 +356,12 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 				using (var lbs = new BitStream())
 				{
 					// Records are written back in array order, matching the order
-					// LoadVGSpecificData read them.
+					// LoadVGSpecificData read them, then the extension the bitmap marks present.
 					foreach (var t in ValueGroupDatas)
 						lbs.Write(t.ToByteArray());
+
+					if ((VGBitMap & 0x01) != 0)
+						lbs.Write(ValueGroupExtension.ToByteArray());
 
 					return ldata = lbs.ToByteArray();
 				}

@@ -280,9 +280,8 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
             using (BitStream bs = new BitStream()) {
 
                 bs.Write(this.RemoveDate, 0, sizeof(byte) * 8);
-                // The retailer goes out as OID13 but is read back as OID16.Value. Both occupy 16
-                // bits here.
-                bs.Write(this.ProductRetailer.OID13, 0, sizeof(UInt16) * 8);
+                // The retailer goes out as the whole OID16.Value, as it is read back.
+                bs.Write(this.ProductRetailer.Value, 0, sizeof(UInt16) * 8);
                 bs.Write(this.TYPFlags.Value, 0, sizeof(UInt16) * 8);
                 bs.Write(0, 0, 2);  //RFU
                 bs.Write(this.PassbackTime, 0, 6);
@@ -311,16 +310,18 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
                 if(IPEFormatRevision == 1) {      /* IPEBitMap defines ValidAtOrFrom alone, not by AltUsed */
                     if((IPEBitMap & 0x002) != 0) {
-                        // If bit 2 is set but the location is null, nothing is written. Later
-                        // fields then shift relative to what the bitmap promises.
-                        if(ValidAtOrFrom != null) {
-                            ValidAtOrFrom.WriteToBitStream(bs);
+                        // If bit 2 is set but the location is null, LocationDefinition.Null is
+                        // written and stored back, so later fields stay where the bitmap puts them.
+                        if(ValidAtOrFrom == null) {
+                            ValidAtOrFrom = LocationDefinition.Null;
                         }
+                        ValidAtOrFrom.WriteToBitStream(bs);
                     }
                     if((IPEBitMap & 0x004) != 0) {
-                        if(ValidTo != null) {
-                            ValidTo.WriteToBitStream(bs);
+                        if(ValidTo == null) {
+                            ValidTo = LocationDefinition.Null;
                         }
+                        ValidTo.WriteToBitStream(bs);
                     }
                     if((IPEBitMap & 0x008) != 0) {
                         bs.Write(PassDuration, 0, sizeof(byte) * 8);

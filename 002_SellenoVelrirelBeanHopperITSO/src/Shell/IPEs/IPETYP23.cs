@@ -162,9 +162,9 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
             /// </summary>
             public bool RouteCodePresent { 
                 // Revision 1 has no route code bit, so this reads false there whatever was stored.
-                // For example, a revision 0 bitmap of 0x02 gives destination present but no route
-                // code.
-                get { return FormatRevision <= 1 ? false : this.routeCodePresent; } 
+                // Other revisions share bit 0x02, so a revision 0 bitmap of 0x02 gives destination,
+                // origin and route code present.
+                get { return FormatRevision == 1 ? false : this.routeCodePresent; } 
                 set {
                     this.routeCodePresent = value;
                     if (this.FormatRevision != 1) {
@@ -590,7 +590,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
         public override byte[] GetIPESpecificData() {
             using (BitStream bs = new BitStream()) {
                 bs.Write((UInt64)RemoveDate, 0, 8);
-                bs.Write((UInt64)this.ProductRetailer.OID13, 0, 16);
+                bs.Write((UInt64)this.ProductRetailer.Value, 0, 16);
                 bs.Write((UInt64)TYPFlags.Value, 0, 8);
 
                 bs.Write(0UL, 0, 2); // Filler
@@ -657,10 +657,10 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
 
                 if (bitMap.OriginPresent) {
-                    // A missing location is written as a default LocationDefinition so that the
+                    // A missing location is written as the Null LocationDefinition so that the
                     // bitmap and the data stay consistent.
                     if (Origin == null) {
-                        Origin = new Temp.LocationDefinition();
+                        Origin = Temp.LocationDefinition.Null;
                     }
 
                     Origin.WriteToBitStream(bs);
@@ -669,7 +669,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
                 if (bitMap.DestinationPresent) {
                     if (Destination == null) {
-                        Destination = new Temp.LocationDefinition();
+                        Destination = Temp.LocationDefinition.Null;
                     }
 
                     Destination.WriteToBitStream(bs);

@@ -247,9 +247,9 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                         Array.Copy(ReferenceFareCode, 0, arr, 8 - ReferenceFareCode.Length, ReferenceFareCode.Length);
                     }
 
-                    // The high nibble of the first byte must be clear, because the reader takes
-                    // the fare form's selector bit from that part of the byte.
-                    if ((arr[0] & 0xF0) != 0)
+                    // The top two bits of the first byte must be clear, because the reader takes
+                    // the fare form's selector bit from there and clears the bit below it.
+                    if ((arr[0] & 0xC0) != 0)
                     {
                         throw new NotSupportedException("The ReferenceFareCode MSB cannot be set");
                     }
@@ -270,11 +270,13 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                         Array.Copy(FareValue, 0, arr, 8 - FareValue.Length, FareValue.Length);
                     }
 
-                    if ((arr[0] & 0xF0) != 0)
+                    if ((arr[0] & 0xC0) != 0)
                     {
                         throw new NotSupportedException("The FareValue MSB cannot be set");
                     }
 
+                    // The selector bit marks a fare value; Load clears it again.
+                    arr[0] = (byte)(arr[0] | 0x80);
                     bs.Write(arr);
                 }
                 else
@@ -293,7 +295,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                 }
 
                 // ScaledQtyBackup is written in both branches whatever the bitmap says, and
-                // SequenceNumber is not written here.
+                // SequenceNumber after it when the bitmap says it is present.
                 if (IPEFormatRevision == 1)
                 {
                     bs.Write(_padShort1);
@@ -312,6 +314,11 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 
                     //NOTE: According to AP-ANDG-70600.0-4 Section 7.14.2 Scaled Quantity Backup is Mandatory then counting 32bits backup should always be written
                     bs.Write(ScaledQtyBackup, 0, 32);
+                }
+
+                if (new IPETYP29BitMap(IPEBitMap).SequenceNumberPresent)
+                {
+                    bs.Write(SequenceNumber, 0, 8);
                 }
 
                 return bs.ToByteArray();
@@ -433,9 +440,9 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
             set
             {
                 const uint bits1 = 0x00000001;
-                // The mask stops before 0x80000000, so bit 31 is never checked against the new
-                // value.
-                for (uint bitMask = bits1; bitMask != 0x80000000; bitMask = bitMask << 1)
+                // The mask runs through all 32 bits, bit 31 included; it ends when it shifts out
+                // to zero.
+                for (uint bitMask = bits1; bitMask != 0; bitMask = bitMask << 1)
                 {
                     // stop at the first bit not yet programmed; every programmed bit below it must stay set
                     if ((_scaledQtyBackup & bitMask) == 0)
@@ -464,6 +471,8 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
         {
             get
             {
+                if (this.ScalingFactor <= 2)
+                    return (ushort)(1 << this.ScalingFactor);
                 if (this.ScalingFactor <= 10)
                     return this.ScalingFactor;
 
@@ -489,7 +498,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
             {
                 if (value <= 10)
                 {
-                    ScalingFactor = (byte)value;
+                    ScalingFactor = (byte)(value == 1 ? 0 : value == 2 ? 1 : value == 4 ? 2 : value);
                     return;
                 }
 

@@ -34,6 +34,15 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
       /// </summary>
       public VGXReference VGXRef { get; set; }
       private byte[] _vgxData;
+
+      /// <summary>
+      /// The raw bytes kept by the base LoadVGXData, so that they are serialized with the VGX.
+      /// </summary>
+      [XmlElement(DataType = "hexBinary")]
+      public byte[] VGXData {
+         get { return _vgxData; }
+         set { _vgxData = value; }
+      }
       /// <summary>
       /// Writes the raw bytes kept by LoadVGXData; a subclass that parses its own content overrides
       /// both methods together.

@@ -77,7 +77,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
             return new VGXReference
                        {
                            EncodingType = (VGXRefEncodingType)Enum.Parse(typeof(VGXRefEncodingType), start),
-                           ReferenceNumber = ushort.Parse(end)
+                           ReferenceNumber = end == "" ? (ushort)0 : ushort.Parse(end, System.Globalization.NumberStyles.HexNumber)
                        };
         }
 
