@@ -17,7 +17,7 @@ namespace Selleno.Tests
         /// <summary>
         /// A reader answering each command with the next scripted reply.
         /// </summary>
-        class ScriptedReader : CardBase
+        internal class ScriptedReader : CardBase
         {
             readonly Queue<byte[]> _replies;
             public readonly List<byte> Sent = new List<byte>();

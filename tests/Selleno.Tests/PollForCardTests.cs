@@ -107,7 +107,7 @@ namespace Selleno.Tests
         /// <summary>
         /// A PC/SC reader holding a Mifare Classic 4K card, answering reads from the card's blocks.
         /// </summary>
-        class Mifare4KReader : CardBase
+        class Mifare4KReader : BaristaTests.ScriptedReader
         {
             readonly CardBuilder _card;
 
@@ -126,14 +126,6 @@ namespace Selleno.Tests
             }
 
             public override string[] ListReaders() { return new[] { ReaderName }; }
-            public override void Connect(string Reader, SHARE ShareMode, PROTOCOL PreferredProtocols) { }
-            public override void Disconnect(DISCONNECT Disposition) { }
-            public override void BeginTransaction() { }
-            public override void EndTransaction(DISCONNECT Disposition) { }
-            public override byte[] GetAttribute(uint AttribId) { return null; }
-            protected override void RunCardDetection(object Reader) { }
-            public override void Dispose(bool disposing) { }
-            public override void Dispose() { }
         }
 
         [Fact]
