@@ -30,7 +30,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
     /// <summary>
     /// /// The response header which will be passed back from Beanhopper including the seal.
     /// </summary>
-    public const string RsaSignitureHeader = @"RSASig";
+    public const string RsaSignatureHeader = @"RSASig";
 
     public bool BeanHopperOnly { get; set; }
 
@@ -63,11 +63,11 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
     /// <summary>
     /// Return null if no signature to test against.
     /// </summary>
-    public static bool? VerifyResponseSeal(byte[] signedBytes, byte[] signitureBytes, PublicKeyBaseType rsa)
+    public static bool? VerifyResponseSeal(byte[] signedBytes, byte[] signatureBytes, PublicKeyBaseType rsa)
     {
       // Three results: null means there is no signature to check, false means the key is
       // incomplete or verification failed, true means the seal matched.
-      if (signitureBytes == null || signitureBytes.Length == 0)
+      if (signatureBytes == null || signatureBytes.Length == 0)
       {
         return null;
       }
@@ -84,7 +84,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
         });
         // A null signed body is checked as an empty array, so only the signature decides the
         // result.
-        return PCLCrypto.WinRTCrypto.CryptographicEngine.VerifySignature(key, signedBytes ?? new byte[0], signitureBytes);
+        return PCLCrypto.WinRTCrypto.CryptographicEngine.VerifySignature(key, signedBytes ?? new byte[0], signatureBytes);
       }
       catch (Exception ex)
       {
@@ -93,15 +93,15 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
       return false;
     }
 
-    public static byte[] GetRSASignitureFromResponseHeaders(HttpResponseHeaders headers)
+    public static byte[] GetRSASignatureFromResponseHeaders(HttpResponseHeaders headers)
     {
       // Null means there is no usable signature, whether the header is missing, blank or not valid
       // Base64.
-      if (!headers.Any(x => x.Key == RsaSignitureHeader))
+      if (!headers.Any(x => x.Key == RsaSignatureHeader))
       {
         return null;
       }
-      var sigHeader = headers.First(x => x.Key == RsaSignitureHeader);
+      var sigHeader = headers.First(x => x.Key == RsaSignatureHeader);
       var header64 = sigHeader.Value.FirstOrDefault();
       if (string.IsNullOrWhiteSpace(header64))
       {

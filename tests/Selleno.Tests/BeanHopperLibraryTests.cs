@@ -38,14 +38,14 @@ namespace Selleno.Tests
         public void TheSealIsReadFromTheResponseHeaders()
         {
             var response = new HttpResponseMessage();
-            Assert.Null(RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(response.Headers));
+            Assert.Null(RsaSignedActionAttribute.GetRSASignatureFromResponseHeaders(response.Headers));
 
-            response.Headers.Add(RsaSignedActionAttribute.RsaSignitureHeader, Convert.ToBase64String(new byte[] { 1, 2, 3 }));
-            Assert.Equal(new byte[] { 1, 2, 3 }, RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(response.Headers));
+            response.Headers.Add(RsaSignedActionAttribute.RsaSignatureHeader, Convert.ToBase64String(new byte[] { 1, 2, 3 }));
+            Assert.Equal(new byte[] { 1, 2, 3 }, RsaSignedActionAttribute.GetRSASignatureFromResponseHeaders(response.Headers));
 
             var broken = new HttpResponseMessage();
-            broken.Headers.Add(RsaSignedActionAttribute.RsaSignitureHeader, "not base 64!");
-            Assert.Null(RsaSignedActionAttribute.GetRSASignitureFromResponseHeaders(broken.Headers));
+            broken.Headers.Add(RsaSignedActionAttribute.RsaSignatureHeader, "not base 64!");
+            Assert.Null(RsaSignedActionAttribute.GetRSASignatureFromResponseHeaders(broken.Headers));
         }
 
         [Fact]
