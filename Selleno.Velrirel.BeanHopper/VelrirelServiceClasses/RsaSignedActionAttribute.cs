@@ -88,7 +88,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
       }
       catch (Exception ex)
       {
-        Log.Error(@"The response RSA signiture could not be verified." as object, ex);
+        Log.Error(@"The response RSA signiture could not be verified.", ex);
       }
       return false;
     }
@@ -115,7 +115,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses
       catch (Exception ex)
       {
         Log.Error(@"The response header contained the RSA signiture but it could not be converted from Base64: " +
-                  header64 as object, ex);
+                  header64, ex);
       }
       return null;
     }
