@@ -148,7 +148,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API {
             }
             // Any assignment marks the parent as present, including an assignment of 0.
             set {
-                this.parentProductIdField = new int?(value);
+                this.parentProductIdField = value;
             }
         }
         
@@ -274,7 +274,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API {
                 else return new System.DateTime();
             }
             set {
-                this.startDateField = new System.DateTime?(value);
+                this.startDateField = value;
             }
         }
         
@@ -305,7 +305,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API {
                 else return new System.DateTime();
             }
             set {
-                this.endDateField = new System.DateTime?(value);
+                this.endDateField = value;
             }
         }
         
@@ -454,7 +454,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API {
                 else return new System.DateTime();
             }
             set {
-                this.endDateField = new System.DateTime?(value);
+                this.endDateField = value;
             }
         }
         
