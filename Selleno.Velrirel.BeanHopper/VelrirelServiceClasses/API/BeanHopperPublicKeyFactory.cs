@@ -32,7 +32,7 @@ namespace Selleno.Velrirel.BeanHopper.VelrirelServiceClasses.API
             // build.
             get
             {
-                return 2;
+                return (byte)VelrirelModeEnum.Live;
             }
             set
             { }// no-op, no Internet, no API for the DROID unit
