@@ -12,7 +12,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         /// </summary>
         public static ISAMHeader FromBitStream(BitStream bs)
         {
-            ISAMHeader sostdTag = new ISAMHeader();
+            ISAMHeader header = new ISAMHeader();
 
             uint val = 0;
 
@@ -20,31 +20,31 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
             bs.Position += 16;
 
             bs.Read(out val, 0, 24);
-            sostdTag.IIN = val;
+            header.IIN = val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.IID = (ushort)val;
+            header.IID = (ushort)val;
 
             // The 28-bit IRN and the 4-bit ICHD together fill four bytes.
             bs.Read(out val, 0, 28);
-            sostdTag.IRN = val;
+            header.IRN = val;
 
             bs.Read(out val, 0, 4);
-            sostdTag.ICHD = (byte)val;
+            header.ICHD = (byte)val;
 
             bs.Read(out val, 0, 8);
-            sostdTag.IFVC = (byte)val;
+            header.IFVC = (byte)val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.IVALID = (ushort)val;
+            header.IVALID = (ushort)val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.IEXP = (ushort)val;
+            header.IEXP = (ushort)val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.IHCRC = (ushort)val;
+            header.IHCRC = (ushort)val;
 
-            return sostdTag;
+            return header;
         }
 
         public static ISAMHeader FromByteArray(byte[] data)

@@ -22,29 +22,29 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
 
         public static ISAMInstance FromBitStream(BitStream bs)
         {
-            ISAMInstance sostdTag = new ISAMInstance();
+            ISAMInstance instance = new ISAMInstance();
 
             uint val;
 
             bs.Read(out val, 0, 8);
-            sostdTag.ISAM_Idx = (byte)val;
+            instance.ISAM_Idx = (byte)val;
 
             bs.Read(out val, 0, 8);
-            sostdTag.RevNum = (byte)val;
+            instance.RevNum = (byte)val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.VFR = (ushort)val;
+            instance.VFR = (ushort)val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.VUT = (ushort)val;
+            instance.VUT = (ushort)val;
 
             bs.Read(out val, 0, 32);
-            sostdTag.ISAMID = val;
+            instance.ISAMID = val;
 
             bs.Read(out val, 0, 16);
-            sostdTag.FN_S = (ushort)val;
+            instance.FN_S = (ushort)val;
             
-            return sostdTag;
+            return instance;
         }
 
         public byte[] ToByteArray()
