@@ -51,7 +51,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Data
 
                     // The destination is used when the ticket carries one, otherwise the origin.
                     // The first matching Location row wins, and it may be null.
-                    var locationLocDef = mostRecentTT.TTBitMap2.DestinationStruturePresent ? mostRecentTT.DestinationTT.ToString() : mostRecentTT.OriginLocation.ToString();
+                    var locationLocDef = mostRecentTT.TTBitMap2.DestinationStructurePresent ? mostRecentTT.DestinationTT.ToString() : mostRecentTT.OriginLocation.ToString();
 
                     locationInfo =
                     dbConnection.Query<DatabaseLocationInformation>("SELECT * FROM Location WHERE LocDef=?", locationLocDef).FirstOrDefault();

@@ -89,10 +89,10 @@ namespace Selleno.Tests
 
             var tickets = log.TransientTickets;
             Assert.Equal(4, tickets.Length);
-            Assert.False(tickets[0].TTBitMap2.DestinationStruturePresent);
+            Assert.False(tickets[0].TTBitMap2.DestinationStructurePresent);
             Assert.Equal(when, ITSODataConverter.DTSToDateTime(tickets[0].DateTimeStamp));
             Assert.Equal(CardBuilder.LocDef(CardBuilder.StationNLC), tickets[0].OriginLocation.ToString());
-            Assert.True(tickets[1].TTBitMap2.DestinationStruturePresent);
+            Assert.True(tickets[1].TTBitMap2.DestinationStructurePresent);
             Assert.Equal(CardBuilder.LocDef(CardBuilder.OtherStationNLC), tickets[1].DestinationTT.ToString());
             Assert.Equal(0, tickets[2].TTLength);
         }

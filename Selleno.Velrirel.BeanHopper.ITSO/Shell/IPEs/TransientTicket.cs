@@ -16,10 +16,10 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
         {
             public TTBitMap2Flags(byte value)
             {
-                DestinationStruturePresent = (value & 0x01) != 0;
+                DestinationStructurePresent = (value & 0x01) != 0;
             }
 
-            public bool DestinationStruturePresent { get; set; }
+            public bool DestinationStructurePresent { get; set; }
         }
 
         public byte TTLength { get; set; }
@@ -43,7 +43,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
             bs.Read(out val, 0, 24);
             tt.DateTimeStamp = (uint)val;
             tt.OriginLocation = LocationDefinition.ReadLocationDefinition(1, bs);
-            if (tt.TTBitMap2.DestinationStruturePresent)
+            if (tt.TTBitMap2.DestinationStructurePresent)
                 tt.DestinationTT = LocationDefinition.ReadLocationDefinition(1, bs);
             return tt;
         }
