@@ -58,7 +58,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 		{
 			get
 			{
-				TYP2ValueGroupData ltemp = CurrenctVGData;
+				TYP2ValueGroupData ltemp = CurrentVGData;
 				// With no value records, the purse reports zero with currency code 0 instead of
 				// failing.
 				return ltemp == null ? new CurrencyCodeWithValue(0, 0) : new CurrencyCodeWithValue(ltemp.ValueCurrencyCode, ltemp.Value);
@@ -74,7 +74,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 			get { return (short)ScaledSTRValue.UnScaledValue; }
 		}
 
-		public TYP2ValueGroupData CurrenctVGData
+		public TYP2ValueGroupData CurrentVGData
 		{
 			get
 			{
