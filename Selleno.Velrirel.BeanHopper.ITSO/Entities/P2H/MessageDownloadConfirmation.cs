@@ -30,7 +30,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Entities.P2H {
             }
         }
 
-        public string GetParmeterValue(string parameterName) {
+        public string GetParameterValue(string parameterName) {
             if (string.IsNullOrEmpty(parameterName))
                 throw new ArgumentNullException(parameterName);
 
