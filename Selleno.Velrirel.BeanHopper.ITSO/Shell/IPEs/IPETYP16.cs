@@ -424,22 +424,22 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                 if ((IPEBitMap & 4) != 0)
                 {
                     #region Strings start with an 8-bit byte count
-                    int bitCount = 0;
+                    int byteCount = 0;
                     // The count is in bytes, not bits. Any NUL byte cuts the name at that point,
                     // so padding after the name is dropped and the string read back can be shorter
                     // than its count.
-                    bsIPE.Read(out bitCount, 0, 8);                     // Read 8-bit count
-                    byte[] stringBytes = new byte[bitCount];
-                    bsIPE.Read(stringBytes, 0, bitCount);               // Read string bytes
-                    Forename = Encoding.ASCII.GetString(stringBytes, 0, bitCount);      // Forename
+                    bsIPE.Read(out byteCount, 0, 8);                    // Read 8-bit count
+                    byte[] stringBytes = new byte[byteCount];
+                    bsIPE.Read(stringBytes, 0, byteCount);              // Read string bytes
+                    Forename = Encoding.ASCII.GetString(stringBytes, 0, byteCount);     // Forename
                     // Remove empty space from Forename if any.
                     if (Forename.IndexOf('\x00') > -1)
                         Forename = Forename.Substring(0, Forename.IndexOf('\x00'));
 
-                    bsIPE.Read(out bitCount, 0, 8);                     // Read 8-bit count
-                    stringBytes = new byte[bitCount];
-                    bsIPE.Read(stringBytes, 0, bitCount);               // Read string bytes
-                    Surname = Encoding.ASCII.GetString(stringBytes, 0, bitCount);   // Surname
+                    bsIPE.Read(out byteCount, 0, 8);                    // Read 8-bit count
+                    stringBytes = new byte[byteCount];
+                    bsIPE.Read(stringBytes, 0, byteCount);              // Read string bytes
+                    Surname = Encoding.ASCII.GetString(stringBytes, 0, byteCount);  // Surname
                     // Remove empty space from Surname if any.
                     if (Surname.IndexOf('\x00') > -1)
                         Surname = Surname.Substring(0, Surname.IndexOf('\x00'));
@@ -509,8 +509,8 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                     // because ASCII encodes one byte per character. Forename and Surname must not
                     // be null when bit 4 is set, or .Length throws. A name longer than 255
                     // characters will not fit in the 8-bit count.
-                    int bitCount = Forename.Length;
-                    bsIPE.Write(bitCount, 0, 8);                   // Write 8-bit count
+                    int byteCount = Forename.Length;
+                    bsIPE.Write(byteCount, 0, 8);                  // Write 8-bit count
                     byte[] stringBytes = System.Text.Encoding.ASCII.GetBytes(Forename);
                     bsIPE.Write(stringBytes);                       // Write string bytes
                     bsIPE.Write(Surname.Length, 0, 8);              // Write count
