@@ -5,7 +5,7 @@ using Selleno.Velrirel.Core.Helpers;
 using System.Xml.Serialization;
 
 
-using Temp = Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
+using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
 using Selleno.Velrirel.Core.Attributes;
 
 namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
@@ -573,11 +573,11 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
                 if (bitMap.OriginPresent) {
                     // The location definition is read as type 1.
-                    this.Origin = Temp.LocationDefinition.ReadLocationDefinition(1, bs, false);
+                    this.Origin = LocationDefinition.ReadLocationDefinition(1, bs, false);
                 }
 
                 if (bitMap.DestinationPresent) {
-                    this.Destination = Temp.LocationDefinition.ReadLocationDefinition(1, bs, false);
+                    this.Destination = LocationDefinition.ReadLocationDefinition(1, bs, false);
                 }
             }
             //Cache a copy of the loaded Values into the _loadedIPEValues member variable
@@ -660,7 +660,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
                     // A missing location is written as the Null LocationDefinition so that the
                     // bitmap and the data stay consistent.
                     if (Origin == null) {
-                        Origin = Temp.LocationDefinition.Null;
+                        Origin = LocationDefinition.Null;
                     }
 
                     Origin.WriteToBitStream(bs);
@@ -669,7 +669,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
                 if (bitMap.DestinationPresent) {
                     if (Destination == null) {
-                        Destination = Temp.LocationDefinition.Null;
+                        Destination = LocationDefinition.Null;
                     }
 
                     Destination.WriteToBitStream(bs);

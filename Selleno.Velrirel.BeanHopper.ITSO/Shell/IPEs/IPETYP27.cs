@@ -2,7 +2,7 @@ using System;
 using Selleno.Velrirel.Core.Helpers;
 using System.Xml.Serialization;
 using Selleno.Velrirel.Core.Attributes;
-using Temp = Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
+using Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions;
 
 namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
     /// <summary>
@@ -30,7 +30,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
 
         public TYP27PassFlags TYPFlags { get; set; }
 
-        public Temp.LocationDefinition GeoValidity { get; set; }
+        public LocationDefinition GeoValidity { get; set; }
 
         public byte[] ReferenceFareCode { get; set; }
 
