@@ -58,10 +58,10 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 		{
 			get
 			{
-				TYP2ValueGroupData ltemp = CurrentVGData;
+				TYP2ValueGroupData current = CurrentVGData;
 				// With no value records, the purse reports zero with currency code 0 instead of
 				// failing.
-				return ltemp == null ? new CurrencyCodeWithValue(0, 0) : new CurrencyCodeWithValue(ltemp.ValueCurrencyCode, ltemp.Value);
+				return current == null ? new CurrencyCodeWithValue(0, 0) : new CurrencyCodeWithValue(current.ValueCurrencyCode, current.Value);
 			}
 		}
 
@@ -292,10 +292,10 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 
 					// The number of records comes from the array the base class sized. Each record
 					// is read in turn from the same stream position.
-					for (int ltemp = 0; ltemp < ValueGroupDatas.Length; ltemp++)
+					for (int i = 0; i < ValueGroupDatas.Length; i++)
 					{
-						ValueGroupDatas[ltemp] = new TYP2ValueGroupData();
-						ValueGroupDatas[ltemp].ReadFromBitStream(bs);
+						ValueGroupDatas[i] = new TYP2ValueGroupData();
+						ValueGroupDatas[i].ReadFromBitStream(bs);
 					}
 
 					// if extension is present
@@ -317,53 +317,53 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 			public TYP2ValueGroupData CreateNextValueGroupData()
 			{
 				var sortedVgValues = GetSortedValueGroupData();
-				IPEValueGroupData lcurrent = sortedVgValues.FirstOrDefault();
+				IPEValueGroupData current = sortedVgValues.FirstOrDefault();
 
-				TYP2ValueGroupData ltemp = null;
-				if (lcurrent != null)
+				TYP2ValueGroupData next = null;
+				if (current != null)
 				{
 					// MemberwiseClone is shallow, so the new record shares its TYP2ValueFlags
 					// object with the current one. Replace the flags object rather than editing
 					// its properties if the previous record must stay unchanged.
-					ltemp = ((TYP2ValueGroupData)lcurrent).Clone();
+					next = ((TYP2ValueGroupData)current).Clone();
 					// The sequence number is a 12-bit field, so it is masked to wrap from 4095
 					// back to 0 rather than growing past what the card can hold.
-					ltemp.TransactionSequenceNumber = (ushort)((lcurrent.TransactionSequenceNumber + 1) & 0x0FFF);
+					next.TransactionSequenceNumber = (ushort)((current.TransactionSequenceNumber + 1) & 0x0FFF);
 					// Links the new record to the one it was derived from, which remains the first
 					// entry in the sorted set until the card is written.
-					ltemp.PreviousValueGroupData = lcurrent;
+					next.PreviousValueGroupData = current;
 				}
 				else
 				{
 					// With no existing record, the new one starts from default values, with a
 					// sequence number and balance of zero.
-					ltemp = new TYP2ValueGroupData();
+					next = new TYP2ValueGroupData();
 				}
 
 				// Stamped with local device time, converted to the card's date-time stamp format.
-				ltemp.DateTimeStamp = ITSODataConverter.DateTimeToDTS(DateTime.Now);
+				next.DateTimeStamp = ITSODataConverter.DateTimeToDTS(DateTime.Now);
 
 				// The prepared record is kept on the file as well as returned, so later steps can
 				// fill in the transaction data before writing.
-				NextValueGroupData = ltemp;
+				NextValueGroupData = next;
 
-				return ltemp;
+				return next;
 			}
 
 			public override byte[] GetVGSpecificData()
 			{
 				byte[] ldata;
-				using (var lbs = new BitStream())
+				using (var bs = new BitStream())
 				{
 					// Records are written back in array order, matching the order
 					// LoadVGSpecificData read them, then the extension the bitmap marks present.
 					foreach (var t in ValueGroupDatas)
-						lbs.Write(t.ToByteArray());
+						bs.Write(t.ToByteArray());
 
 					if ((VGBitMap & 0x01) != 0)
-						lbs.Write(ValueGroupExtension.ToByteArray());
+						bs.Write(ValueGroupExtension.ToByteArray());
 
-					return ldata = lbs.ToByteArray();
+					return ldata = bs.ToByteArray();
 				}
 			}
 		}
