@@ -64,8 +64,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         {
             get
             {
-                System.DateTime? ret = ITSODataConverter.ITSODateToDateTime(this.VFR);
-                return ret;
+                return ITSODataConverter.ITSODateToDateTime(this.VFR);
             }
         }
 
@@ -73,8 +72,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
         {
             get
             {
-                System.DateTime? ret = ITSODataConverter.ITSODateToDateTime(this.VUT);
-                return ret;
+                return ITSODataConverter.ITSODateToDateTime(this.VUT);
             }
         }
         

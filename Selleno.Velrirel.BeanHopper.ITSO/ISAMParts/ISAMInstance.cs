@@ -105,8 +105,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
             {
                 try
                 {
-                    OID16 val = new OID16((ushort)(this.ISAMID >> 16), OID16.Usage.Any);
-                    return val.Value;
+                    return new OID16((ushort)(this.ISAMID >> 16), OID16.Usage.Any).Value;
                 }
                 catch (Exception)
                 {

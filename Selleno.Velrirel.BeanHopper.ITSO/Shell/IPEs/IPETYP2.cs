@@ -352,7 +352,6 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 
 			public override byte[] GetVGSpecificData()
 			{
-				byte[] ldata;
 				using (var bs = new BitStream())
 				{
 					// Records are written back in array order, matching the order
@@ -363,7 +362,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
 					if ((VGBitMap & 0x01) != 0)
 						bs.Write(ValueGroupExtension.ToByteArray());
 
-					return ldata = bs.ToByteArray();
+					return bs.ToByteArray();
 				}
 			}
 		}
