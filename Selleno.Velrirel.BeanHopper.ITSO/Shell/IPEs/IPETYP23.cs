@@ -392,9 +392,9 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
             /// was made from.
             /// </summary>
             public TYP23ValueGroupData Clone() {
-                TYP23ValueGroupData obj2 = (TYP23ValueGroupData)base.MemberwiseClone();
-                obj2.TYP23ValueFlags = this.TYP23ValueFlags == null ? null : this.TYP23ValueFlags.Clone();
-                return obj2;
+                TYP23ValueGroupData clone = (TYP23ValueGroupData)base.MemberwiseClone();
+                clone.TYP23ValueFlags = this.TYP23ValueFlags == null ? null : this.TYP23ValueFlags.Clone();
+                return clone;
             }
 
             #region PublicImplementedMethodsAnOverrides
