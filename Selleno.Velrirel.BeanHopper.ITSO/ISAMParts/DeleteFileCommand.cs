@@ -33,7 +33,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                     return;
                 }
                 Data = new byte[1];
-                Data[0] = (byte) ((int?) value << 3);
+                Data[0] = (byte) (value << 3);
             }
         }
 
@@ -55,7 +55,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
                     return;
                 }
                 Data = new byte[2];
-                Data[0] = (byte) ((int?) value >> 8);
+                Data[0] = (byte) (value >> 8);
                 Data[1] = (byte) value;
             }
         }

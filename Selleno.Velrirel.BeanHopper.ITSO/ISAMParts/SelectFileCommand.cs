@@ -20,7 +20,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.ISAMParts
             get
             {
                 // Returns 0 when no two-byte FID has been set.
-                return (ushort)(Data == null || Data.Length != 2 ? 0 : (ushort)((Data[0] << 8) + Data[1]));
+                return (ushort)(Data == null || Data.Length != 2 ? 0 : (Data[0] << 8) + Data[1]);
             }
             set
             {

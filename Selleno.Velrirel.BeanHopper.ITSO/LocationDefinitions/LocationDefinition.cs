@@ -41,7 +41,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions
                 return new LocationDefinition
                 {
                     LocType = 1,
-                    LocDefType = (byte)0xff
+                    LocDefType = 0xff
                 };
             }
         }

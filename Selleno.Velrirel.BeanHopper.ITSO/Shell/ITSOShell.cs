@@ -72,7 +72,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 				SectorChainTables = new byte[shell.S - 3];
 				for (var l = 0; l < shell.S - 3; l++)
 				{
-					bs.Read(out SectorChainTables[l], 0, (int)shell.Psi);
+					bs.Read(out SectorChainTables[l], 0, shell.Psi);
 				}
 
 				bs.Position = pos + (8 * shell.SCTL);
@@ -363,7 +363,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 				if (ShellBitMap.FullITSOShell)
 				{
 					// DIRByteMap not yet specced.
-					ITSODirectory.DIRBitMap = (byte)((byte)(ITSODirectory.DIRBitMap & 0xfe) + (value ? 1 << 0 : 0));
+					ITSODirectory.DIRBitMap = (byte)((ITSODirectory.DIRBitMap & 0xfe) + (value ? 1 << 0 : 0));
 				}
 				else
 				{

@@ -450,7 +450,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                 // Default every HalfDayOfWeek bit to set (65535, all 16 bits) when the record has
                 // no valid-times block. A record without bitmap bit 8 therefore never leaves this
                 // property null.
-                this.HalfDayOfWeek = new HalfDayOfWeek((UInt16)65535);
+                this.HalfDayOfWeek = new HalfDayOfWeek(65535);
                 if ((IPEBitMap & 8) != 0)
                 {
                     bsIPE.Read(out temp, 0, 16);

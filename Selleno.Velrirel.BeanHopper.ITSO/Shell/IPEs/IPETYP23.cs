@@ -364,7 +364,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
                 // The sequence number is 12 bits and wraps from 0x0FFF to 0. For example, 4095 + 1
                 // becomes 0.
                 newValueGroupData.TransactionSequenceNumber = (UInt16) ((maxTSNValueGroupData.TransactionSequenceNumber + 1) & 0x0FFF);
-                newValueGroupData.PreviousValueGroupData = (IPEValueGroupData) maxTSNValueGroupData;
+                newValueGroupData.PreviousValueGroupData = maxTSNValueGroupData;
             }
             else {
                 newValueGroupData = new TYP23ValueGroupData();
@@ -420,7 +420,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
                 CountTransfers = (byte)buffer;
 
                 bs.Read(out buffer, 0, 8);
-                TYP23ValueFlags = new TYP23ValueFlags((ushort)(byte)buffer);
+                TYP23ValueFlags = new TYP23ValueFlags((byte)buffer);
 
                 // Reads the 16 trailing bits only to move past them; their content is dropped.
                 bs.Read(out buffer, 0, 16);

@@ -128,7 +128,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
                     bs.Position -= 100; // Jump back to start of location definition
                     
                     this.GeoValidity = Selleno.Velrirel.BeanHopper.ITSO.LocationDefinitions.LocationDefinition.ReadLocationDefinition(
-                        (byte)4,
+                        4,
                         bs,
                         false
                         );

@@ -106,7 +106,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs
                 {
                     // Area validity is used
                     stream.Position -= 4;
-                    AreaValidity = LocationDefinition.ReadLocationDefinition((byte)3, stream, false);
+                    AreaValidity = LocationDefinition.ReadLocationDefinition(3, stream, false);
                 }
                 else
                 {
