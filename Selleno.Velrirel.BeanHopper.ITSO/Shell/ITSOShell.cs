@@ -601,10 +601,10 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 		{
 			get
 			{
-				if (_itsoDirectory == null || !_itsoDirectory.HasCyclicLog || FVC != 7 || Files == null || Files.Count < 2 || Files[1].FileData == null)
+				if (_itsoDirectory == null || !_itsoDirectory.HasCyclicLog || FVC != 7 || Files == null || Files.Count < 2 || Files[CMD7.CyclicLogFile].FileData == null)
 					return null;
 
-				_cyclicLog = new CyclicLog(Files[1].FileData);
+				_cyclicLog = new CyclicLog(Files[CMD7.CyclicLogFile].FileData);
 				return _cyclicLog;
 			}
 			set
