@@ -310,8 +310,8 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell
 					}
 
 					var sizeInBits = ((ShellLength) * BlockSize) * 8;
-					var chainsum = sizeInBits - bs.Position - 16;
-					var precedingZeros = new byte[chainsum / 8];
+					var paddingBits = sizeInBits - bs.Position - 16;
+					var precedingZeros = new byte[paddingBits / 8];
 					bs.Read(precedingZeros);
 
 					ShellFormatError = !ByteArrayHelper.IsZeros(precedingZeros);
