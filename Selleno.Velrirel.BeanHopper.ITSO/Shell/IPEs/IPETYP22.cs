@@ -382,12 +382,12 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
             // The VG bitmap below sets one bit per value group, from value 32 downward. With 2
             // groups the result is 32+16 = 48. At most 5 groups can be encoded; any beyond that
             // leave the bitmap unchanged.
-            int seq = 2;  // TYP22 always uses 2 vg's at a time
+            int valueGroupCount = 2;  // TYP22 always uses 2 vg's at a time
             ValueGroupDataFile = new TYP22ValueGroupFile {
                 IPE = this,
-                ValueGroupDatas = new TYP22ValueGroupData[seq]
+                ValueGroupDatas = new TYP22ValueGroupData[valueGroupCount]
             };
-            for(int i = 0; i < seq; i++) {
+            for(int i = 0; i < valueGroupCount; i++) {
                 TYP22ValueGroupData vgd = new TYP22ValueGroupData();
                 // Only the first group gets a timestamp at creation. The second starts with
                 // default values.
@@ -404,7 +404,7 @@ namespace Selleno.Velrirel.BeanHopper.ITSO.Shell.IPEs {
             ValueGroupDataFile.KID = KID;
 
             // Set the VG Bitmap according to the number of value groups
-            int offset = seq;
+            int offset = valueGroupCount;
             if(offset > 0) {
                 ValueGroupDataFile.VGBitMap += 32;
                 offset--;
