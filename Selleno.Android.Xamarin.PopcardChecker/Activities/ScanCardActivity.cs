@@ -55,7 +55,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
 
             // The "3" suffix is part of the file name, so a changed suffix makes a new database
             // file that gets created afresh.
-            _databasePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "PopCardChecker" + 3);
+            _databasePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), NexusConstants.DatabaseName + NexusConstants.DatabaseVersion);
 
             // The database is only created when the file is missing; an existing file is reused as
             // is.
@@ -210,7 +210,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
             SpannableString spannable = new SpannableString(NoProductsMessage);
             // Characters from 34 to the end, the second sentence of the message, are drawn in
             // purple.
-            spannable.SetSpan(new ForegroundColorSpan(new Color(129, 63, 151)), 34, NoProductsMessage.Length, SpanTypes.ExclusiveExclusive);
+            spannable.SetSpan(new ForegroundColorSpan(new Color(129, 63, 151)), NexusConstants.TextPositionToTurnTextPurple, NoProductsMessage.Length, SpanTypes.ExclusiveExclusive);
 
             _helpLabelTextView.TextFormatted = spannable;
 
