@@ -8,6 +8,7 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Selleno.Velrirel.BeanHopper.ITSO;
+using Selleno.Velrirel.BeanHopper.ITSO.Shell.EnumTypes;
 using Android.Nfc;
 using Android.OS;
 using Selleno.Android.Xamarin.PopcardChecker.Data.POCO;
@@ -226,8 +227,8 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
             // is treated the same as no date and shown as "N/A".
             switch (product.BaristaProduct.TYP)
             {
-                case 14:
-                case 16:
+                case (int)TicketType.EMVBankcard:
+                case (int)TicketType.TransitBankedEPurse:
                     var typ16 = (TYP16ProductDetail)product.BaristaProduct.ProductDetails;
                     
                     expiryDate =  typ16.EntitlementExpiryDate.HasValue && typ16.EntitlementExpiryDate != DateTime.MinValue
@@ -235,7 +236,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
                     break;
                 // Only type 22 fills a start date. Every other type leaves startDate empty, and it
                 // is later shown as "N/A".
-                case 22:
+                case (int)TicketType.Season:
                     var typ22 = (TYP22ProductDetail) product.BaristaProduct.ProductDetails;
                     expiryDate = product.BaristaProduct.ExpiryDate.ToString("dd MMMM yyyy");
                     startDate = typ22.ValidityStart?.ToString("dd MMMM yyyy") ?? string.Empty;
