@@ -288,7 +288,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
                     _strCardNumberTextView.SetText(_ISRNSpanned, TextView.BufferType.Normal);
                     // StrValue is divided by 100 and shown with two decimals, for example 1234
                     // becomes "12.34" after the pound sign.
-                    _strBalanceTextView.SetText(Html.FromHtml(string.Format("{0} £{1}", GetString(Resource.String.value_string), ((Double)product.StrValue / 100).ToString("F2"))), TextView.BufferType.Normal);
+                    _strBalanceTextView.SetText(Html.FromHtml(string.Format("{0} £{1}", GetString(Resource.String.value_string), (product.StrValue / 100).ToString("F2"))), TextView.BufferType.Normal);
                     // This relies on LoadProduct having already set the back button's visibility
                     // for this position. The rule is only added when the button is shown.
                     if (_backButton.Visibility == ViewStates.Visible)
