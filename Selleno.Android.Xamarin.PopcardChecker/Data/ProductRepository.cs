@@ -33,7 +33,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Data
             {
                 // Defaults match a row with PromotionCode "0" and an empty LocDef. Only Season
                 // products override them.
-                var unused = "0";
+                var promotionCode = "0";
                 var locDef = string.Empty;
                 DatabaseLocationInformation locationInfo = null;
                 DateTime? lastUsed = null;
@@ -84,7 +84,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Data
                         // lookup keys. An unspecified product type then clears LocDef so it
                         // matches rows with an empty LocDef.
                         var transactionProduct = ((TYP22ProductDetail)product.Key.ProductDetails);
-                        unused = transactionProduct.PromotionCode.ToString(CultureInfo.InvariantCulture);
+                        promotionCode = transactionProduct.PromotionCode.ToString(CultureInfo.InvariantCulture);
                         locDef = ByteArrayHelper.ByteArrayToHexString(transactionProduct.ValidFrom);
 
                         if (product.Key.PTYP == (int)TransactionProductType.UnspecifiedProduct)
@@ -108,7 +108,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Data
 
                 var popcardProducts = dbConnection.Query<Data.POCO.Product>(
                     "SELECT * FROM Product WHERE OID=? AND Typ=? AND PTyp=? AND PromotionCode=? AND LocDef=?", productOID,
-                    type, proType, unused, locDef);
+                    type, proType, promotionCode, locDef);
 
                 // Only the first matching row is used, even if several match.
                 if (popcardProducts.Any())
