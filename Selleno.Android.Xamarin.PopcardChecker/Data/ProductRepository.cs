@@ -33,7 +33,7 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Data
             {
                 // Defaults match a row with PromotionCode "0" and an empty LocDef. Only Season
                 // products override them.
-                var promotionCode = "0";
+                var promotionCode = NexusConstants.DefaultPromotionCode;
                 var locDef = string.Empty;
                 DatabaseLocationInformation locationInfo = null;
                 DateTime? lastUsed = null;
