@@ -217,11 +217,11 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
 
             // Fresh layout params are built on every load. This way the Below rules added for one
             // product's layout never carry over to the next.
-            var paramsTransientTicket = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
-            var paramsback = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            var backButtonParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            var nextButtonParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
-            paramsTransientTicket.AddRule(LayoutRules.AlignParentLeft);
-            paramsback.AddRule(LayoutRules.AlignParentRight);
+            backButtonParams.AddRule(LayoutRules.AlignParentLeft);
+            nextButtonParams.AddRule(LayoutRules.AlignParentRight);
             
             // Types 14 and 16 share TYP16ProductDetail. An entitlement expiry of DateTime.MinValue
             // is treated the same as no date and shown as "N/A".
@@ -272,16 +272,16 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
                     _startDateTextView.SetText(Html.FromHtml(string.Format("{0} {1}", GetString(Resource.String.starts_data_message), (startDate == string.Empty ? "N/A" : startDate))), TextView.BufferType.Normal);
                     // The buttons are placed below the card number line of the layout that is
                     // showing.
-                    paramsTransientTicket.AddRule(LayoutRules.Below, Resource.Id.productViewCardNumber);
-                    paramsback.AddRule(LayoutRules.Below, Resource.Id.productViewCardNumber);
+                    backButtonParams.AddRule(LayoutRules.Below, Resource.Id.productViewCardNumber);
+                    nextButtonParams.AddRule(LayoutRules.Below, Resource.Id.productViewCardNumber);
                     break;
                 case "E":
                     _productEntitlementCardNumberTextView.SetText(_ISRNSpanned, TextView.BufferType.Normal);
                     _productEntitlementTextView.SetText(productDescription, TextView.BufferType.Normal);
                     _productEntitlementExpiryTextView.SetText(Html.FromHtml(string.Format("{0} {1}", GetString(Resource.String.expires_dada_message), (expiryDate == string.Empty ? "N/A" : expiryDate))), TextView.BufferType.Normal);
                     _productEntitlementStartTextView.SetText(Html.FromHtml(string.Format("{0} {1}", GetString(Resource.String.starts_data_message), (startDate == string.Empty ? "N/A" : startDate))), TextView.BufferType.Normal);
-                    paramsTransientTicket.AddRule(LayoutRules.Below, Resource.Id.productEntitlementCardNumber);
-                    paramsback.AddRule(LayoutRules.Below, Resource.Id.productEntitlementCardNumber);
+                    backButtonParams.AddRule(LayoutRules.Below, Resource.Id.productEntitlementCardNumber);
+                    nextButtonParams.AddRule(LayoutRules.Below, Resource.Id.productEntitlementCardNumber);
                     break;
                 default:
                     _strTransientTicketTextView.SetText(product.Location == null ? Html.FromHtml(GetString(Resource.String.station_string)) : status, TextView.BufferType.Normal);
@@ -292,11 +292,11 @@ namespace Selleno.Android.Xamarin.PopcardChecker.Activities
                     // This relies on LoadProduct having already set the back button's visibility
                     // for this position. The rule is only added when the button is shown.
                     if (_backButton.Visibility == ViewStates.Visible)
-                        paramsTransientTicket.AddRule(LayoutRules.Below, Resource.Id.strCardNumber);
+                        backButtonParams.AddRule(LayoutRules.Below, Resource.Id.strCardNumber);
                     break;
             }
-            _nextButton.LayoutParameters = paramsback;
-            _backButton.LayoutParameters = paramsTransientTicket;
+            _nextButton.LayoutParameters = nextButtonParams;
+            _backButton.LayoutParameters = backButtonParams;
         }
         /// <summary>
         /// Each case sets all three groups of views, so switching between products never leaves
