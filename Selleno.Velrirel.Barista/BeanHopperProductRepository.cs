@@ -154,7 +154,7 @@ namespace Selleno.Velrirel.Barista
                             {
                                 ProductName = x.Name,
                                 ProductVariant = x.ProductVariant,
-                                OID = (int)x.OID,
+                                OID = x.OID,
                                 TYP = (byte)x.TYP,
                                 PTYP = (byte)x.PTYP,
                                 SellenoSTR = x.SellenoSTR,

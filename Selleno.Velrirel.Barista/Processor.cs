@@ -435,7 +435,7 @@ namespace Selleno.Velrirel.Barista
 						ExtendedLogging("6A", session);
 						session.CardMediaProcessor.CardUpdated = true;
 						foreach (XSD.ChangeMade change in session.ShellVerificationResponse.ChangesList)
-							session.ChangesList.Add(Communications.EntityBase<Communications.ChangeMade>.Deserialize(((XSD.EntityBase<XSD.ChangeMade>)change).Serialize()));
+							session.ChangesList.Add(Communications.EntityBase<Communications.ChangeMade>.Deserialize(change.Serialize()));
 
 						result = session.CardMediaProcessor.WriteBackToCardMedia(updatedFiles);
 						session.SetStatus(SessionStatus.AuthenticatedPendingWrites);
@@ -1219,7 +1219,7 @@ namespace Selleno.Velrirel.Barista
 					{
 						foreach (int sct in product.SectorChainBreadcrumb)
 						{
-							if ((int)session.ParsedShell.CardMediaDefinition.GetSectorNumberForSCT((ushort)sct, session.ParsedShell) == updatedFile.FileID)
+							if (session.ParsedShell.CardMediaDefinition.GetSectorNumberForSCT((ushort)sct, session.ParsedShell) == updatedFile.FileID)
 								ipeDirectoryEntryList.Add(product);
 						}
 					}

@@ -205,7 +205,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
                     Value = new byte[] {
                                     0x01,
                                     0x00,
-                                    (byte)CMD3.ITSOSectorBlockToMifareBlock(fileToLoad, 0),
+                                    CMD3.ITSOSectorBlockToMifareBlock(fileToLoad, 0),
                                     0x60,
                                     0x00,
                                 },
@@ -224,7 +224,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
                         CLAValue = 0xFF,
                         INSValue = 0xB0,
                         P1Value = 0x00,
-                        P2Value = (byte)CMD3.ITSOSectorBlockToMifareBlock(fileToLoad, i),
+                        P2Value = CMD3.ITSOSectorBlockToMifareBlock(fileToLoad, i),
                         LeField = 0x10,
                         Value = null,
                         ExpectedResponseCode = new byte[] { 0x90, 0x00 }
