@@ -123,7 +123,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
             rc.ITSODirectory = dirs1;
             // if we got a directory, store it as the file data for File #39
             if (dirs1 != null)
-                rc.Files[0x27] = new ShellFile(0x27, dirs1.ToByteArray(false));
+                rc.Files[CMD3.DirectorySector] = new ShellFile(CMD3.DirectorySector, dirs1.ToByteArray(false));
             return rc;
         }
 

@@ -338,7 +338,7 @@ namespace Selleno.Velrirel.Barista.Communications {
                     P2Value = 0x00,
                     LeField = null,
                     Value = new byte [] {
-                        0x01, 0x00, CardMediaSpecific.CMD3.ITSOSectorBlockToMifareBlock (0x27, 0x00), 0x60, 0x00
+                        0x01, 0x00, CardMediaSpecific.CMD3.ITSOSectorBlockToMifareBlock (CardMediaSpecific.CMD3.DirectorySector, 0x00), 0x60, 0x00
                     },
                     ExpectedResponseCode = new byte[] { 0x90, 0x00 }
                 });
@@ -348,7 +348,7 @@ namespace Selleno.Velrirel.Barista.Communications {
                             CLAValue = 0xFF,
                             INSValue = 0xB0,
                             P1Value = 0x00,
-                            P2Value = CardMediaSpecific.CMD3.ITSOSectorBlockToMifareBlock (0x27, i),
+                            P2Value = CardMediaSpecific.CMD3.ITSOSectorBlockToMifareBlock (CardMediaSpecific.CMD3.DirectorySector, i),
                             LeField = 0x10,
                             Value = null,
                             ExpectedResponseCode = new byte [] { 0x90,0x00 }
