@@ -1553,8 +1553,7 @@ namespace Selleno.Velrirel.Barista
 		{
 			try
 			{
-				var hasProducts = session.ParsedShell.Products.Any();
-				return hasProducts;
+				return session.ParsedShell.Products.Any();
 			}
 			catch (Exception)
 			{
@@ -1566,8 +1565,7 @@ namespace Selleno.Velrirel.Barista
 		{
 			try
 			{
-				var hasProducts = session.Shell.Products.Any();
-				return hasProducts;
+				return session.Shell.Products.Any();
 			}
 			catch (Exception)
 			{

@@ -452,11 +452,9 @@ namespace Selleno.Velrirel.Barista.Communications
 						var results = new Dictionary<BeanHopperCaller, int>();
 						foreach (var product in shell.Products)
 						{
-							var prod2 = product;
-							IPETYP ipe = null;
-							ipe = prod2.ParsedIPE;
+							IPETYP ipe = product.ParsedIPE;
 							foreach (var beanHopperCaller in _beanHopperCallers
-								.Where(x => x.Active && !x.Offline && x.LastStatus != null && x.LastStatus.ISAMs.Any(y => y.Product.Any(z => z.OID == prod2.OID && z.TYP == prod2.TYP && z.PTYP == prod2.PTYP && (ipe == null || z.IFR == ipe.IPEFormatRevision)))))
+								.Where(x => x.Active && !x.Offline && x.LastStatus != null && x.LastStatus.ISAMs.Any(y => y.Product.Any(z => z.OID == product.OID && z.TYP == product.TYP && z.PTYP == product.PTYP && (ipe == null || z.IFR == ipe.IPEFormatRevision)))))
 							{
 								if (results.ContainsKey(beanHopperCaller))
 									results[beanHopperCaller]++;
