@@ -768,8 +768,8 @@ namespace Selleno.Velrirel.Barista
 				throw new Exception("Unexpected lack of card media processor during ModifyCard");
 			session.LastAPDUSet = APDUSet.ContinueModify;
 			session.SetStatus(SessionStatus.AwaitingExternalAuthentication);
-			bool flag = false;
-			// Shell creation runs once. flag records that it started in this call, so the final
+			bool creatingShell = false;
+			// Shell creation runs once. creatingShell records that it started in this call, so the final
 			// write can have the shell-concluding APDUs added to it.
 			if (string.IsNullOrWhiteSpace(session.ISRN) && !session.CardMediaProcessor.ShellCreated)
 			{
@@ -781,7 +781,7 @@ namespace Selleno.Velrirel.Barista
 					// media is touched.
 					if (shellExpiryDate.Value < DateTime.Now)
 					{
-						PollForCardResponse pollForCardResponse1 = new PollForCardResponse()
+						PollForCardResponse errorResponse = new PollForCardResponse()
 						{
 							SessionKey = session.SessionKey,
 							CardReaderName = session.CardReader,
@@ -789,11 +789,11 @@ namespace Selleno.Velrirel.Barista
 								Blank = true
 							}
 						};
-						pollForCardResponse1.Errors.Add("The shell expiry must be in the future");
-						return pollForCardResponse1;
+						errorResponse.Errors.Add("The shell expiry must be in the future");
+						return errorResponse;
 					}
 				}
-				flag = true;
+				creatingShell = true;
 				session.CardMediaProcessor.ShellCreated = true;
 				session.CardMediaProcessor.CreateShellStep = 0;
 				if (!string.IsNullOrEmpty(session.ModifyCardRequest.CreateShellMCRN))
@@ -805,7 +805,7 @@ namespace Selleno.Velrirel.Barista
 					{
 						if ("0123456789".IndexOf(chr) == -1)
 						{
-							PollForCardResponse pollForCardResponse1 = new PollForCardResponse()
+							PollForCardResponse errorResponse = new PollForCardResponse()
 							{
 								SessionKey = session.SessionKey,
 								CardReaderName = session.CardReader,
@@ -813,8 +813,8 @@ namespace Selleno.Velrirel.Barista
 									Blank = true
 								}
 							};
-							pollForCardResponse1.Errors.Add("The specified MCRN has an incorrect character: " + chr.ToString());
-							return pollForCardResponse1;
+							errorResponse.Errors.Add("The specified MCRN has an incorrect character: " + chr.ToString());
+							return errorResponse;
 						}
 					}
 					if (input.Length > 0)
@@ -825,7 +825,7 @@ namespace Selleno.Velrirel.Barista
 						string checksum = Luhn.AddCheckDigit(input.Substring(0, input.Length - 1));
 						if (input != checksum)
 						{
-							PollForCardResponse pollForCardResponse1 = new PollForCardResponse()
+							PollForCardResponse errorResponse = new PollForCardResponse()
 							{
 								SessionKey = session.SessionKey,
 								CardReaderName = session.CardReader,
@@ -833,8 +833,8 @@ namespace Selleno.Velrirel.Barista
 									Blank = true
 								}
 							};
-							pollForCardResponse1.Errors.Add("The specified MCRN has an incorrect check digit. The card creation has been aborted and the media has not been modified. The MCRN with the correct check digit is " + checksum);
-							return pollForCardResponse1;
+							errorResponse.Errors.Add("The specified MCRN has an incorrect check digit. The card creation has been aborted and the media has not been modified. The MCRN with the correct check digit is " + checksum);
+							return errorResponse;
 						}
 					}
 				}
@@ -934,17 +934,17 @@ namespace Selleno.Velrirel.Barista
 				if (shellImage.Errors.Any())
 				{
 					session.SetStatus(SessionStatus.Errored);
-					PollForCardResponse pollForCardResponse1 = new PollForCardResponse()
+					PollForCardResponse errorResponse = new PollForCardResponse()
 					{
 						SessionKey = session.SessionKey
 					};
-					pollForCardResponse1.ShellDetails.PopulateFrom(session.ParsedShell);
+					errorResponse.ShellDetails.PopulateFrom(session.ParsedShell);
 					foreach (string error in shellImage.Errors)
 					{
 						Log.Error("The call to ModifyShellImage on BeanHopper resulted in an error: " + error);
-						pollForCardResponse1.Errors.Add(error);
+						errorResponse.Errors.Add(error);
 					}
-					return pollForCardResponse1;
+					return errorResponse;
 				}
 				List<CardMediaFile> list = shellImage.ShellImage.CardMediaFile.Where(x => x.Modified).ToList();
 				session.ModifyCardResponse.ShellImage.CardMediaFile.RemoveAll(x => x.Modified);
@@ -1023,13 +1023,13 @@ namespace Selleno.Velrirel.Barista
 					}
 					// Communications and XSD ModifyProduct are separate types, so the request is
 					// converted by serializing and deserializing.
-					XSD.ModifyProduct modifyProduct1 = XSD.EntityBase<XSD.ModifyProduct>.Deserialize(serializable.Serialize());
+					XSD.ModifyProduct beanHopperModifyProduct = XSD.EntityBase<XSD.ModifyProduct>.Deserialize(serializable.Serialize());
 					if (modifyProduct.ProductIndex >= 0 && modifyProduct.ProductIndex < session.ParsedShell.ITSODirectory.DirectoryEntries.Length)
 					{
 						IPETYP parsedIpe = ipeDirectoryEntry.ParsedIPE;
-						modifyProduct1.ISAM_ID = parsedIpe.ISAMID;
-						modifyProduct1.ISAM_Seq = parsedIpe.ISAMS;
-						request.ModifyProducts.Add(modifyProduct1);
+						beanHopperModifyProduct.ISAM_ID = parsedIpe.ISAMID;
+						beanHopperModifyProduct.ISAM_Seq = parsedIpe.ISAMS;
+						request.ModifyProducts.Add(beanHopperModifyProduct);
 					}
 				}
 				foreach (ShellFile file in session.ParsedShell.Files)
@@ -1051,17 +1051,17 @@ namespace Selleno.Velrirel.Barista
 				if (session.ModifyCardResponse.Errors.Any())
 				{
 					session.SetStatus(SessionStatus.Errored);
-					PollForCardResponse pollForCardResponse1 = new PollForCardResponse()
+					PollForCardResponse errorResponse = new PollForCardResponse()
 					{
 						SessionKey = session.SessionKey
 					};
-					pollForCardResponse1.ShellDetails.PopulateFrom(session.ParsedShell);
+					errorResponse.ShellDetails.PopulateFrom(session.ParsedShell);
 					foreach (string error in session.ModifyCardResponse.Errors)
 					{
 						Log.Error("The call to ModifyShellImage on BeanHopper resulted in an error: " + error);
-						pollForCardResponse1.Errors.Add(error);
+						errorResponse.Errors.Add(error);
 					}
-					return pollForCardResponse1;
+					return errorResponse;
 				}
 			}
 			if (!session.CardMediaProcessor.CardUpdated)
@@ -1081,19 +1081,19 @@ namespace Selleno.Velrirel.Barista
 						// Files already marked read-only on the parsed shell are likely to fail.
 						// The first time, the session stops with a continue response carrying
 						// RequiredMediaISRN, and a second continue writes anyway.
-						List<CardMediaFile> source = list.Where(x =>
+						List<CardMediaFile> lockedFiles = list.Where(x =>
 						{
 							if (session.ParsedShell.Files.Count > x.FileID)
 								return session.ParsedShell.Files[x.FileID].ReadOnly;
 							else
 								return false;
 						}).ToList();
-						if (source.Any())
+						if (lockedFiles.Any())
 						{
 							Log.WarnFormat("Attempting to update a media file that appears to be locked, dumping recovery information.");
 							foreach (ShellFile file in session.ParsedShell.Files)
 							{
-								CardMediaFile cardMediaFile = source.FirstOrDefault(x => x.FileID == file.FileIndex);
+								CardMediaFile cardMediaFile = lockedFiles.FirstOrDefault(x => x.FileID == file.FileIndex);
 								if (cardMediaFile == null)
 									Log.DebugFormat("File {0} was {1}", file.FileIndex.ToString("X2"), ByteArrayHelper.ByteArrayToHexString(file.FileData));
 								else
@@ -1116,7 +1116,7 @@ namespace Selleno.Velrirel.Barista
 
 					// A non-short-circuit & is used, so command.GetType() throws if
 					// WriteBackToCardMedia returned null, even though the null check comes after.
-					if (command.GetType() == typeof(ResponseRequiringContinue) & flag)
+					if (command.GetType() == typeof(ResponseRequiringContinue) & creatingShell)
 						((ResponseRequiringContinue)command).APDUCommands.AddRange(session.CardMediaProcessor.ConcludeCreateShell());
 					session.LastAPDUSet = APDUSet.ContinueModify;
 					// The shell is updated before the write result is known. A torn write keeps
