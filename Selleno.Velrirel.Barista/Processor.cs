@@ -1265,7 +1265,7 @@ namespace Selleno.Velrirel.Barista
 		/// polling only after the first pass, so an identifiable card on another reader is
 		/// preferred.
 		/// </summary>
-		private static FoundCardResponse AwaitCardOnReader(string readerName = "", int timout = 0)
+		private static FoundCardResponse AwaitCardOnReader(string readerName = "", int timeout = 0)
 		{
 			APDU.CardBase cardReader = null;
 			var firstRun = true;
@@ -1286,7 +1286,7 @@ namespace Selleno.Velrirel.Barista
 				Log.WarnFormat("Could not locate a reader with name {0} using {1} instead", readerName, cardReader.ReaderName);
 
 			// A timeout of 0 uses PollForCardTimeout, which is 10 seconds.
-			var until = DateTime.Now.AddSeconds(timout == 0 ? PollForCardTimeout : timout);
+			var until = DateTime.Now.AddSeconds(timeout == 0 ? PollForCardTimeout : timeout);
 			var currentReader = StatusResponse.Current.LocalCardReaders.IndexOf(cardReader);
 			var foundCardResponse = new FoundCardResponse {ApduResponses = null};
 			while (!foundCardResponse.CardFound && DateTime.Now < until)
@@ -1561,11 +1561,11 @@ namespace Selleno.Velrirel.Barista
 			}
 		}
 
-		private static bool HasProducts(FoundCardResponse session)
+		private static bool HasProducts(FoundCardResponse foundCardResponse)
 		{
 			try
 			{
-				return session.Shell.Products.Any();
+				return foundCardResponse.Shell.Products.Any();
 			}
 			catch (Exception)
 			{

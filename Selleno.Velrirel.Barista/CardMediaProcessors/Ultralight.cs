@@ -231,7 +231,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
             if (!_creatingShell)
                 return new APDUCommand[] { };
             // write the lock bytes into page 2 of the ultralight
-            byte[] loyaltyId = new byte[]
+            byte[] lockBytes = new byte[]
             {
                 0x00, 0x00, 0xC0, 0x3F // read only
             };
@@ -239,7 +239,7 @@ namespace Selleno.Velrirel.Barista.CardMediaProcessors
             // The page 2 write uses bytes 0x00 0x00 0xC0 0x3F. Lock bits cannot be cleared once
             // written.
             return new APDUCommand[] { 
-                    new APDUCommand(new Selleno.Velrirel.Core.APDU.InternalAPDUCommand(0xFF, 0xD6, 0x00, 0x02, loyaltyId, 0))
+                    new APDUCommand(new Selleno.Velrirel.Core.APDU.InternalAPDUCommand(0xFF, 0xD6, 0x00, 0x02, lockBytes, 0))
                         {
                             ExpectedResponseCode = new byte[] { 0x90, 0x00 },
                             LeSpecified = false
